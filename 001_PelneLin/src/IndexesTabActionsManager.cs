@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace PelneLin
+{
+	class IndexesTabActionsManager
+	{
+		private IListPopulator indexesListPopulator;
+
+		////////////////////////////////////////////////////////////////////
+		// Constructor
+
+		public IndexesTabActionsManager( IListPopulator listPopulator )
+		{
+			indexesListPopulator = listPopulator;
+		}
+
+
+
+		////////////////////////////////////////////////////////////////////
+		// Public implementation
+
+		public void OpenIndexes( IWin32Window parentWindow, TextBox filterTextBox, ListView indexesListView )
+		{
+			FolderBrowser2 openFileDialog = new FolderBrowser2()
+			{
+				Title = "Please select the parent directory of one or more indexes to open."
+			};
+
+			if( openFileDialog.ShowDialog( parentWindow ) == DialogResult.OK )
+			{
+				string indexesPathname = openFileDialog.DirectoryPath;
+
+				bool foundAtLeastOneIndex = false;
+				foreach( string pathname in Directory.GetFiles( indexesPathname ) )
+				{
+					string filename = Path.GetFileName( pathname );
+					foundAtLeastOneIndex |= filename == Index.idxFilename;
+
+					if( foundAtLeastOneIndex )
+						break;
+				}
+
+				if( !foundAtLeastOneIndex )
+				{
+					MessageBox.Show( indexesPathname + " does not appear to contain any indexes.",
+									 Globals.publicName, MessageBoxButtons.OK );
+					return;
+				}
+
+				ClearFilterIfItExcludes( indexesPathname, filterTextBox );
+
+				IndexFolders.beginUpdate();
+				IndexFolders.add( indexesPathname );
+				IndexFolders.endUpdate();
+
+				indexesListPopulator.populateList( indexesPathname );
+				indexesListView.Focus();
+			}
+		}
+
+		public void CreateIndex( TextBox filterTextBox, ListView indexesListView )
+		{
+			if( !Esapi.IsDisabled( DisableMode.StayDisabled ) )
+			{
+				try
+				{
+					NewIndexDialog newIndexForm = new NewIndexDialog( null );
+
+					if( Utility.ShowModalDialog( newIndexForm ) == DialogResult.OK )
+					{
+						string indexPathname = Path.Combine( newIndexForm.ParentFolderTextBox.Text, newIndexForm.IndexNameTextBox.Text );
+
+						ClearFilterIfItExcludes( indexPathname, filterTextBox );
+
+						indexesListPopulator.populateList( indexPathname );
+						indexesListView.Focus();
+					}
+				}
+				catch( Exception ex )
+				{
+					Esapi.ReportUnexpectedError( ex );
+				}
+			}
+		}
+
+
+
+		////////////////////////////////////////////////////////////////////
+		// Private helper methods
+
+		private static void ClearFilterIfItExcludes( string indexPathname, TextBox filterTextBox )
+		{
+			if( filterTextBox.Text != "" )
+			{ // if there is an existing filter, make sure the new index is in that filter
+				if( indexPathname.ToLowerInvariant()
+								 .IndexOf( filterTextBox.Text.ToLowerInvariant() ) == -1 )
+				{
+					filterTextBox.Text = "";
+				}
+			}
+		}
+	}
+}

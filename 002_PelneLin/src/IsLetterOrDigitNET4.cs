@@ -1,0 +1,12 @@
+namespace PelneLin
+{
+  public partial class IsLetterOrDigitNET4
+  {
+      private static bool[] letterOrDigitTable;
+
+      public static bool IsLetterOrDigit(char c)
+        {
+            return letterOrDigitTable[c];
+        }
+   }
+}

@@ -1,0 +1,12 @@
+namespace PelneLin
+{
+	/// <summary>
+	/// Cancel a search in progress.
+	/// </summary>
+	public interface IESSSearchCanceller
+	{
+		void cancelSearch();
+
+		void throwIfCancelled();
+	}
+}
