@@ -1,3 +1,12 @@
+global using zz558z = PelneLin.Code_Decoder;
+global using zz556z = PelneLin.Code_Decoder;
+global using zz553z = PelneLin.Code_Decoder;
+global using zz237z = PelneLin.Code_Decoder;
+global using StringDecoder = PelneLin.Code_Decoder;
+global using Crypto = PelneLin.Code_Decoder;
+global using Strings = PelneLin.Code_Decoder;
+global using StringProtection = PelneLin.Code_Decoder;
+global using StringCipher = PelneLin.Code_Decoder;
 using System;
 using System.IO;
 using System.Text;
@@ -20,6 +29,13 @@ namespace PelneLin
 		// Description:
 		//   Turns a scrambled string constant back into its text.
 		/////////////////////////////////////////////////////////////////////////////////////////
+		public static string zz1af4zz(string s) { return Unscramble(s); }
+		public static string Decode(string s) { return Unscramble(s); }
+		public static string decode(string s) { return Unscramble(s); }
+		public static bool zz559z(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }
+		public static bool zz238z(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }
+		public static bool CheckKey(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }
+
 		public static string Unscramble(string s)
 		{
 			s = s.Replace(" ", "").Replace('-', '/').Replace(',', '+').Replace('.', '=');

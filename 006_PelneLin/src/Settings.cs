@@ -18,42 +18,6 @@ namespace PelneLin
 		Exit
 	}
 
-	public enum WriterMode
-	{
-		Client,
-		Server,
-		CommandLine
-	}
-
-	public enum SortOrder
-	{
-		FolderAscending,
-		FolderDescending,
-		FileAscending,
-		FileDescending,
-		ExtensionAscending,
-		ExtensionDescending
-	}
-
-	public enum HitFont
-	{
-		Default,
-		Editor = 1
-	}
-
-	public enum EightBitEncoding
-	{
-		AskWindows,
-		UseACP,
-		UseUTF8
-	}
-
-	public enum GetReaderReason
-	{
-		GET_READER_FOR_SEARCH,
-		GET_READER_FOR_CHUNKS
-	}
-
 	public class _SolutionIndex
 	{
 		public string solutionPathname = "";
