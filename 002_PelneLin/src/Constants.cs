@@ -281,31 +281,6 @@ namespace PelneLin
 		int QueryService([In] ref Guid guidService, [In] ref Guid riid, [MarshalAs(UnmanagedType.Interface)] out object obj);
 	}
 
-	public interface IESSIndex
-	{
-		Index primaryIndex();
-		string primaryIndexPathname();
-		int numIndexes();
-		bool isntYetBuilt();
-		string primaryIndexLucenePathame();
-		List<string> buildSuggestions(SuggestRequest suggestRequest, System.Threading.ManualResetEvent suggestGo);
-		void stopIndexing();
-		void closeSearcher();
-		void closeSuggestThreadReader();
-		void ForceRefresh(bool evenUnchanged);
-		Lucene.Net.Search.IndexSearcher getOnSearchSearcher(GetReaderReason reason);
-		void IndexEnqueue(string pathname, JobQueue.EnqueueAt at);
-		SolutionIndex getProperties();
-		bool isReadOnly();
-		void onIndexTimer();
-		void onNewClusions();
-		void onNewIndexProperties(List<string> newRoots,
-			string[] newInclusions, bool newIgnoreGlobalInclusions,
-			string[] newExclusions, bool newIgnoreGlobalExclusions,
-			string indexPrefix, string resultsPrefix);
-	};
-
-
 	public class ESSIndexLockedException : ESSIndexException
 	{
 		public ESSIndexLockedException(bool userInformed)
@@ -345,14 +320,6 @@ namespace PelneLin
 			_log.Info(line);
 		}
 	}
-
-
-	public interface IESSSearchCanceller
-	{
-		void cancelSearch();
-		void throwIfCancelled();
-	}
-
 
 
 	public interface IListPopulator

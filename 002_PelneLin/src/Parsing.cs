@@ -1,15 +1,20 @@
 using System;
 
+using State = PelneLin.LexerState;
+using ParserStateRule = PelneLin.Token;
+
 namespace PelneLin
 {
     class StringStateRule : ParserStateRule
     {
         public StringStateRule(string _s, State _state, int numTokens) : base(_s, _state, numTokens)
         {
+            isBlockStart = true;
         }
 
         public StringStateRule(string _s, State _state) : base(_s, _state)
         {
+            isBlockStart = true;
         }
     }
 
@@ -24,12 +29,12 @@ namespace PelneLin
     {
         public SpecialStringStateRule(string _s, State _state) : base(_s, _state)
         {
-            isSpecial = true;
+            isBlockEnd = true;
         }
 
         public SpecialStringStateRule(string _s, State _state, int numTokens) : base(_s, _state, numTokens)
         {
-            isSpecial = true;
+            isBlockEnd = true;
         }
     }
 
@@ -51,9 +56,9 @@ namespace PelneLin
         public override bool Matches(SlidingArray<string> tokens, int firstToken, Language language)
         {
             if (tokens.Count >= firstToken + 4 &&
-                tokens[firstToken] == "Q" &&
-                tokens[firstToken+1] == "Q" &&
-                tokens[firstToken+2] == "Q" )
+                tokens[firstToken] == "<" &&
+                tokens[firstToken+1] == "<" &&
+                tokens[firstToken+2] == "<" )
             {
                 string func = tokens[firstToken + 3];
                 if (func.Length>0 && (func[0] == '_' || Char.IsLetter(func[0])))
@@ -76,16 +81,16 @@ namespace PelneLin
         public override bool Matches(SlidingArray<string> tokens, int firstToken, Language language)
         {
             if (tokens.Count >= firstToken + 6 &&
-                tokens[firstToken] == "Q" &&
-                tokens[firstToken + 1] == "Q" &&
-                tokens[firstToken + 2] == "Q" )
+                tokens[firstToken] == "<" &&
+                tokens[firstToken + 1] == "<" &&
+                tokens[firstToken + 2] == "<" )
             {
                 string start1 = tokens[firstToken + 3];
                 string func = tokens[firstToken + 4];
                 string start2 = tokens[firstToken + 5];
 
                 if (start1 == start2)
-                    if (start1 == "{" || start1 == "get")
+                    if (start1 == "\"" || start1 == "'")
                         if (func.Length>0 && (func[0] == '_' || Char.IsLetter(func[0])))
                         {
                             identifier = func;
@@ -109,7 +114,7 @@ namespace PelneLin
         public override bool Matches(SlidingArray<string> tokens, int firstToken, Language language)
         {
             if (tokens.Count >= firstToken+2 &&
-                tokens[firstToken].EndsWith("$"))
+                tokens[firstToken].EndsWith("\n"))
             {
                 string func = tokens[firstToken+1];
 

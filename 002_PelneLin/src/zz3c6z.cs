@@ -3,6 +3,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
+using zz370z = PelneLin.LexerState;
+using zz3a2z = PelneLin.Token;
+using zz3adz = PelneLin.StringStateRule;
+using zz3aez = PelneLin.PopStringRule;
+using zz3afz = PelneLin.SpecialStringStateRule;
+using zz3b0z = PelneLin.IdentifierParserStateRule;
+using zz3b2z = PelneLin.ModuleRule;
+using zz3b3z = PelneLin.PropertyRule;
+using zz3b4z = PelneLin.SingleParamEnd;
+using zz3b6z = PelneLin.ValidTokenRule;
+using zz3b7z = PelneLin.KeywordMatcher;
+
 namespace PelneLin
 {
     /// <summary>
@@ -1160,9 +1172,9 @@ namespace PelneLin
                 code += zz558z.zz1af4zz("Aw..");
 
             // Pump it through the simple-tokeniser.
-            zz54dz tokeniser =
-                new zz54dz(true, zz54dz.zz54ez.Tokens);
-            tokenList = tokeniser.zz552z(
+            TokenIDAnalyzer tokeniser =
+                new TokenIDAnalyzer(true, TokenIDAnalyzer.TokenStyle.Tokens);
+            tokenList = tokeniser.getTokenArray(
                 new StringReader(code),
                 maxTokens);
 
@@ -1343,11 +1355,11 @@ namespace PelneLin
                 foreach (zz3a2z state in currentStyles[states.Peek()])
                 {
                     // Check there's enough tokens left
-                    if (tokenIndex > (tokenList.Count - state.zz3acz()))
+                    if (tokenIndex > (tokenList.Count - state.getStateChangeTokenCount()))
                         continue;
 
                     // Check if it only matches at the start of the line and if we're at the start
-                    if (state.zz3a3z && (!atLineStart))
+                    if (state.isBlockStart && (!atLineStart))
                         continue;
 
                     // Now check if the state matches
@@ -1358,8 +1370,8 @@ namespace PelneLin
                         zz370z oldState = states.Peek();
 
                         // Check there _is_ a state change
-                        if (state.zz3a7z != states.Peek() ||
-                            state.zz3a5z == zz558z.zz1af4zz("ISM."))
+                        if (state.state != states.Peek() ||
+                            state.text == zz558z.zz1af4zz("ISM."))
                         {
                             // We need to determine how much of the array to
                             // extract, according to whether we store the token
@@ -1368,8 +1380,8 @@ namespace PelneLin
 
                             // Only pop _after_ the test for the end of the token
                             // has been performed.
-                            if (state.zz3a7z == zz370z.Pop)
-                                extractSize += state.zz3acz();
+                            if (state.state == zz370z.Pop)
+                                extractSize += state.getStateChangeTokenCount();
 
                             // Add the section of text from the last state change until
                             // now.
@@ -1387,15 +1399,15 @@ namespace PelneLin
                             }
 
                             // Do the state change
-                            if (state.zz3a4z)
+                            if (state.isBlockEnd)
                             {
                                 // If we're replacing the top stack item, pop it out first
                                 states.Pop();
                                 stateColours.Pop();
-                                states.Push(state.zz3a7z);
-                                stateColours.Push(state.zz3a8z);
+                                states.Push(state.state);
+                                stateColours.Push(state.defaultColour);
                             }
-                            else if (state.zz3a7z == zz370z.Pop)
+                            else if (state.state == zz370z.Pop)
                             {
                                 states.Pop();
                                 stateColours.Pop();
@@ -1403,8 +1415,8 @@ namespace PelneLin
                             else
                             {
                                 // Otherwise push the new state.
-                                states.Push(state.zz3a7z);
-                                stateColours.Push(state.zz3a8z);
+                                states.Push(state.state);
+                                stateColours.Push(state.defaultColour);
                             }
 
                             // Important to do this *before* we update the current token position
@@ -1412,7 +1424,7 @@ namespace PelneLin
                         }
 
                         // Grab the element name if we're looking at one
-                        if (state.zz3a7z == zz370z.HTMLElementName &&
+                        if (state.state == zz370z.HTMLElementName &&
                             tokenList[tokenIndex - 1] != zz558z.zz1af4zz("K A.."))
                         {
                             elementName = tokenList[tokenIndex].ToLower();
@@ -1420,7 +1432,7 @@ namespace PelneLin
                         }
 
                         // Finally, we can alter the token counter
-                        tokenIndex += state.zz3acz();
+                        tokenIndex += state.getStateChangeTokenCount();
                         foundSomething = true;
 
                         // Now we've done the state change and update our positions, we have to tweak
@@ -1484,7 +1496,7 @@ namespace PelneLin
                         }
 
                         // Tag name...
-                        if (state.zz3a7z == zz370z.HTMLTagDelimiterClose)
+                        if (state.state == zz370z.HTMLTagDelimiterClose)
                         {
                             // Get the text of the node.
                             Language tagLang = Language.None;
@@ -1555,8 +1567,8 @@ namespace PelneLin
                         }
 
                         // All done here
-                        if (state.zz3a5z != zz558z.zz1af4zz("Hjc.") &&
-                            state.zz3a5z != zz558z.zz1af4zz("ODc."))
+                        if (state.text != zz558z.zz1af4zz("Hjc.") &&
+                            state.text != zz558z.zz1af4zz("ODc."))
                             break;
 
                         // If we've ended any component language then wind it back.  We don't
@@ -1576,8 +1588,8 @@ namespace PelneLin
                                    newState != zz370z.HTMLPHPScriptOpen);
 
                             // Now push back again to restore to the end of the HTML stuff
-                            states.Push(state.zz3a7z);
-                            stateColours.Push(state.zz3a8z);
+                            states.Push(state.state);
+                            stateColours.Push(state.defaultColour);
 
                             // Pop back the language
                             languages.Pop();
@@ -1597,7 +1609,7 @@ namespace PelneLin
                 }
 
                 // If it didn't match, move on to the next token.
-                if ((current == null) || (current.zz3a6z.Length != 0))
+                if ((current == null) || (current.tokens.Length != 0))
                 {
                     if (!foundSomething)
                     {

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 
+using TokenMatcher = PelneLin.Token;
+using MatchState = PelneLin.LexerState;
+
 namespace PelneLin
 {
     /// <summary>
@@ -74,11 +77,11 @@ namespace PelneLin
                     token = tokens[firstToken].ToLower();
                     break;
             }
-            if (tokenText == StringProtection.Decode("Jw.."))
+            if (text == StringProtection.Decode("Jw.."))
             {
                 return keywords[language].IndexOf(StringProtection.Decode("GQ..") + token + StringProtection.Decode("GQ..")) >= 0;
             }
-            return token == tokenText;
+            return token == text;
         }
         #endregion
 

@@ -1,36 +1,64 @@
 using System;
 using System.IO;
 using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.TokenAttributes;
 
 namespace PelneLin
 {
-	class ESSIndexLuceneTokeniser : TokenStream
+	class ESSIndexLuceneTokeniser : Tokenizer
 	{
 		private TextReader rd;
 		private bool stored;
-		private ESSIndex.TokenSeparators tseps;
+		private TokenIDAnalyzer.TokenStyle tseps;
 		private bool quess;
 		private bool eof;
 		private char last = ' ';
 		private int totalRead = -1;
 		private int startPos = -1;
 
-		public ESSIndexLuceneTokeniser(TextReader reader, bool isCaseSensitive, ESSIndex.TokenSeparators emitWhitespace)
+		private ICharTermAttribute termAtt;
+		private IOffsetAttribute offsetAtt;
+
+		public ESSIndexLuceneTokeniser(TextReader reader, bool isCaseSensitive, TokenIDAnalyzer.TokenStyle emitWhitespace)
+			: base(reader)
 		{
-			rd = reader;
 			stored = isCaseSensitive;
 			tseps = emitWhitespace;
+			termAtt = AddAttribute<ICharTermAttribute>();
+			offsetAtt = AddAttribute<IOffsetAttribute>();
 		}
 
-		public override Token Next()
+		public override void Reset()
 		{
-			if (tseps == ESSIndex.TokenSeparators.Tokens)
+			base.Reset();
+			rd = m_input;
+			quess = false;
+			eof = false;
+			last = ' ';
+			totalRead = -1;
+			startPos = -1;
+		}
+
+		public sealed override bool IncrementToken()
+		{
+			ClearAttributes();
+			Lucene.Net.Analysis.Token t = Next();
+			if (t == null)
+				return false;
+			termAtt.SetEmpty().Append(t.ToString());
+			offsetAtt.SetOffset(CorrectOffset(t.StartOffset), CorrectOffset(t.EndOffset));
+			return true;
+		}
+
+		private Lucene.Net.Analysis.Token Next()
+		{
+			if (tseps == TokenIDAnalyzer.TokenStyle.Tokens)
 				return NextRawToken();
 
-			if (tseps == ESSIndex.TokenSeparators.NonWhitespace)
+			if (tseps == TokenIDAnalyzer.TokenStyle.None)
 			{
-				Token local_Token = NextRawToken();
-				while (local_Token != null && TrimNET4.Trim(local_Token.TermText()).Length == 0)
+				Lucene.Net.Analysis.Token local_Token = NextRawToken();
+				while (local_Token != null && TrimNET4.Trim(local_Token.ToString()).Length == 0)
 					local_Token = NextRawToken();
 
 				return local_Token;
@@ -38,24 +66,24 @@ namespace PelneLin
 			else
 			{
 				string shingleTerm = "";
-				Token found = NextRawToken();
-				while (found != null && TrimNET4.Trim(found.TermText()).Length == 0)
+				Lucene.Net.Analysis.Token found = NextRawToken();
+				while (found != null && TrimNET4.Trim(found.ToString()).Length == 0)
 				{
-					if (found.TermText().EndsWith("\n") == true)
+					if (found.ToString().EndsWith("\n") == true)
 						shingleTerm = "\n";
 					else
-						shingleTerm += found.TermText();
+						shingleTerm += found.ToString();
 					found = NextRawToken();
 				}
 				
 				if (found != null && shingleTerm != "")
-					found.SetTermText(shingleTerm + found.TermText());
+					found.SetEmpty().Append(shingleTerm + found.ToString());
 
 				return found;
 			}
 		}
 
-		private Token NextRawToken()
+		private Lucene.Net.Analysis.Token NextRawToken()
 		{
 			bool findingFirstChar = true;
 			bool searchingFirstCharIsWhitespace = false;
@@ -126,7 +154,7 @@ namespace PelneLin
 			{
 				if (stored == false)
 					term = term.ToLower();
-				return new Token(term, startPos, startPos + term.Length);
+				return new Lucene.Net.Analysis.Token(term, startPos, startPos + term.Length);
 			}
 			else
 				return null;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using TokenState = PelneLin.LexerState;
+
 namespace PelneLin
 {
     class Token
@@ -95,7 +97,7 @@ namespace PelneLin
             if (text == ESSConstants.RULE_WHITESPACE_EOL)
             {
                 if ((text.Length == 1) && (TrimNET4.Trim(tokens[firstToken]) == ""))
-                    return tokens[firstToken].EndsWith("\r\n");
+                    return tokens[firstToken].EndsWith("\n");
                 else return false;
             }
             for (int j = 0; j < this.tokens.Length; j++)

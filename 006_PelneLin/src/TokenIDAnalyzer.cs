@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.TokenAttributes;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
@@ -26,9 +27,9 @@ namespace PelneLin
             this.emitWhitespace = emitWhitespace;
         }
 
-        public override TokenStream TokenStream(String fieldName, TextReader reader)
+        protected override TokenStreamComponents CreateComponents(String fieldName, TextReader reader)
         {
-            return new TokenIDTokenizer(reader, caseSensitive, emitWhitespace);
+            return new TokenStreamComponents(new ESSIndexLuceneTokeniser(reader, caseSensitive, emitWhitespace));
         }
 
         public SlidingArray<string> getTokenArray(TextReader reader, int maxCacheSize)
@@ -38,13 +39,16 @@ namespace PelneLin
 
         public IEnumerator<string> tokens(TextReader reader)
         {
-            TokenStream tokens = this.TokenStream("", reader);
+            TokenStream tokens = this.GetTokenStream("", reader);
+            ICharTermAttribute term = tokens.AddAttribute<ICharTermAttribute>();
+            tokens.Reset();
             while (true)
             {
-                Lucene.Net.Analysis.Token t = tokens.Next();
-                if (t != null) yield return t.TermText();
+                if (tokens.IncrementToken()) yield return term.ToString();
                 else
                 {
+                    tokens.End();
+                    tokens.Dispose();
                     reader.Close();
                     break;
                 }
