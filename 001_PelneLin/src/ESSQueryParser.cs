@@ -6,6 +6,8 @@ using Lucene.Net.Index;
 using Lucene.Net.Search;
 using ZetaLongPaths;
 using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.TokenAttributes;
+using Lucene.Net.Util;
 using log4net;
 using Token = Lucene.Net.Analysis.Token;
 using System.Linq;
@@ -27,9 +29,13 @@ namespace PelneLin {
         private bool _isPhrase, _isCaseSensitive, _isLoose, _isFuzzy;
         private static int GAP_TOKEN_TOKEN = 1000000000;
 
-        private static Regex INT_REGEX = new Regex(@"^\d+$"),
+        private static Regex INT_REGEX = new Regex(@"^loose(\d*)$"),
                              PREFIX_REGEX = new Regex(@"^[\w\d]+:(.+)"),
-                             PER_LINE_GAP_REGEX = new Regex(@"^\d+-\d+$");
+                             PER_LINE_GAP_REGEX = new Regex(@"^\d+$");
+
+        // The field names the query syntax offers, and the indexed fields they search.
+        private static Dictionary<string, string> UI_FIELDS = new Dictionary<string, string> {
+            { "dir", "path" }, { "file", "file_name" }, { "ext", "file_ext" }, { "age", "file_age" } };
 
 
         // Parses the query text (terms plus enclosed quotes) into a list of Lucene
@@ -78,24 +84,32 @@ namespace PelneLin {
 
             // Prevent literal Ks and Ms from subsequently being confused with the "thousand" and "million"
             // that represent the queryText equivalents, by replacing the literal ones with other characters
-            queryText = queryText.Replace(@"K\K", "꧍");
-            queryText = queryText.Replace(@"K\M", "꧞");
+            queryText = queryText.Replace(@"\*", "꧍");
+            queryText = queryText.Replace(@"\_", "꧞");
 
             string field = _isCaseSensitive ? "TxtCaseSensitive" : "Txt"; // this needs to match TPHandler.cs
             
             TextReader tr = new StringReader(queryText);
-            Analyzer analyzer = new ESSQueryAnalyzer(_isCaseSensitive, ESSQueryAnalyzer.TokensType.Tokens);
-            TokenStream ts = analyzer.TokenStream(field, tr);
+            Analyzer analyzer = new TokenIDAnalyzer(_isCaseSensitive, TokenIDAnalyzer.TokenStyle.Tokens);
+            TokenStream ts = analyzer.GetTokenStream(field, tr);
+            ICharTermAttribute termAtt = ts.AddAttribute<ICharTermAttribute>();
+            IOffsetAttribute offsetAtt = ts.AddAttribute<IOffsetAttribute>();
+            ts.Reset();
 
             int position = 0;
             List<int> tokenStartIndices = new List<int>();
             List<string> tokens = new List<string>();
 
-            for(Token token = ts.Next(); token != null; 
-                tokenStartIndices.Add(token.StartOffset()), position += token.TermText().Length, token = ts.Next()) {
-
-                tokens.Add(token.TermText());
+            while(ts.IncrementToken()) {
+                string termText = termAtt.ToString();
+                tokens.Add(termText == "*" ? "_" : termText); // the syntax's * is the parser's _
+                tokenStartIndices.Add(offsetAtt.StartOffset); position += termText.Length;
             }
+            ts.End();
+            ts.Dispose();
+            // like Lucene's own analyzers, drop the last token: the " _" sentinel's "_"
+            tokens.RemoveAt(tokens.Count - 1);
+            tokenStartIndices.RemoveAt(tokenStartIndices.Count - 1);
 
             bool insideParen = false;
             int queryIndex = 0;
@@ -116,7 +130,7 @@ namespace PelneLin {
 
                 // Detect word that's followed by colon (field specifier)
                 bool hasPrefix = prefix != null || slop > 0;
-                if(!insideParen && tokenText == "(") {
+                if(!insideParen && tokenText == "\"") {
                     if(j == 0 || 
                        tokens[j - 1].Trim() == "" ||
 
@@ -134,7 +148,7 @@ namespace PelneLin {
                 }
 
                 // Detect incorrect closing paren
-                if(insideParen && tokenText == "(" && tokens[j+1].Trim() == "") {
+                if(insideParen && tokenText == "\"" && tokens[j+1].Trim() == "") {
                     insideParen = false;
                     continue;
                 }
@@ -157,7 +171,7 @@ namespace PelneLin {
                                 for(int k = 0; k < termList.Length; k++)
                                     extraTerms[k] = new Term("txt", termList[k].Text());
                                 lineGapQuery.Add(extraTerms);
-                                int currentGap = currentExtensions.DictGet(i, 0);
+                                int currentGap = currentExtensions.ContainsKey(i) ? currentExtensions[i] : 0;
                                 lineGapQuery.SetCurrentGap(currentGap);
                                 if(currentGap != 0 || i >= 2) hasExtendedExtensions = true;
                                 i++;
@@ -184,7 +198,7 @@ namespace PelneLin {
                             if(slop > 0 && numLists > 1)
                                 queryTerms.SetSlop(slop);
                             else if(_isLoose && numLists > 1)
-                                queryTerms.SetSlop(ESSSearch.LOOSE_SLOP);
+                                queryTerms.SetSlop(Settings.defaultLooseness);
 
                             if(queries != null) queries.Add(queryTerms);
                         }
@@ -287,10 +301,10 @@ namespace PelneLin {
                             string maybeExtNumStr = intMatches[0].Groups[1].Value;
                             if(maybeExtNumStr.Length > 9) slop = GAP_TOKEN_TOKEN;
                             else if(maybeExtNumStr.Length > 0) slop = int.Parse(maybeExtNumStr);
-                            else slop = ESSSearch.LOOSE_SLOP;
+                            else slop = Settings.defaultLooseness;
                             hasSlop = slop > 0;
                         } else {
-                            prefix = tokenText;
+                            prefix = UI_FIELDS.ContainsKey(tokenText) ? UI_FIELDS[tokenText] : tokenText;
                         }
                         j++;
                         continue;
@@ -312,14 +326,16 @@ namespace PelneLin {
                         // we just read the current path and put it in the query
                         string fileOrPath = "";
                         if(prefix == "file_modified" && currentPath != "") fileOrPath = currentPath;
-                        if(prefix == "file_name" && currentDir != "")      fileOrPath = currentDir;
+                        if(prefix == "file_name" && currentFile != "")     fileOrPath = currentFile;
                         if(prefix == "file_ext" && currentExt != "")       fileOrPath = currentExt;
                         if(fileOrPath != "") {
                             fileOrPath = fileOrPath.ToLower();
                             TextReader stringReader = new StringReader(fileOrPath);
-                            TokenStream fopTS = analyzer.TokenStream(prefix, stringReader);
-                            for(Token fopToken = fopTS.Next(); fopToken != null; fopToken = fopTS.Next()) {
-                                String text = fopToken.TermText();
+                            TokenStream fopTS = analyzer.GetTokenStream(prefix, stringReader);
+                            ICharTermAttribute fopTermAtt = fopTS.AddAttribute<ICharTermAttribute>();
+                            fopTS.Reset();
+                            while(fopTS.IncrementToken()) {
+                                String text = fopTermAtt.ToString();
                                 if(text == "*") text = "+";
                                 queryTerms.Add(new Term(prefix, text));
                             }
@@ -356,7 +372,7 @@ namespace PelneLin {
 
                         DateTime now                 = DateTime.Now;
                         DateTime offsetByAge         = now.Subtract(new TimeSpan(totalMinuteValues / 60, totalMinuteValues % 60, 30));
-                        DateTime epoch               = ESSTimeUtils.EPOCH;
+                        DateTime epoch               = Const.unixEpoch;
                         int minutesSinceExactEpoch   = (int)offsetByAge.Subtract(epoch).TotalMinutes;
                         Term[] terms = LookupMinutesAgoTerms(reader, canceller, minutesSinceExactEpoch);
                         if(terms.Length == 0) {
@@ -433,7 +449,7 @@ namespace PelneLin {
         }
 
         private static bool IsASingleWordToken(string tokenText) {
-            if(tokenText == "file_modified" || 
+            if(UI_FIELDS.ContainsKey(tokenText) || tokenText == "file_modified" || 
                 tokenText == "file_name"    || 
                 tokenText == "path"    || 
                 tokenText == "file_ext" || 
@@ -442,7 +458,7 @@ namespace PelneLin {
         }
 
         private bool RecognizeCompactMetricNotation(List<string> tokens, int startIndex, out int numTokens) {
-            Regex packedNumericMetricMatcher = new Regex(@"([+-]?\d+)(\.|:|,|hrs|hr|min|h|dmi)?([0-9]+(\t|\f|\ |\.|:|,|hrs|hr|min|h|dmi)?)?", RegexOptions.IgnoreCase);
+            Regex packedNumericMetricMatcher = new Regex(@"^\w+$");
             int i = startIndex;
             bool hasMagnitude = false;
             bool hasValue = false;
@@ -475,13 +491,13 @@ namespace PelneLin {
             }
 
             bool hasPrefix = (tokens[startIndex] != "_");
-            TermEnum terms = hasPrefix ? reader.Terms(new Term(infoField, tokens[startIndex])) :
-                                         reader.Terms(new Term(infoField, ""));
+            TermEnum terms = hasPrefix ? new TermEnum(reader, new Term(infoField, tokens[startIndex])) :
+                                         new TermEnum(reader, new Term(infoField, ""));
             try {
                 while(terms.Term() != null) {
                     Term term = terms.Term();
                     string termText = term.Text();
-                    if(term.Field() != infoField) break;
+                    if(term.Field != infoField) break;
                     if(hasPrefix && !termText.StartsWith(tokens[startIndex])) break;
                     bool unmatched = false;
                     int lastFoundIndex = 0;
@@ -515,10 +531,10 @@ namespace PelneLin {
             if(reader == null) {
                 matchingTerms.Add(new Term(termField, "Init=Z"));
             } else {
-                TermEnum terms = reader.Terms(new Term(infoField, ""));
+                TermEnum terms = new TermEnum(reader, new Term(infoField, ""));
                 while(terms.Term() != null) {
                     Term term = terms.Term();
-                    if(term.Field() != infoField) break;
+                    if(term.Field != infoField) break;
                     if(SloppyTermMatch(token, term.Text())) 
                         matchingTerms.Add(new Term(termField, term.Text()));
                     if(!terms.Next()) break;
@@ -535,11 +551,11 @@ namespace PelneLin {
             if(reader == null) {
                 matchingTerms.Add(new Term(termField, "Init=Z"));
             } else {
-                TermEnum terms = reader.Terms(new Term(infoField, ""));
+                TermEnum terms = new TermEnum(reader, new Term(infoField, ""));
                 while(terms.Term() != null) {
                     Term term = terms.Term();
                     string text  = term.Text();
-                    string field = term.Field();
+                    string field = term.Field;
                     if(field != infoField) break;
 
                     if(int.Parse(text.TrimStart(new char[]{'0'})) >= minMinuteAge)
@@ -550,6 +566,28 @@ namespace PelneLin {
                 terms.Close();
             }
             return matchingTerms.ToArray();
+        }
+
+        // Walks the terms of one field from a starting term on, as Lucene's TermEnum did.
+        private class TermEnum {
+            private TermsEnum terms;
+            private Lucene.Net.Index.Term term;
+
+            public TermEnum(IndexReader reader, Lucene.Net.Index.Term start) {
+                Terms fieldTerms = MultiFields.GetTerms(reader, start.Field);
+                terms = fieldTerms == null ? null : fieldTerms.GetEnumerator();
+                if(terms != null && terms.SeekCeil(new BytesRef(start.Text)) != TermsEnum.SeekStatus.END)
+                    term = new Lucene.Net.Index.Term(start.Field, terms.Term.Utf8ToString());
+            }
+
+            public Lucene.Net.Index.Term Term() { return term; }
+
+            public bool Next() {
+                term = terms.MoveNext() ? new Lucene.Net.Index.Term(term.Field, terms.Term.Utf8ToString()) : null;
+                return term != null;
+            }
+
+            public void Close() { }
         }
 
         private bool SloppyTermMatch(string one, string two) {

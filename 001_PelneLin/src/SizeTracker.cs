@@ -1,3 +1,4 @@
+global using Redarmed = PelneLin.SizeTracker;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

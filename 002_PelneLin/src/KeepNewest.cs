@@ -1,7 +1,7 @@
 using Lucene.Net.Index;
 using Lucene.Net.Store;
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 
 namespace PelneLin
@@ -14,20 +14,20 @@ namespace PelneLin
 		public KeepNewest(FSDirectory d)
 		{
 			_d = d;
-			_directoryInfo = d.GetDirectory();
+			_directoryInfo = d.Directory;
 		}
 
-		void IndexDeletionPolicy.OnCommit(IList commits)
+		public override void OnCommit<T>(IList<T> commits)
 		{
 			_OnCommit(commits);
 		}
 
-		void IndexDeletionPolicy.OnInit(IList commits)
+		public override void OnInit<T>(IList<T> commits)
 		{
 			_OnCommit(commits);
 		}
 
-		void _OnCommit(IList commits)
+		void _OnCommit<T>(IList<T> commits) where T : IndexCommit
 		{
 			IndexCommit prev = null;
 			foreach (var o in commits)
@@ -35,7 +35,7 @@ namespace PelneLin
 				IndexCommit cur = (IndexCommit) o;
 				if (prev != null)
 				{
-					String fileName = Path.Combine(_directoryInfo.FullName, cur.GetSegmentsFileName());
+					String fileName = Path.Combine(_directoryInfo.FullName, cur.SegmentsFileName);
 					FileInfo fileInfo = new FileInfo(fileName);
 					TimeSpan elapsed = DateTime.Now.Subtract(fileInfo.CreationTime);
 					if (elapsed.TotalSeconds > ESSIndex.NO_DELETION_SECONDS)

@@ -116,7 +116,7 @@ namespace PelneLin
             resultList.Sort();
             resultList.Reverse(); // now it's highest first.
 
-            if (!zz576z.zz598z) // we want to try to avoid duplicates
+            if (!Settings.isCaseSensitive) // we want to try to avoid duplicates
             {
                 List<string> uniqueList = new List<string>();
                 Dictionary<string, bool> seen = new Dictionary<string, bool>();

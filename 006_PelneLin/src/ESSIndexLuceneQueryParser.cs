@@ -3,18 +3,10 @@ using System.Collections.Generic;
 using Lucene.Net.QueryParsers;
 using Lucene.Net.Analysis;
 using Lucene.Net.Analysis.Standard;
-using QP = Lucene.Net.QueryParsers.QueryParser;
+using QP = Lucene.Net.QueryParsers.Classic.QueryParser;
 
 namespace PelneLin
 {
-	public enum ESSQueryPartType
-	{
-		QP_QUERY,
-		QP_PREFIX,
-		QP_POSITIVE_FILTER,
-		QP_NEGATIVE_FILTER
-	}
-
 	public class ESSQueryPart
 	{
 		public ESSQueryPartType type = ESSQueryPartType.QP_QUERY;

@@ -1,3 +1,4 @@
+global using ChunkCacheEntry = PelneLin.ESSIndexResultItem;
 using System;
 
 namespace PelneLin
@@ -21,8 +22,8 @@ namespace PelneLin
 
 		public override string ToString()
 		{
-			return "▪ " + codePage.ToString() + "·" + lineNumber.ToString() + "·" + tokenOffset.ToString()
-				+ "·" + colours + "·" + code;
+			return "▪ " + codePage.ToString() + " " + lineNumber.ToString() + " " + tokenOffset.ToString()
+				+ " " + colours + " " + code;
 		}
 
 		static public ESSIndexResultItem FromString(string s)

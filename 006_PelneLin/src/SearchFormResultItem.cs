@@ -1,3 +1,4 @@
+global using SearchResult = PelneLin.SearchFormResultItem;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

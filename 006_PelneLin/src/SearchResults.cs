@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 using System.IO;
 using Lucene.Net.Index;
 using Lucene.Net.Documents;
+using Lucene.Net.Search;
+using Lucene.Net.Util;
 using ZetaLongPaths;
 
 namespace PelneLin
@@ -75,16 +77,16 @@ namespace PelneLin
                 cacheItem = null;
                 if (!chunkCache.TryGetValue(cacheKey, out cacheItem))
                 {
-                    IndexReader reader = hits.index(itemIndex).getOnSearchSearcher(GetReaderReason.GET_READER_FOR_CHUNKS).GetIndexReader();
-                    TermDocs tDocs = reader.TermDocs(new Term(ESSConstants.FIELD_ID, cacheKey));
+                    IndexReader reader = hits.index(itemIndex).getOnSearchSearcher(GetReaderReason.GET_READER_FOR_CHUNKS).IndexReader;
+                    DocsEnum tDocs = MultiFields.GetTermDocsEnum(reader, MultiFields.GetLiveDocs(reader), ESSConstants.FIELD_ID, new BytesRef(cacheKey));
                     if (tDocs != null)
                     {
-                        if (tDocs.Next())
+                        if (tDocs.NextDoc() != DocIdSetIterator.NO_MORE_DOCS)
                         {
-                            Document doc = reader.Document(tDocs.Doc());
+                            Document doc = reader.Document(tDocs.DocID);
                             if (doc.Get(ESSConstants.FIELD_ID) == cacheKey)
                             {
-                                cacheItem = ChunkCacheEntry.create(doc.Get(ESSConstants.FIELD_TEXT));
+                                cacheItem = ChunkCacheEntry.FromString(doc.Get(ESSConstants.FIELD_TEXT));
                                 chunkCache.Add(cacheKey, cacheItem);
                             }
                         }
@@ -95,8 +97,8 @@ namespace PelneLin
             if (cacheItem != null)
             {
                 int characters = 0;
-                lineNumber = cacheItem.startLine;
-                string temp = cacheItem.text;
+                lineNumber = cacheItem.lineNumber;
+                string temp = cacheItem.code;
                 int tempLength = temp.Length;
 
                 List<int> lineChars = new List<int>();
@@ -128,8 +130,8 @@ namespace PelneLin
                     }
 
                     // Mark the hit start and end
-                    if (hitStart == -1 && !char.IsWhiteSpace(c) && characters == position - cacheItem.startOffset) hitStart = j;
-                    if (hitEnd == -1 && characters == position - cacheItem.startOffset + length) hitEnd = j;
+                    if (hitStart == -1 && !char.IsWhiteSpace(c) && characters == position - cacheItem.tokenOffset) hitStart = j;
+                    if (hitEnd == -1 && characters == position - cacheItem.tokenOffset + length) hitEnd = j;
 
                     if (hitStart == -1 && j > verbosity)
                     {
@@ -231,7 +233,7 @@ namespace PelneLin
                 {
                     queryMarkers = new List<int[]>();
                     int[] markerStarts = new int[positionsList.Count];
-                    int x = cacheItem.startOffset + preTokens;
+                    int x = cacheItem.tokenOffset + preTokens;
                     int oldX = ignoredPre ? 3 : 0;
 
                     List<string> innerTokens = tokens;
@@ -281,7 +283,7 @@ namespace PelneLin
                 SearchResult previousResult = null;
                 if (!resultsCache.TryGetValue(itemIndex - 1, out previousResult))
                     previousResult = buildSingleResultText(hits, itemIndex - 1, 0, false, verbosity, chunkCache, resultsCache);
-                hasTitle = !previousResult.hasDocumentInfo() || lineNumber != previousResult.lineNumber;
+                hasTitle = !previousResult.hasHits() || lineNumber != previousResult.lineNumber;
             }
             else hasTitle = false;
 
@@ -321,12 +323,12 @@ namespace PelneLin
                 if (!resultsCache.TryGetValue(i, out result))
                     result = buildSingleResultText(hits, i, 0, false, verbosity, chunkCache, resultsCache);
 
-                string folder = result.listing.SubItems[Cols.FOLDER].Text;
-                string file = result.listing.SubItems[Cols.FILE].Text;
-                string line = result.listing.SubItems[Cols.LINE].Text;
-                string hit = result.listing.SubItems[Cols.HIT].Text;
+                string folder = result.listItem.SubItems[Cols.FOLDER].Text;
+                string file = result.listItem.SubItems[Cols.FILE].Text;
+                string line = result.listItem.SubItems[Cols.LINE].Text;
+                string hit = result.listItem.SubItems[Cols.HIT].Text;
                 string output;
-                output = (result.hasDocumentInfo()) ? lineFormat : ESSConstants.PATH_LINE_CONST + "#\"[]/";
+                output = (result.hasHits()) ? lineFormat : ESSConstants.PATH_LINE_CONST + "#\"[]/";
                 output = output.Replace("\\#", "\x1");
                 output = output.Replace(ESSConstants.PATH_LINE_CONST + "%", folder);
                 output = output.Replace(ESSConstants.PATH_LINE_CONST + "^", file);
@@ -340,8 +342,8 @@ namespace PelneLin
                     int hlPad = 0;
 
                     string pre = output.Substring(0, hitStart);
-                    hitStartIndex = result.hitStartRelative + hlPad + hitStart;
-                    hitEndIndex = result.hitEndRelative + hlPad + hitStart;
+                    hitStartIndex = result.sourceStartChar + hlPad + hitStart;
+                    hitEndIndex = result.sourceEndChar + hlPad + hitStart;
                     output = pre + new string(' ', hlPad) + output.Substring(hitStart);
                     output = output.Replace(ESSConstants.PATH_LINE_CONST+"()",hit);
                 }
@@ -386,7 +388,7 @@ namespace PelneLin
             Dictionary<string, ChunkCacheEntry> chunkCache = new Dictionary<string, ChunkCacheEntry>();
             Dictionary<int, SearchResult> resultsCache = new Dictionary<int, SearchResult>();
             ESSQueryParser analyser = new ESSQueryParser(isPhrase, isCaseSensitive, isLoose, isFuzzy);
-            ESSHitCollector hits = index.compositeSearch(0, queryText, currentPath, false, SortType.BY_NOTHING, analyser, ref output, out resultCount);
+            ESSHitCollector hits = index.compositeSearch(0, queryText, currentPath, false, SortOrder.FolderAscending, analyser, ref output, out resultCount);
             if (hits == null)
             {
                 if (resultCount > 0) errorFile.WriteLine(ESSConstants.TOO_MANY_RESULTS);

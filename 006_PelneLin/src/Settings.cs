@@ -82,16 +82,16 @@ namespace PelneLin
 
 		public _Settings()
 		{
-			exclusions = SearchForm.DEFAULT_EXCLUSIONS;
-			inclusions = SearchForm.DEFAULT_INCLUSIONS;
+			exclusions = Settings.defaultExclusions;
+			inclusions = Settings.defaultInclusions;
 			solutions = new List<string>();
 			solutionIndexes = new List<_SolutionIndex>();
 			secondaryIndexes = new List<SecondaryIndexEntry>();
 			allIndexes = new List<string>();
 			key = "";
 			isFirstRun = true;
-			verbosity = SearchForm.DEFAULT_VERBOSITY;
-			exportFormat = SearchForm.DEFAULT_EXPORT;
+			verbosity = Settings.verbosityStandardLargeJobs;
+			exportFormat = Settings.lDefaultExportFormat;
 			hitFontSize = 10;
 			defaultLooseness = 10;
 			allowOptimize = true;

@@ -7,7 +7,7 @@ using Lucene.Net.Search;
 using ZetaLongPaths;
 
 namespace PelneLin {
-    public class ESSHitCollector : HitCollector, IESSSearchCanceller {
+    public class ESSHitCollector : IESSSearchCanceller {
         private static int instanceId = 0;
         private int id = instanceId++;
         private string queryString;
@@ -213,11 +213,11 @@ namespace PelneLin {
         public bool isFirstForFolder(int i) { return files[i].firstForFolder; }
         public int maxPathLength() { return maxFilenameLength; }
 
-        public override void Collect(int doc, float score) {
+        public void Collect(int doc, float score) {
             Collect(doc, score, null);
         }
 
-        public override void Collect(int doc, float score, int[][] positions) {
+        public void Collect(int doc, float score, int[][] positions) {
             if (cancelled) throw new CancelSearchPlease();
 
             HitRecord h = new HitRecord(currentIndex, reader, workLikeGrep, doc, queryNumber, score, ignorePositions ? null : positions);
@@ -334,7 +334,7 @@ namespace PelneLin {
                 string pathLower = path.ToLower();
                 string filename = ZlpPathHelper.GetFileNameFromFilePath(pathLower);
                 string folder = ZlpPathHelper.GetDirectoryPathNameFromFilePath(pathLower);
-                if (folder.StartsWith("сшк\\"))
+                if (folder.StartsWith("unc\\"))
                     folder = folder.Substring(4);
                 string sortString;
                 if (sortOrder == SortOrder.FolderDescending || sortOrder == SortOrder.FolderAscending)

@@ -1,0 +1,6 @@
+namespace PelneLin
+{
+	public partial class SearchForm : UserControlWithSensibleFont
+	{
+	}
+}
