@@ -7,6 +7,7 @@ global using Crypto = PelneLin.Code_Decoder;
 global using Strings = PelneLin.Code_Decoder;
 global using StringProtection = PelneLin.Code_Decoder;
 global using StringCipher = PelneLin.Code_Decoder;
+global using Utilities = PelneLin.Code_Decoder;
 using System;
 using System.IO;
 using System.Text;
@@ -32,6 +33,7 @@ namespace PelneLin
 		public static string zz1af4zz(string s) { return Unscramble(s); }
 		public static string Decode(string s) { return Unscramble(s); }
 		public static string decode(string s) { return Unscramble(s); }
+		public static string MungeString(string s) { return Unscramble(s); }
 		public static bool zz559z(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }
 		public static bool zz238z(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }
 		public static bool CheckKey(string orig, out string name, out string num, out string error) { return Decode(orig, out name, out num, out error); }

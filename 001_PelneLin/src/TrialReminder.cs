@@ -21,7 +21,7 @@ namespace PelneLin
 			InitializeComponent();
 			daysLeftLabel.Text = days.ToString();
 			if (days == 1)
-				yourTrialNLD2.Text = yourTrialNLD2.Text.Replace("p..", "");
+				yourTrialNLD2.Text = yourTrialNLD2.Text.Replace("days", "day");
 			if (days == 0)
 				expiredDL.Visible = true;
 		}
@@ -73,7 +73,7 @@ namespace PelneLin
 			this.titleLabel.Name = "titleLabel";
 			this.titleLabel.Size = new Size(230, 27);
 			this.titleLabel.TabIndex = 0;
-			this.titleLabel.Text = "";
+			this.titleLabel.Text = "Entrian Source Search trial";
 			this.titleLabel.TextAlign = ContentAlignment.TopCenter;
 			// 
 			// daysLeftLabel
@@ -95,7 +95,7 @@ namespace PelneLin
 			this.yourTrialNLD2.Name = "yourTrialNLD2";
 			this.yourTrialNLD2.Size = new Size(230, 22);
 			this.yourTrialNLD2.TabIndex = 2;
-			this.yourTrialNLD2.Text = "";
+			this.yourTrialNLD2.Text = "days left in your trial.";
 			this.yourTrialNLD2.TextAlign = ContentAlignment.TopCenter;
 			// 
 			// buyNowButton
@@ -105,7 +105,7 @@ namespace PelneLin
 			this.buyNowButton.Name = "buyNowButton";
 			this.buyNowButton.Size = new Size(87, 27);
 			this.buyNowButton.TabIndex = 5;
-			this.buyNowButton.Text = "";
+			this.buyNowButton.Text = "Buy now...";
 			this.buyNowButton.UseVisualStyleBackColor = true;
 			this.buyNowButton.Click += new EventHandler(this.BuyNow2Click);
 			// 
@@ -117,7 +117,7 @@ namespace PelneLin
 			this.closeButton.Name = "closeButton";
 			this.closeButton.Size = new Size(87, 27);
 			this.closeButton.TabIndex = 4;
-			this.closeButton.Text = "";
+			this.closeButton.Text = "Close";
 			this.closeButton.UseVisualStyleBackColor = true;
 			// 
 			// expiredDL
@@ -128,7 +128,7 @@ namespace PelneLin
 			this.expiredDL.Name = "expiredDL";
 			this.expiredDL.Size = new Size(230, 22);
 			this.expiredDL.TabIndex = 3;
-			this.expiredDL.Text = "";
+			this.expiredDL.Text = "Your trial has ended: a licence key is needed to go on searching.";
 			this.expiredDL.TextAlign = ContentAlignment.TopCenter;
 			this.expiredDL.Visible = false;
 			// 
@@ -153,7 +153,7 @@ namespace PelneLin
 			this.Name = "TrialReminder";
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
-			this.Text = "";
+			this.Text = "Entrian Source Search";
 			this.Paint += new PaintEventHandler(this.TrialReminderPaint);
 			((System.ComponentModel.ISupportInitialize)(this.iconPictureBox)).EndInit();
 			this.ResumeLayout(false);

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using static PelneLin.zz17dz;
+using static PelneLin.Misc;
 
 namespace PelneLin
 {
@@ -28,7 +28,7 @@ namespace PelneLin
             logTextBox.Height = Math.Min(logTextBox.Height, tabControl.DisplayRectangle.Height - 10);
             licenseTextBox.Height = Math.Min(licenseTextBox.Height, tabControl.DisplayRectangle.Height - 10);
 
-            logTextBox.Text = zz1a5z();
+            logTextBox.Text = logText();
             logTextBox.Select(0, 0);
             logTextBox.ReadOnly = true;
             logTextBox.BackColor = SystemColors.Window; // kludge: BackColorChanged doesn't fire when ReadOnly changes
@@ -61,7 +61,7 @@ namespace PelneLin
 
         private void About_Paint(object sender, PaintEventArgs e)
         {
-            zz18az(sender, e);
+            paintBackground(sender, e);
         }
 
         protected override void Dispose(bool disposing)

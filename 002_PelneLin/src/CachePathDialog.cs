@@ -29,9 +29,9 @@ namespace PelneLin
 
 			cachePathTextBox.Height = Math.Min(cachePathTextBox.Height, firstCaptionLabel.Top-cachePathTextBox.Top-10);
 			
-			zz57bz.zz5c7z();
-			cachePathTextBox.Text                                     = zz57bz.zz58dz;
-			if (zz57bz.zz591z)
+			Settings.Load();
+			cachePathTextBox.Text                                     = Settings.key;
+			if (Settings.isActivated)
 			{
 				closeButton.Select();
 				closeButton.Focus();
@@ -40,9 +40,9 @@ namespace PelneLin
 
 		void OnCachePathChanged(object sender, EventArgs e)
 		{
-			zz57bz.zz5c7z();
-			zz57bz.zz58dz = cachePathTextBox.Text;
-			zz57bz.zz5c5z();
+			Settings.Load();
+			Settings.key = cachePathTextBox.Text;
+			Settings.Save();
 			string   first;
 			string   second;
 			string   problem;
@@ -70,12 +70,12 @@ namespace PelneLin
 			pendingProblem = "";
 			problemTimer.Enabled = false;
 
-			if(diag != "") MessageBox.Show(diag, zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			if(diag != "") MessageBox.Show(diag, Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
 		private void OnFormPaint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			zz17dz.zz18az(sender, e);
+			Misc.paintBackground(sender, e);
 		}
 
 		protected override void Dispose( bool disposing )

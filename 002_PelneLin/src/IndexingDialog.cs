@@ -30,7 +30,7 @@ namespace PelneLin
 
 		private void OnFormPaint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			zz17dz.zz18az(sender, e);
+			Misc.paintBackground(sender, e);
 		}
 
 		/// <summary>

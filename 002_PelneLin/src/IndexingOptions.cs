@@ -53,7 +53,7 @@ namespace PelneLin
 			tbIncludePaths.Height = Math.Min( tbIncludePaths.Height, 
 				lblNonLimits.Top - tbIncludePaths.Top - 10);
 
-			Config.oConfig.Load();
+			Settings.Load();
 
 			paths_are_readonly = isReadOnly;
 
@@ -69,17 +69,17 @@ namespace PelneLin
 			else
 			{
 				string s = "";
-				foreach ( string t in Config.oConfig.include_paths)
+				foreach ( string t in Settings.exclusions)
 					s = s + t + Utilities.MungeString( "BgM.");
 				tbIncludePaths.Text = s;
 
 				string toText = "";
-				foreach ( string t in Config.oConfig.to_paths)
+				foreach ( string t in Settings.inclusions)
 					toText = toText + t + Utilities.MungeString( "BgM.");
 				tbIndexPaths.Text = toText;
 			}
 
- 		 	switch ( Config.oConfig.on_startup)
+ 		 	switch ( Settings.onStartup)
 			{
 				case OnStartup.Toast:
 					rbAlways.Checked = true;
@@ -89,7 +89,7 @@ namespace PelneLin
 					break;
 			}
 
-			switch( Config.oConfig.hit_font)
+			switch( Settings.hitFont)
 			{
 				case HitFont.Default:
 					rbHitFontAsTooltip.Checked = true;
@@ -99,11 +99,11 @@ namespace PelneLin
 					break;
 			}
 
-			tbLenFilePath.Text = Config.oConfig.len_file_path.ToString( Utilities.MungeString( "PQ.."));
+			tbLenFilePath.Text = Settings.hitFontSize.ToString( Utilities.MungeString( "PQ.."));
 
-			tbAnalysisLimit.Text = Config.oConfig.analysis_limit.ToString( Utilities.MungeString( "PQ.."));
+			tbAnalysisLimit.Text = Settings.defaultLooseness.ToString( Utilities.MungeString( "PQ.."));
 
-			switch ( Config.oConfig.eight_bit_encoding)
+			switch ( Settings.eightBitEncoding)
 			{
 				case EightBitEncoding.AskWindows:
 					rbAskAbout8Bit.Checked = true;
@@ -116,11 +116,11 @@ namespace PelneLin
 					break;
 			}
 
-			cbIndexLineNumbers.Checked = Config.oConfig.index_line_numbers;
-			cbOurCLexer.Checked = Config.oConfig.lexer_ourC;
-			cbOurHTMLLexer.Checked = Config.oConfig.lexer_ourHTML;
-			cbPreprocessCustom.Checked = Config.oConfig.preprocess_custom;
-			cbOurEnglishLexer.Checked = Config.oConfig.lexer_ourEnglish;
+			cbIndexLineNumbers.Checked = Settings.beExtraNice;
+			cbOurCLexer.Checked = Settings.workLikeGrep;
+			cbOurHTMLLexer.Checked = Settings.stripResultLeadingSpace;
+			cbPreprocessCustom.Checked = Settings.openSingleHitSearch;
+			cbOurEnglishLexer.Checked = Settings.openSingleHitFilter;
 			}
 		
 		private void OnOk( object sender, System.EventArgs e)
@@ -144,72 +144,72 @@ namespace PelneLin
 				{
 					MessageBox.Show( Utilities.MungeString( 
 						"Umh uGWFab14ZZ2 gZYmdcZW5 sYmhnb CUZ bGgZZ2 htYWJ nYBlwaG5lXRlbXh liZ11ecV5dJw.."),
-						ExtensionGlobals.ApplicationFriendlyName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					DialogResult = DialogResult.None;
 					return;
 				}
 			}
 
-			Config.oConfig.Load();
+			Settings.Load();
 
 			if ( !paths_are_readonly)
 			{
-				Config.oConfig.include_paths = paths;
-				Config.oConfig.to_paths = toPaths;
+				Settings.exclusions = paths;
+				Settings.inclusions = toPaths;
 			}
 
 			if ( rbAlways.Checked)
-				Config.oConfig.on_startup = OnStartup.Toast;
+				Settings.onStartup = OnStartup.Toast;
 			else if ( rbNoFileIndexes.Checked)
-				Config.oConfig.on_startup = OnStartup.Nothing;
+				Settings.onStartup = OnStartup.Nothing;
 			else 
-				Config.oConfig.on_startup = OnStartup.Prompt;
+				Settings.onStartup = OnStartup.Prompt;
 
-			Config.oConfig.hit_font = rbHitFontAsTooltip.Checked ? HitFont.Default : HitFont.Editor;
-
-			try
-			{
-				Config.oConfig.len_file_path = int.Parse( tbLenFilePath.Text);
-			}
-			catch
-			{
-				Config.oConfig.len_file_path = 10;
-			}
+			Settings.hitFont = rbHitFontAsTooltip.Checked ? HitFont.Default : HitFont.Editor;
 
 			try
 			{
-				Config.oConfig.analysis_limit = int.Parse( tbAnalysisLimit.Text);
+				Settings.hitFontSize = int.Parse( tbLenFilePath.Text);
 			}
 			catch
 			{
-				Config.oConfig.analysis_limit = 10;
+				Settings.hitFontSize = 10;
 			}
 
-			EightBitEncoding oldEBE = Config.oConfig.eight_bit_encoding;
-			Config.oConfig.eight_bit_encoding = rbAskAbout8Bit.Checked ? EightBitEncoding.AskWindows : rbUTF8.Checked ? EightBitEncoding.UseUTF8 : EightBitEncoding.UseACP;
+			try
+			{
+				Settings.defaultLooseness = int.Parse( tbAnalysisLimit.Text);
+			}
+			catch
+			{
+				Settings.defaultLooseness = 10;
+			}
 
-			if ( Config.oConfig.eight_bit_encoding != oldEBE)
+			EightBitEncoding oldEBE = Settings.eightBitEncoding;
+			Settings.eightBitEncoding = rbAskAbout8Bit.Checked ? EightBitEncoding.AskWindows : rbUTF8.Checked ? EightBitEncoding.UseUTF8 : EightBitEncoding.UseACP;
+
+			if ( Settings.eightBitEncoding != oldEBE)
 			{
 				MessageBox.Show( Utilities.MungeString( "UmhuIG9 eGVx hWmdgXl0ZbWFeGW xebW1iZ2AZX2 hrGTE mW2JtGWxobmtc XhlfYmV ebCcZGVJobhlmYm BhbRl wWmd tG W1oGW teW2 5i ZV0Zcm huaxliZ 11ecV5 s GW 9i W hk bRmhrXhk oGT9o a1xe GWJn XV5xGW teX2tebGEZIVplZRlfYmVebCIbJw.."),
-					ExtensionGlobals.ApplicationFriendlyName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 
 			if ( !paths_are_readonly)
 			{
-				Config.oConfig.index_line_numbers = cbIndexLineNumbers.Checked;
+				Settings.beExtraNice = cbIndexLineNumbers.Checked;
 			}
 
-			Config.oConfig.lexer_ourC = cbOurCLexer.Checked;
-			Config.oConfig.lexer_ourHTML = cbOurHTMLLexer.Checked;
-			Config.oConfig.preprocess_custom = cbPreprocessCustom.Checked;
-			Config.oConfig.lexer_ourEnglish = cbOurEnglishLexer.Checked;
+			Settings.workLikeGrep = cbOurCLexer.Checked;
+			Settings.stripResultLeadingSpace = cbOurHTMLLexer.Checked;
+			Settings.openSingleHitSearch = cbPreprocessCustom.Checked;
+			Settings.openSingleHitFilter = cbOurEnglishLexer.Checked;
 
-			Config.oConfig.Save();
+			Settings.Save();
 		}
 
 		private void pictureBox7_Paint( object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			DrawingUtilities.DrawXpTranslucentEdge( sender, e);
+			Misc.drawTranslucentEdge( sender, e);
 		}
 
 		private void tbIncludePaths_Enter( object sender, System.EventArgs e)
