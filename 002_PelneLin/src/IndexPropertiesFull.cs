@@ -140,18 +140,18 @@ namespace PelneLin
 				base.DialogResult = rootsHelper.zzf0z(rootsEdit);
 				if (base.DialogResult == DialogResult.OK && inclusionsEdit.Text.Trim() == "" && ignoreGlobalInclusionsCheckbox.Checked)
 				{
-					MessageBox.Show(zz558z.zz1af4zz("UmhuGV1oZyB tGWFab14ZWmdyGWJn XGVub GJoZ2wZWmddGXJobiBrXhliYGdoa2JnYBltYV4ZX V5fWm 5lbW wnG RlHa Bl fYmVeb BlwaG5lXR lbX hliZ1xlbl1eXSc."), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(zz558z.zz1af4zz("UmhuGV1oZyB tGWFab14ZWmdyGWJn XGVub GJoZ2wZWmddGXJobiBrXhliYGdoa2JnYBltYV4ZX V5fWm 5lbW wnG RlHa Bl fYmVeb BlwaG5lXR lbX hliZ1xlbl1eXSc."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					base.DialogResult = DialogResult.None;
 				}
-				if (base.DialogResult == DialogResult.OK && inclusionsEdit.Text.Trim() != "" && zz57bz.zz588z.Length == 1 && zz57bz.zz588z[0] == zz558z.zz1af4zz("Iw..") && !ignoreGlobalInclusionsCheckbox.Checked)
+				if (base.DialogResult == DialogResult.OK && inclusionsEdit.Text.Trim() != "" && Settings.inclusions.Length == 1 && Settings.inclusions[0] == zz558z.zz1af4zz("Iw..") && !ignoreGlobalInclusionsCheckbox.Checked)
 				{
-					MessageBox.Show(zz558z.zz1af4zz("Umh uaxlg ZWhbWmUZY mdcZW5 sYmhnb BkhX2 toZ hl GaGt eGSgZSGltYmhnbCIZ Wm V rXlpdch li Z1 xlbl1eGV5 vXmtybWF iZ2A lGW x oGVpdXWJnYBl iZ1xl bmxiaGdsGWF ea14ZcGJlZRlhWm9eGWdoGV5 fX 15cbScZGT1 oGXJobhl nXl5d GW1oG Vx hX l xkG Rt CYGdoa14Zb WF eG WBlaFtaZRliZ1xlbmxiaGcZaVptbV5rZ2wbOA.."), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(zz558z.zz1af4zz("Umh uaxlg ZWhbWmUZY mdcZW5 sYmhnb BkhX2 toZ hl GaGt eGSgZSGltYmhnbCIZ Wm V rXlpdch li Z1 xlbl1eGV5 vXmtybWF iZ2A lGW x oGVpdXWJnYBl iZ1xl bmxiaGdsGWF ea14ZcGJlZRlhWm9eGWdoGV5 fX 15cbScZGT1 oGXJobhl nXl5d GW1oG Vx hX l xkG Rt CYGdoa14Zb WF eG WBlaFtaZRliZ1xlbmxiaGcZaVptbV5rZ2wbOA.."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					base.DialogResult = DialogResult.None;
 				}
 			}
 			if ((indexPrefixTextBox.Text == "") != (resultsPrefixTextBox.Text == ""))
 			{
-				MessageBox.Show(zz558z.zz1af4zz("Ql 8Zcmh u GWxpXlx iX3 I Za Gde GWxiXV4Za F 8 ZW hl d YmteXG1o a3I ZZlppaWJ nYCUZc mhuG WZ ubG0ZWm VsaB lsaV5cYl9 yGW1hXhlobWFeaxlsYl1eJw.."), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(zz558z.zz1af4zz("Ql 8Zcmh u GWxpXlx iX3 I Za Gde GWxiXV4Za F 8 ZW hl d YmteXG1o a3I ZZlppaWJ nYCUZc mhuG WZ ubG0ZWm VsaB lsaV5cYl9 yGW1hXhlobWFeaxlsYl1eJw.."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				base.DialogResult = DialogResult.None;
 				(indexPrefixTextBox.Text == "" ? indexPrefixTextBox : resultsPrefixTextBox).Focus();
 			}

@@ -1,3 +1,4 @@
+global using zzecz = PelneLin.IndexRootsManager;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -144,7 +145,7 @@ namespace PelneLin
 
                     if (roots.Length == 0)
                     {
-                        MessageBox.Show(zz558z.zz1af4zz("SWV e Wmxe GV5nbV5rGV ptGWVeW mxtGW hnXhl raGhtGV1i a15cbWhrcic."), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(zz558z.zz1af4zz("SWV e Wmxe GV5nbV5rGV ptGWVeW mxtGW hnXhl raGhtGV1i a15cbWhrcic."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         rootsEdit.Focus();
                         return DialogResult.None;
                     }
@@ -153,7 +154,7 @@ namespace PelneLin
                         if (!zz17dz.zz199z(root))
                             if (!File.Exists(root))
                             {
-                                MessageBox.Show(zz558z.zz1af4zz("S2 hob R lfaGVdXmsZ") + root + zz558z.zz1af4zz("GV1oXmxnIG0Z XnF ibG0n"), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(zz558z.zz1af4zz("S2 hob R lfaGVdXmsZ") + root + zz558z.zz1af4zz("GV1oXmxnIG0Z XnF ibG0n"), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 rootsEdit.Focus();
                                 return DialogResult.None;
                             }

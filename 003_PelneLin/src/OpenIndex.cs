@@ -44,7 +44,7 @@ namespace PelneLin
 
         public void populateList(string indexPathnameToSelect)
         {
-            zz576z.zz5c3z(this.utbFilterFragment.Text.ToLowerInvariant(), compositeIndex, indexListView, indexPathnameToSelect);
+            Settings.FillIndexList(this.utbFilterFragment.Text.ToLowerInvariant(), compositeIndex, indexListView, indexPathnameToSelect);
         }
 
         public string selectedIndexDirectory()
@@ -52,8 +52,8 @@ namespace PelneLin
 			if(indexListView.SelectedIndices.Count>0)
 			{
 				ListViewItem lvi = indexListView.Items[indexListView.SelectedIndices[0]];
-				string path = lvi.SubItems[zz576z.zz57dz].Text;
-				string name = lvi.SubItems[zz576z.zz57ez].Text;
+				string path = lvi.SubItems[Settings.verbosityMinimum].Text;
+				string name = lvi.SubItems[Settings.verbosityStandard].Text;
 				
 				return System.IO.Path.Combine(path, name);
 			}
@@ -93,7 +93,7 @@ namespace PelneLin
 
         private void onItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            okButton.Enabled = (indexListView.SelectedItems.Count == 1) && (indexListView.SelectedItems[0].SubItems[zz576z.zz57fz].Text=="");
+            okButton.Enabled = (indexListView.SelectedItems.Count == 1) && (indexListView.SelectedItems[0].SubItems[Settings.verbosityDebug].Text=="");
         }
 
         protected override void Dispose( bool disposing )

@@ -136,7 +136,7 @@ namespace PelneLin
 					{
 						System.Windows.Forms.MessageBox.Show(
 							zz553z.zz1af4zz("SWVe WmxeGV5 nbV5rGV p tGWVeWmx tGWhn XhlraG htGV1ia 15cbWhrcic."),
-							zz3dcz.zz3ddz, 
+							Const.messageCaption, 
 							MessageBoxButtons.OK, 
 							MessageBoxIcon.Asterisk);
 						rootsEdit.Focus();
@@ -149,7 +149,7 @@ namespace PelneLin
 						if (!zz178z.zz194z(s) && !System.IO.File.Exists (s))
 						{
 							System.Windows.Forms.MessageBox.Show(zz553z.zz1af4zz("S2hobRl faGV dXmsZ") + s + zz553z.zz1af4zz("GV1o Xmxn I G0 Z XnFibG0n"),
-								zz3dcz.zz3ddz,
+								Const.messageCaption,
 								MessageBoxButtons.OK,
 								MessageBoxIcon.Exclamation);
 							rootsEdit.Focus();
