@@ -35,9 +35,9 @@ namespace PelneLin
 				string indexesPathname = openFileDialog.DirectoryPath;
 
 				bool foundAtLeastOneIndex = false;
-				foreach( string pathname in Directory.GetFiles( indexesPathname ) )
+				foreach( string pathname in Directory.GetDirectories( indexesPathname ) )
 				{
-					string filename = Path.GetFileName( pathname );
+					string filename = Path.DirectorySeparatorChar + Path.GetFileName( pathname );
 					foundAtLeastOneIndex |= filename == Index.idxFilename;
 
 					if( foundAtLeastOneIndex )
@@ -47,7 +47,7 @@ namespace PelneLin
 				if( !foundAtLeastOneIndex )
 				{
 					MessageBox.Show( indexesPathname + " does not appear to contain any indexes.",
-									 Globals.publicName, MessageBoxButtons.OK );
+									 Const.messageCaption, MessageBoxButtons.OK );
 					return;
 				}
 
@@ -64,13 +64,13 @@ namespace PelneLin
 
 		public void CreateIndex( TextBox filterTextBox, ListView indexesListView )
 		{
-			if( !Esapi.IsDisabled( DisableMode.StayDisabled ) )
+			if( !zz59z.WarnIfDisabled( ReEnableChoice.StayDisabled ) )
 			{
 				try
 				{
 					NewIndexDialog newIndexForm = new NewIndexDialog( null );
 
-					if( Utility.ShowModalDialog( newIndexForm ) == DialogResult.OK )
+					if( Misc.lShowDialog( newIndexForm ) == DialogResult.OK )
 					{
 						string indexPathname = Path.Combine( newIndexForm.ParentFolderTextBox.Text, newIndexForm.IndexNameTextBox.Text );
 
@@ -82,7 +82,7 @@ namespace PelneLin
 				}
 				catch( Exception ex )
 				{
-					Esapi.ReportUnexpectedError( ex );
+					zz59z.ReportNonFatal( ex );
 				}
 			}
 		}

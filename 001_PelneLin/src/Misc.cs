@@ -67,6 +67,65 @@ namespace PelneLin
 			}
 		}
 
+		// A colour as a Windows COLORREF (0x00BBGGRR).
+		public static uint lColorRef(Color colour)
+		{
+			return (uint)ColorTranslator.ToWin32(colour);
+		}
+
+		// The pathname, its leading folders replaced by "...", to fit width pixels.
+		public static string lEllipsisPath(string pathname, int width, Graphics graphics, Font font)
+		{
+			string shown = pathname;
+			int cut = 0;
+			while (TextRenderer.MeasureText(graphics, shown, font).Width > width)
+			{
+				int next = pathname.IndexOfAny(new char[] { '\\', '/' }, cut + 1);
+				if (next < 0) break;
+				cut = next;
+				shown = "..." + pathname.Substring(cut);
+			}
+			return shown;
+		}
+
+		// Per-monitor DPI is a Windows feature; the system DPI applies elsewhere.
+		public static bool lIsPerMonitorDpiAware()
+		{
+			return false;
+		}
+
+		// The DPI of the window's monitor, where the system can tell it.
+		public static bool lGetWindowDpi(IntPtr hwnd, ref int dpi)
+		{
+			try
+			{
+				using (Graphics graphics = Graphics.FromHwnd(hwnd))
+					dpi = (int)graphics.DpiX;
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		// The product and runtime, for crash reports.
+		public static string lVersionDescription()
+		{
+			return Const.messageCaption + " " + typeof(Misc).Assembly.GetName().Version + ", " + Environment.OSVersion + ", CLR " + Environment.Version;
+		}
+
+		// The text of a crash report: the exception, its stack and the stack that led to it.
+		public static string lExceptionReport(Form form, string threadName, Exception e, System.Diagnostics.StackTrace parentStack, string version)
+		{
+			StringBuilder report = new StringBuilder();
+			report.Append(version).Append("\r\n");
+			report.Append("Thread: ").Append(threadName).Append("\r\n\r\n");
+			report.Append(e.ToString()).Append("\r\n\r\n");
+			report.Append("Called from:\r\n").Append(parentStack);
+			return report.ToString();
+		}
+
 		// The messages the in-memory log holds, oldest first.
 		public static string logText()
 		{

@@ -24,13 +24,13 @@ namespace PelneLin
 				sourceDetector = new SourceDetector( this.solutionPathname, SourceTextBox );
 
 				if( solutionPathname != null && solutionPathname != "" )
-					IndexNameTextBox.Text = Utility.GetFileNameWithoutExtension( solutionPathname );
+					IndexNameTextBox.Text = Path.GetFileNameWithoutExtension( solutionPathname );
 
 				ParentFolderTextBox.Text = IndexFolders.mostRecentlyUsedParentPath;
 			}
 			catch( Exception ex )
 			{
-				Esapi.UnexpectedProgramErrorMsgBox( ex );
+				zz59z.ReportNonFatal( ex );
 			}
 		}
 
@@ -55,11 +55,11 @@ namespace PelneLin
 
 			ParentFolderTextBox.Text = ParentFolderTextBox.Text.Trim();
 
-			if( DialogResult == DialogResult.OK && !Utility.DirectoryExists( ParentFolderTextBox.Text ) )
+			if( DialogResult == DialogResult.OK && !Directory.Exists( ParentFolderTextBox.Text ) )
 			{
 				if( ParentFolderTextBox.Text == IndexFolders.defaultParentPath ||
 					MessageBox.Show( "There is no folder called:\n\n\t" + ParentFolderTextBox.Text + "\n\nIs that correct?",
-									 Globals.publicName, MessageBoxButtons.YesNo,
+									 Const.messageCaption, MessageBoxButtons.YesNo,
 									 MessageBoxIcon.Question ) == DialogResult.Yes )
 				{
 					try
@@ -69,7 +69,7 @@ namespace PelneLin
 					catch( Exception ex )
 					{
 						MessageBox.Show( "Could not create folder \"" + ParentFolderTextBox.Text + "\":\n" + ex.Message,
-										 Globals.publicName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+										 Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 						DialogResult = DialogResult.None;
 						ParentFolderTextBox.Focus();
 					}
@@ -83,7 +83,7 @@ namespace PelneLin
 			if( IndexNameTextBox.Text.Trim() == "" )
 			{
 				MessageBox.Show( "You must enter an index name.",
-								 Globals.publicName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+								 Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 				DialogResult = DialogResult.None;
 				IndexNameTextBox.Focus();
 			}
@@ -94,10 +94,10 @@ namespace PelneLin
 			string existingIndexPathname = indexPathname + Index.idxFilename;
 			bool   deletedExistingIndex  = false;
 
-			if( DialogResult == DialogResult.OK && Utility.DirectoryExists( existingIndexPathname ) )
+			if( DialogResult == DialogResult.OK && Directory.Exists( existingIndexPathname ) )
 			{
 				if( MessageBox.Show( "It looks like opening this source will overwrite an existing index. Is that OK?",
-									 Globals.publicName, MessageBoxButtons.YesNo,
+									 Const.messageCaption, MessageBoxButtons.YesNo,
 									 MessageBoxIcon.Question ) == DialogResult.Yes )
 				{
 					try
@@ -108,7 +108,7 @@ namespace PelneLin
 					catch( Exception ex )
 					{
 						MessageBox.Show( "Could not delete existing index \"" + existingIndexPathname + "\":\n" + ex.Message,
-										 Globals.publicName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+										 Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 						DialogResult = DialogResult.None;
 						ParentFolderTextBox.Focus();
 					}
@@ -119,10 +119,10 @@ namespace PelneLin
 				}
 			}
 
-			if( DialogResult == DialogResult.OK && !deletedExistingIndex && Utility.DirectoryExists( indexPathname ) )
+			if( DialogResult == DialogResult.OK && !deletedExistingIndex && Directory.Exists( indexPathname ) )
 			{
 				MessageBox.Show( indexPathname + " is a folder - it should be an index name.",
-								 Globals.publicName, MessageBoxButtons.OK, MessageBoxIcon.Warning );
+								 Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning );
 				DialogResult = DialogResult.None;
 				IndexNameTextBox.Focus();
 			}
@@ -136,7 +136,7 @@ namespace PelneLin
 				catch( Exception ex )
 				{
 					MessageBox.Show( "Could not create index \"" + indexPathname + "\":\n" + ex.Message,
-									 Globals.publicName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+									 Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 					DialogResult = DialogResult.None;
 					ParentFolderTextBox.Focus();
 				}
@@ -145,7 +145,7 @@ namespace PelneLin
 
 		private void NewIndexDialog_Paint( object sender, PaintEventArgs e )
 		{
-			Utility.PaintUsingContainerHandle( sender, e );
+			Misc.paintBackground( sender, e );
 		}
 
 		private void BrowseForFolder( object sender, EventArgs e )

@@ -18,7 +18,7 @@ namespace PelneLin
 		private bool
 		setupIndexMenu			(ToolStripMenuItem command, EventHandler handler, bool includeMain)
 		{
-			bool	multipleIndexes	= _indexes != null && _indexes.numIndexes() >= 2;
+			bool	multipleIndexes	= _index != null && _index.numIndexes() >= 2;
 
 			command.DropDownItems.Clear();
 
@@ -26,16 +26,16 @@ namespace PelneLin
 			{
 				if (includeMain)
 				{
-					ToolStripMenuItem	mainCmd	= new ToolStripMenuItem(Language.StringResources.searchForm_Commands_mainIndex_menuName + _indexes.indexName(0) + Language.StringResources.searchForm_Commands_mainIndex_menuNameEnding);
+					ToolStripMenuItem	mainCmd	= new ToolStripMenuItem(Language.StringResources.searchForm_Commands_mainIndex_menuName + _index.indexName(0) + Language.StringResources.searchForm_Commands_mainIndex_menuNameEnding);
 					mainCmd.Tag = 0;
 					mainCmd.Click	+= handler;
 					command.DropDownItems.Add(mainCmd);
 					command.DropDownItems.Add(new ToolStripSeparator());
 				}
 
-				for (int i = 1; i < _indexes.numIndexes(); i++)
+				for (int i = 1; i < _index.numIndexes(); i++)
 				{
-					ToolStripMenuItem	idxCmd	= new ToolStripMenuItem(_indexes.indexName(i));
+					ToolStripMenuItem	idxCmd	= new ToolStripMenuItem(_index.indexName(i));
 					idxCmd.Tag = i;
 					idxCmd.Click	+= handler;
 					command.DropDownItems.Add(idxCmd);
@@ -84,15 +84,15 @@ namespace PelneLin
             if (whichText == SearchFormStatusText.NO_INDEX_LOADED)
             {
                 newMaxType = SearchFormStatusText.NO_INDEX_LOADED;
-                _indexStates.Remove(indexId);
+                _searchCache.Remove(indexId);
             }
             else
             {
                 IndexStateForSearchPanel	state;
-                if (!_indexStates.TryGetValue(indexId, out state))
+                if (!_searchCache.TryGetValue(indexId, out state))
                 {
                     state = new IndexStateForSearchPanel();
-                    _indexStates[indexId] = state;
+                    _searchCache[indexId] = state;
                 }
                 state._stType = whichText;
                 state._textArg1 = textArg1;
@@ -100,7 +100,7 @@ namespace PelneLin
                 state._tipArg2 = tip5Arg2;
             }
 
-            foreach (IndexStateForSearchPanel	stateToCheck in _indexStates.Values)
+            foreach (IndexStateForSearchPanel	stateToCheck in _searchCache.Values)
                 if ((int)stateToCheck._stType > (int)newMaxType)
                     newMaxType = stateToCheck._stType;
 
@@ -115,7 +115,7 @@ namespace PelneLin
                 tipArg1	= 0;
                 tip5Arg2	= 0;
 
-                foreach (IndexStateForSearchPanel	stateToCheck in _indexStates.Values)
+                foreach (IndexStateForSearchPanel	stateToCheck in _searchCache.Values)
                     if (stateToCheck._stType == newMaxType) {
                             newCount++;
 
@@ -146,8 +146,8 @@ namespace PelneLin
             string	statusLeftText	= "", statusHitAreaText	= "";
             SearchFormStatus.showStatus(whichText, textArg1, tipArg1, tip5Arg2,
                                         ref statusLeftText, ref statusHitAreaText);
-            _statusLabel.Text			= statusLeftText;
-            _statusLabel.ToolTipText	= statusHitAreaText;
+            indexLabel.Text			= statusLeftText;
+            indexLabel.ToolTipText	= statusHitAreaText;
         }
 
 
@@ -158,19 +158,19 @@ namespace PelneLin
         public void
         setParents(DTE2 dte2, Addin addin)
         {
-            _dte2	= dte2;
+            dte	= dte2;
             _addin	= addin;
 
             ToolStripItem[]	hasToolTips =
             {
-                _mainMenu_indexes,
-                    _searchControlsStrip,
-                _mainMenu_nextLabel, _mainMenu_previousLabel,
-                _mainMenu_next, _mainMenu_previous, _mainMenu_next, _mainMenu_previous,
-                _mainMenu_nextFile, _mainMenu_prevFile,
-                    _mainMenu_nextSame, _mainMenu_prevSame,
-                    _nextFile_showDef, _prevFile_showDef,
-                _searchControlsStrip, _mainMenu_next, _mainMenu_previous, _mainMenu_nextFile, _mainMenu_prevFile,
+                toolStripButton8,
+                    searchBoxHost,
+                toolStripButton6, toolStripButton7,
+                toolStripButton1, toolStripButton2, toolStripButton1, toolStripButton2,
+                toolStripButton3, toolStripButton4,
+                    optionButton1, optionButton3,
+                    optionButton2, optionButton4,
+                searchBoxHost, toolStripButton1, toolStripButton2, toolStripButton3, toolStripButton4,
             };
             string[]	commandOrToolTips =
             {
@@ -195,7 +195,7 @@ namespace PelneLin
                 Language.StringResources.hiddenLabelsFor_searchForm_Control_previousFileButton_toolTip_andWasNamed,
             };
 
-            Commands2	cmds	= (Commands2) _dte2.Commands;
+            Commands2	cmds	= (Commands2) dte.Commands;
 
             for (int i = 0; i < hasToolTips.Length; i++)
             {
@@ -256,104 +256,104 @@ namespace PelneLin
 
             using (Graphics gfxTest = this.CreateGraphics())
             {
-                double	zoom		= (float)DPIOfThis() / 96;
+                double	zoom		= (float)_getDpi() / 96;
 				double	rounded		= (int)Math.Floor(zoom * 100) / 50 * 50 / 100.0;
                 int		smallSize	= (int)(16 * rounded);
                 int		bigSize		= (int)(16 * rounded);
 
                 if (rounded > 1)
                 {
-                    _mainMenu.ImageScalingSize	= new Size(smallSize, bigSize);
-                    _mainMenu.AutoSize			= false;
+                    toolStrip.ImageScalingSize	= new Size(smallSize, bigSize);
+                    toolStrip.AutoSize			= false;
                 }
 
                 bool	haveAdjustedSizeOfSearchBox	= false;
 
                 if (zoom >= 3)
                 {
-                    _searchControlsStrip.Size	= new Size(700, 55);
-                    _searchControlsStrip.TextBox.Size	= new Size(700, 55);
+                    searchBoxHost.Size	= new Size(700, 55);
+                    searchBoxHost.TextBox.Size	= new Size(700, 55);
                     haveAdjustedSizeOfSearchBox	= true;
                 }
                 else if (zoom > 2)
                 {
-                    _searchControlsStrip.Size	= new Size(500, 44);
-                    _searchControlsStrip.TextBox.Size	= new Size(500, 44);
+                    searchBoxHost.Size	= new Size(500, 44);
+                    searchBoxHost.TextBox.Size	= new Size(500, 44);
                     haveAdjustedSizeOfSearchBox	= true;
                 }
                 else if (zoom > 1.6)
                 {
-                    _searchControlsStrip.Size	= new Size(375, 37);
-                    _searchControlsStrip.TextBox.Size	= new Size(375, 37);
+                    searchBoxHost.Size	= new Size(375, 37);
+                    searchBoxHost.TextBox.Size	= new Size(375, 37);
                     haveAdjustedSizeOfSearchBox	= true;
                 }
                 else if (zoom > 1)
                 {
-                    _searchControlsStrip.Size	= new Size(271, 28);
-                    _searchControlsStrip.TextBox.Size	= new Size(271, 28);
+                    searchBoxHost.Size	= new Size(271, 28);
+                    searchBoxHost.TextBox.Size	= new Size(271, 28);
                     haveAdjustedSizeOfSearchBox	= true;
                 }
-                else if (_windowsBugTahomaFontSizingSearchBox && DPIOfThis() < 100 && gfxTest.DpiX > 100)
+                else if (_perMonitorDpi && _getDpi() < 100 && gfxTest.DpiX > 100)
                 {
-                    _searchControlsStrip.Size	= new Size(200, 22);
-                    _searchControlsStrip.TextBox.Size	= new Size(200, 22);
+                    searchBoxHost.Size	= new Size(200, 22);
+                    searchBoxHost.TextBox.Size	= new Size(200, 22);
                     haveAdjustedSizeOfSearchBox	= true;
                 }
 
                 if (haveAdjustedSizeOfSearchBox)
-                    _searchBoxSetWidth	= (int)(_searchControlsStrip.TextBox.Size.Width / (DPIOfThis() / 96.0));
+                    _searchBoxWidth96	= (int)(searchBoxHost.TextBox.Size.Width / (_getDpi() / 96.0));
             }
         }
 
         void
         _mainMenu_MouseMove(object sender, EventArgs ev)
         {
-            if (!DebugHelper._exiting)
+            if (!zz59z.Disabled)
             {
                 try
                 {
                     Point	mpos;
                     NativeMethods.GetCursorPos(out mpos);
 
-                    if (mpos != _tooltipCheckActivityPoints)
-                        _tooltipCheckActivityPoints	= mpos;
+                    if (mpos != _lastMousePosition)
+                        _lastMousePosition	= mpos;
                     else
                     {
                         // the mouse has stayed still, so show the tooltip ourselves
-                        if (_lastToolStripLabelMouseEntered != null && _lastToolStripLabelMouseEntered.ToolTipText != null) {
+                        if (_lastMouseDownItem != null && _lastMouseDownItem.ToolTipText != null) {
 
                             // take the first part of any tooltips with filenames on
 
-                            string[]	split	= _lastToolStripLabelMouseEntered.ToolTipText.Split(new string[] { Language.StringResources.searchForm_Control_toolTip_filenameEnd }, StringSplitOptions.RemoveEmptyEntries);
+                            string[]	split	= _lastMouseDownItem.ToolTipText.Split(new string[] { Language.StringResources.searchForm_Control_toolTip_filenameEnd }, StringSplitOptions.RemoveEmptyEntries);
                             string		toolTipMsg;
 
                             if (split.Length == 2)
                                 toolTipMsg	= split[0];
                             else
-                                toolTipMsg	= _lastToolStripLabelMouseEntered.ToolTipText;
+                                toolTipMsg	= _lastMouseDownItem.ToolTipText;
 
                             if (toolTipMsg != "")
                             {
                                 // add some indentation to match the rendering of this tooltip
-                                Point	mposInMainMenu	= _mainMenu.PointToClient(mpos);
+                                Point	mposInMainMenu	= toolStrip.PointToClient(mpos);
                                 toolTipMsg	= Language.StringResources.searchForm_Control_toolTip_indentStart + toolTipMsg + Language.StringResources.searchForm_Control_toolTip_indentEnd;
 
-                                if (_lastToolStripLabelMouseEntered == _statusLabel)
-                                    _statusBarToolTip.Show(toolTipMsg, _mainMenu,  _statusLabel.Bounds.Left - 150, _lastToolStripLabelMouseEntered.Bounds.Height + 8);
+                                if (_lastMouseDownItem == indexLabel)
+                                    toolTip.Show(toolTipMsg, toolStrip,  indexLabel.Bounds.Left - 150, _lastMouseDownItem.Bounds.Height + 8);
                                 else
-                                    _statusBarToolTip.Show(toolTipMsg, _mainMenu, mposInMainMenu.X + 2, _lastToolStripLabelMouseEntered.Bounds.Height + (_lastToolStripLabelMouseEntered == hiddenLabelForHeader ? 30 : 8));
+                                    toolTip.Show(toolTipMsg, toolStrip, mposInMainMenu.X + 2, _lastMouseDownItem.Bounds.Height + (_lastMouseDownItem == hiddenLabelForHeader ? 30 : 8));
 
-                                if (_lastToolStripLabelMouseEntered != _statusLabel)
-                                    _tooltipTimer.Enabled	= false;
+                                if (_lastMouseDownItem != indexLabel)
+                                    timer6.Enabled	= false;
                             }
                             else
-                                _statusBarToolTip.Hide(_mainMenu);
+                                toolTip.Hide(toolStrip);
                         }
                     }
 				}
                 catch (Exception e)
                 {
-                    DebugHelper.exceptionDisplay(e);
+                    zz59z.ReportFatal(e);
                 }
             }
         }
@@ -372,12 +372,12 @@ namespace PelneLin
 		public void
 		OnToolstripItemMouseEnter(ToolStripItem item)
 		{
-			_lastToolStripLabelMouseEntered	= item;
+			_lastMouseDownItem	= item;
 
-			_tooltipTimer.Enabled	= true;
-			_tooltipTimer.Interval	= _lastToolStripLabelMouseEntered == _statusLabel ? 100 : 400;
+			timer6.Enabled	= true;
+			timer6.Interval	= _lastMouseDownItem == indexLabel ? 100 : 400;
 
-			NativeMethods.GetCursorPos(out _tooltipCheckActivityPoints);
+			NativeMethods.GetCursorPos(out _lastMousePosition);
 		}
 
 
@@ -388,7 +388,7 @@ namespace PelneLin
         public void
 		toolStripItem_MouseLeave(object sender, EventArgs ev)
         {
-            if (!DebugHelper._exiting)
+            if (!zz59z.Disabled)
             {
                 try
                 {
@@ -396,7 +396,7 @@ namespace PelneLin
                 }
                 catch (Exception e)
                 {
-                    DebugHelper.exceptionDisplay(e);
+                    zz59z.ReportFatal(e);
                 }
             }            
         }
@@ -418,9 +418,9 @@ namespace PelneLin
         public void
 		cancelTooltip()
         {
-            _lastToolStripLabelMouseEntered = null;
-            _tooltipTimer.Enabled = false;
-            _statusBarToolTip.Hide(_mainMenu);
+            _lastMouseDownItem = null;
+            timer6.Enabled = false;
+            toolTip.Hide(toolStrip);
         }
 
 
@@ -439,14 +439,14 @@ namespace PelneLin
             Rectangle border	= new Rectangle(e.Bounds.Left, e.Bounds.Top, e.Bounds.Right - 1, e.Bounds.Bottom - 1);
             e.Graphics.DrawRectangle(borderPen, border);
 
-            Image image	= _lastToolStripLabelMouseEntered.Image;
+            Image image	= _lastMouseDownItem.Image;
 
             if (image == null)
-                image	= _mainMenu_search.Image;
+                image	= toolStripSplitButton1.Image;
 
             e.Graphics.DrawImage(image, 11, 10);
 
-            string[]   svi		= _lastToolStripLabelMouseEntered.ToolTipText.Split(new string[] { Language.StringResources.searchForm_Control_toolTip_filenameEnd }, StringSplitOptions.RemoveEmptyEntries);
+            string[]   svi		= _lastMouseDownItem.ToolTipText.Split(new string[] { Language.StringResources.searchForm_Control_toolTip_filenameEnd }, StringSplitOptions.RemoveEmptyEntries);
             string  addition, bold;
 
             if (svi.Length == 2)
@@ -457,24 +457,24 @@ namespace PelneLin
             else
             {
                 addition	= "";
-                bold		= _lastToolStripLabelMouseEntered.ToolTipText;
+                bold		= _lastMouseDownItem.ToolTipText;
             }
 
             string	boldTitle;
 
-            if (_lastToolStripLabelMouseEntered == _searchControlsStrip)
+            if (_lastMouseDownItem == searchBoxHost)
             {
                 boldTitle	= Language.StringResources.searchForm_Control_toolTip_searchBoxBold;
                 addition	+= Language.StringResources.searchForm_Control_toolTip_statusFilenameExtraPart + addition + Language.StringResources.searchForm_Control_toolTip_statusFilenameExtraPartEnding;
             }
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_search)
+            else if (_lastMouseDownItem == toolStripSplitButton1)
             {
                 boldTitle	= Language.StringResources.searchForm_Control_toolTip_searchBold;
                 addition	+= Language.StringResources.searchForm_Control_toolTip_indexTitleLabelExtra;
             }
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_restartSearch)
+            else if (_lastMouseDownItem == toolStripButton5)
             {
-                if (_isInZone)
+                if (_searching)
                 {
                     boldTitle	= Language.StringResources.searchForm_Control_toolTip_definitionTitleBold;
                     bold		= Language.StringResources.searchForm_Control_toolTip_definitionTitleExtra;                
@@ -482,16 +482,16 @@ namespace PelneLin
                 else
                     boldTitle	= Language.StringResources.searchForm_Control_toolTip_linkTitleBold;
             }
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_indexes)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_indexes;
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_nextLabel)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_next;
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_previousLabel)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_previous;
-            else if (_lastToolStripLabelMouseEntered == _hiddenNextItem ||
-                     _lastToolStripLabelMouseEntered == _hiddenPrevItem)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextPrev;
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_nextSame)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextSame;
-            else if (_lastToolStripLabelMouseEntered == _mainMenu_prevSame)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_prevSame;
-            else if (_lastToolStripLabelMouseEntered == _nextFile_showDef)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextFileShowDef;
-            else if (_lastToolStripLabelMouseEntered == _prevFile_showDef)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_prevFileShowDef;
-            else boldTitle	= _lastToolStripLabelMouseEntered.Text;
+            else if (_lastMouseDownItem == toolStripButton8)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_indexes;
+            else if (_lastMouseDownItem == toolStripButton6)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_next;
+            else if (_lastMouseDownItem == toolStripButton7)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_previous;
+            else if (_lastMouseDownItem == zoomLabel ||
+                     _lastMouseDownItem == zoomTrackBar)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextPrev;
+            else if (_lastMouseDownItem == optionButton1)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextSame;
+            else if (_lastMouseDownItem == optionButton3)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_prevSame;
+            else if (_lastMouseDownItem == optionButton2)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_nextFileShowDef;
+            else if (_lastMouseDownItem == optionButton4)	boldTitle	= Language.StringResources.searchForm_Control_toolTipBold_prevFileShowDef;
+            else boldTitle	= _lastMouseDownItem.Text;
 
             SolidBrush boldBrush        = new SolidBrush(_isDark ? Color.FromArgb(220,220,220) : SystemColors.InfoText);
             Font       fileBoldFont     = new Font(e.Font, FontStyle.Bold);
@@ -506,8 +506,8 @@ namespace PelneLin
             }
 
             int    topOfBody = 29;
-            if (DPIOfThis() > 100)
-                topOfBody    = 11 + (18 * DPIOfThis() / 100);
+            if (_getDpi() > 100)
+                topOfBody    = 11 + (18 * _getDpi() / 100);
 
             e.Graphics.DrawString(bold, e.Font, boldBrush, 31, topOfBody);
 
@@ -588,15 +588,15 @@ namespace PelneLin
 		public void
 		loadEditorFont(DTE2 dte2)
 		{
-			if (_hitFont == HitFont.Editor)
+			if (Settings.hitFont == HitFont.Editor)
 			{
-				if (_editH != IntPtr.Zero)
-					NativeMethods.DeleteObject(_editH);
-				_editH	= IntPtr.Zero;
+				if (_boldHFont != IntPtr.Zero)
+					NativeMethods.DeleteObject(_boldHFont);
+				_boldHFont	= IntPtr.Zero;
 
-				if (_editFont != null)
-					_editFont.Dispose();
-				_editFont	= null;
+				if (_boldFont != null)
+					_boldFont.Dispose();
+				_boldFont	= null;
 
 				try
 				{
@@ -604,18 +604,18 @@ namespace PelneLin
 					string	fontname	= (string) dte2.get_Properties(Language.StringResources.searchForm_Control_loadEditorFont_fontsAndTextProp, Language.StringResources.searchForm_Control_loadEditorFont_textEditorProp).Item(Language.StringResources.searchForm_Control_loadEditorFont_fontPassForVisualStudio).Value;
 
 					// make our own font based on the user's choices
-					_editFont	= new Font(fontname, _hitFontSize);
-					_editH		= _editFont.ToHfont();
+					_boldFont	= new Font(fontname, Settings.hitFontSize);
+					_boldHFont		= _boldFont.ToHfont();
 				}
 				catch
 				{
 				}
 
-				float	size	= Math.Max(8, _hitFontSize - 2);
-				_statusLabel.Font	= new Font(_statusLabel.Font.FontFamily, size);
+				float	size	= Math.Max(8, Settings.hitFontSize - 2);
+				indexLabel.Font	= new Font(indexLabel.Font.FontFamily, size);
 			}
 			else
-				_statusLabel.Font	= new Font(_statusLabel.Font.FontFamily, 8);
+				indexLabel.Font	= new Font(indexLabel.Font.FontFamily, 8);
 		}
 
 
@@ -627,10 +627,10 @@ namespace PelneLin
 			loadEditorFont(dte2);
 
 			// update both their existing colours
-            _searchBox.BackColor = _colours[Colour.PlainTextBackground];
-            _searchBox.ForeColor = _colours[Colour.PlainText];
+            resultsList.BackColor = _colours[Colour.PlainTextBackground];
+            resultsList.ForeColor = _colours[Colour.PlainText];
 
-            _searchBox.Invalidate();
+            resultsList.Invalidate();
 
 			// decide if the IDE has a dark theme
 			Color	ideBackColor	= _colours[Colour.PlainTextBackground];
@@ -643,16 +643,16 @@ namespace PelneLin
 
 			this.BackColor							= background;
             this.ForeColor							= foreground;
-			_mainMenu_searchIOptionsMenu.ForeColor	= foreground;
-			_mainMenu_searchIOptionsMenu.BackColor	= _isDark ? _darkMenuBG : SystemColors.Control;
+			contextMenuStrip1.ForeColor	= foreground;
+			contextMenuStrip1.BackColor	= _isDark ? _darkMenuBG : SystemColors.Control;
 
             // blend in the form nicely
-			_mainMenu.RenderMode	= _isDark ? ToolStripRenderMode.Professional : ToolStripRenderMode.System;
-			_mainMenu.Renderer		= _isDark ? (ToolStripRenderer) new DarkToolStripRenderer() : (ToolStripRenderer) new ToolStripSystemRenderer();
-			_mainMenu.BackColor		= background;
-			_mainMenu.ForeColor		= foreground;
+			toolStrip.RenderMode	= _isDark ? ToolStripRenderMode.Professional : ToolStripRenderMode.System;
+			toolStrip.Renderer		= _isDark ? (ToolStripRenderer) new DarkToolStripRenderer() : (ToolStripRenderer) new ToolStripSystemRenderer();
+			toolStrip.BackColor		= background;
+			toolStrip.ForeColor		= foreground;
 
-			foreach (ToolStripItem item in _mainMenu.Items)
+			foreach (ToolStripItem item in toolStrip.Items)
 			{
                 item.BackColor = background;
                 item.ForeColor = foreground;
@@ -666,30 +666,30 @@ namespace PelneLin
                         item2.ForeColor = foreground;
 					}
 				}
-				else if (item == _statusLabel && !_isDark)
+				else if (item == indexLabel && !_isDark)
 					item.ForeColor	= SystemColors.GrayText;	// don't display blue grey - looks like a link
 			}
 
-			_searchDropDownMenu.ForeColor		= foreground;
-			_searchDropDownMenu.BackColor		= _isDark ? _darkMenuBG : SystemColors.Menu;
-            _searchControlsStrip.Panel.ForeColor= foreground;
-            _searchControlsStrip.Panel.BackColor= background;
+			contextMenuStrip2.ForeColor		= foreground;
+			contextMenuStrip2.BackColor		= _isDark ? _darkMenuBG : SystemColors.Menu;
+            searchBoxHost.Panel.ForeColor= foreground;
+            searchBoxHost.Panel.BackColor= background;
 
 			searchBox.BackColor				= _isDark ? _darkControlBG : SystemColors.ControlLightLight;
 			searchBox.Colourise();
 
 			// light theme and dark theme icons
-			_mainMenu_indexes.Image			= _isDark ? Resources.dark_tab					: Resources.tab;
-			_mainMenu_search.Image			= _isDark ? Resources.dark_magnifier			: Resources.magnifier;
-			_mainMenu_restartSearch.Image	= _isDark ? Resources.dark_clear_search			: Resources.table_delete_modified;
-			_noResultsTipMessage.Image		= _isDark ? Resources.dark_lightbulb			: Resources.lightbulb;
-			_mainMenu_next.Image			= _isDark ? Resources.dark_velvotec_next_single		: Resources.velvotec_next_single;
-			_mainMenu_previous.Image		= _isDark ? Resources.dark_velvotec_previous_single	: Resources.velvotec_previous_single;
-			_mainMenu_nextFile.Image		= _isDark ? Resources.dark_velvotec_next_double		: Resources.velvotec_next_double;
-			_mainMenu_prevFile.Image		= _isDark ? Resources.dark_velvotec_previous_double	: Resources.velvotec_previous_double;
-			_mainMenu_searchOptionsButton.Image	= _isDark ? Resources.dark_cog					: Resources.cog;
+			toolStripButton8.Image			= _isDark ? Resources.dark_tab					: Resources.tab;
+			toolStripSplitButton1.Image			= _isDark ? Resources.dark_magnifier			: Resources.magnifier;
+			toolStripButton5.Image	= _isDark ? Resources.dark_clear_search			: Resources.table_delete_modified;
+			toolStripLabel1.Image		= _isDark ? Resources.dark_lightbulb			: Resources.lightbulb;
+			toolStripButton1.Image			= _isDark ? Resources.dark_velvotec_next_single		: Resources.velvotec_next_single;
+			toolStripButton2.Image		= _isDark ? Resources.dark_velvotec_previous_single	: Resources.velvotec_previous_single;
+			toolStripButton3.Image		= _isDark ? Resources.dark_velvotec_next_double		: Resources.velvotec_next_double;
+			toolStripButton4.Image		= _isDark ? Resources.dark_velvotec_previous_double	: Resources.velvotec_previous_double;
+			toolStripDropDownButton2.Image	= _isDark ? Resources.dark_cog					: Resources.cog;
 
-            _searchOptHighContrastAttempt.ForeColor	= System.Windows.Forms.SystemInformation.HighContrast ? foreground : Color.Black;
+            label1.ForeColor	= System.Windows.Forms.SystemInformation.HighContrast ? foreground : Color.Black;
         }
 
 	}

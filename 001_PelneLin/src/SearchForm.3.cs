@@ -28,7 +28,7 @@ namespace PelneLin {
 	public partial class SearchForm : UserControlWithSensibleFont {
 		
 		public static List<ESSQueryPart> _getQueryParts(String text) {
-			ESSQueryParser parser = new ESSQueryParser(Globals.regexOn, Globals.searchAsISelectOption, Globals.escClearsOption, Globals.boolButtonsOption);
+			ESSQueryParser parser = new ESSQueryParser(Settings.isPhrase, Settings.isCaseSensitive, Settings.isLoose, Settings.isFuzzy);
 			List<ESSQueryPart> queryParts = new List<ESSQueryPart>();
 			bool b;
 			string error;
@@ -56,20 +56,20 @@ namespace PelneLin {
 			onActivity();
 			
 			string testString = "";
-			bool alwaysInNewTab = (_searchContextNextSearch != null);
+			bool alwaysInNewTab = (_priorScopedContext != null);
 
 			if (doSearch || doFileColon) {
 				// if we're searching (i.e. showing results) don't do anything on a locked tab - switch to next tab instead
-				SearchContext cx = (SearchContext)(_tabControl.TabPages[_tabControl.SelectedIndex].Tag);
+				SearchContext cx = (SearchContext)(tabControl.TabPages[tabControl.SelectedIndex].Tag);
 				if (cx.isLocked) {
-					int i = _tabControl.SelectedIndex;
+					int i = tabControl.SelectedIndex;
 					do {
 						i = i + 1;
-						if (i == _tabControl.TabPages.Count) i = 0;
-						cx = (SearchContext)(_tabControl.TabPages[i].Tag);
-					} while (cx.isLocked && i != _tabControl.SelectedIndex);
-					if (i != _tabControl.SelectedIndex) {
-						_tabControl.SelectedIndex = i;
+						if (i == tabControl.TabPages.Count) i = 0;
+						cx = (SearchContext)(tabControl.TabPages[i].Tag);
+					} while (cx.isLocked && i != tabControl.SelectedIndex);
+					if (i != tabControl.SelectedIndex) {
+						tabControl.SelectedIndex = i;
 					} else {
 						// all tabs are locked; have to open a new one
 						detachFromSearchContext(false);
@@ -81,10 +81,10 @@ namespace PelneLin {
 			}
 
 			if (doSearch) {
-				if (_searchContextNextSearch == null && !_manualSearchContextChange) {
-					_searchContextNextSearch = new SearchContext();
-					populateNewSearchContext(_searchContextNextSearch);
-					_searchContextNextSearch.isRunning = false;
+				if (_priorScopedContext == null && !_manualSearchContextChange) {
+					_priorScopedContext = new SearchContext();
+					populateNewSearchContext(_priorScopedContext);
+					_priorScopedContext.isRunning = false;
 				}
 				
 				// see if there's a selection in the document
@@ -92,7 +92,7 @@ namespace PelneLin {
 				bool isLispFile = false;
 				EnvDTE.TextSelection textSelection = null;
 				try {
-					EnvDTE.Document doc = _dte.ActiveDocument;
+					EnvDTE.Document doc = dte.ActiveDocument;
 					textSelection = (EnvDTE.TextSelection)doc.Selection;
 					selection = textSelection.Text.Trim();
 
@@ -131,7 +131,7 @@ namespace PelneLin {
 				bool positiveTermPresent = false;
 				foreach (ESSQueryPart queryPart in queryParts) {
 					if (queryPart.type == ESSQueryPartType.QP_POSITIVE_FILTER || queryPart.type == ESSQueryPartType.QP_NEGATIVE_FILTER) filters = filters + queryPart.text + " ";
-					else if (queryPart.type == ESSQueryPartType.QP_POSITIVE) positiveTermPresent = true;
+					else if (queryPart.type == ESSQueryPartType.QP_QUERY) positiveTermPresent = true;
 				}
 
 				if (!positiveTermPresent) searchBox_setText(testString);
@@ -139,15 +139,15 @@ namespace PelneLin {
 			}
 
 			if (doSearch && alwaysInNewTab) {
-				TabPage currTab = _tabControl.SelectedTab;
+				TabPage currTab = tabControl.SelectedTab;
 				SearchContext cx = currTab.Tag as SearchContext;
 				if (_searching) {
 					int newCxId = getActiveTabId();
 					detachFromSearchContext(false);
-					cx.query = _searchContextNextSearch.query;
-					cx.querySelectionStart = _searchContextNextSearch.querySelectionStart;
-					cx.querySelectionLength = _searchContextNextSearch.querySelectionLength;
-					(_tabControl.SelectedTab.Tag as SearchContext).id = newCxId;
+					cx.query = _priorScopedContext.query;
+					cx.querySelectionStart = _priorScopedContext.querySelectionStart;
+					cx.querySelectionLength = _priorScopedContext.querySelectionLength;
+					(tabControl.SelectedTab.Tag as SearchContext).id = newCxId;
 
 					cx.isRunning = false;
 					startSearch(getActiveTabId(), testString);
@@ -156,12 +156,12 @@ namespace PelneLin {
 				} else {
 					detachFromSearchContext(false);
 					startSearch(getActiveTabId(), testString);
-					currTab.Tag = _searchContextNextSearch;
-					startSearch(_searchContextNextSearch.id, _searchContextNextSearch.query);
+					currTab.Tag = _priorScopedContext;
+					startSearch(_priorScopedContext.id, _priorScopedContext.query);
 				}
 
 				searchBox.Focus();
-				_searchContextNextSearch = null;
+				_priorScopedContext = null;
 				_manualSearchContextChange = true;
 				return; // avoid below stuff
 			}
@@ -170,7 +170,7 @@ namespace PelneLin {
 			
 			_searchBoxColourBlueStart = 0;
 			searchBox.BackColor = Color.FromArgb(255, 255, _searchBoxColourBlueStart);
-			_searchBoxColourTimer.Enabled = true;
+			timer5.Enabled = true;
 			
 			if (doSearch && testString != "") {
 				_log.Debug("Doing search now\n");
@@ -261,13 +261,13 @@ namespace PelneLin {
 		}
 		
 		private void searchBoxColourTimer_tick(object sender, System.EventArgs e) {
-			if (!UIGuard.isSuspended) {
+			if (!zz59z.Disabled) {
 				try {
 					bool justStarted = (_searchBoxColourBlueStart == 0);
 					_searchBoxColourBlueStart += 40;
 					if (_searchBoxColourBlueStart >= 200) {
 						_searchBoxColourBlueStart = 255;
-						_searchBoxColourTimer.Enabled = false;
+						timer5.Enabled = false;
 					}
 					if (_isDark && _searchBoxColourBlueStart == 255) searchBox.BackColor = _darkControlBG;
 					else searchBox.BackColor = Color.FromArgb(255, 255, _searchBoxColourBlueStart);
@@ -276,7 +276,7 @@ namespace PelneLin {
 						if (searchBox.Text == "file:/") searchBox.Select(5, 0);
 					}
 				} catch (System.Exception x) {
-					UIGuard.reportTimerException(x);
+					zz59z.ReportNonFatal(x);
 				}
 			}
 		}
@@ -285,7 +285,7 @@ namespace PelneLin {
 			onActivity();
 			
 			_select_cur_result(i, subindex);
-			scrollToSelected();
+			_gotoFileLine();
 		}
 		
 		private void _select_cur_result(int i, int subindex) {
@@ -293,7 +293,7 @@ namespace PelneLin {
 		}
 		
 		private void _select_cur_result(int i, int subindex, bool matchToTop) {
-			if (subindex == -1) subindex = _state_hits.positions(i).Count - 1;
+			if (subindex == -1) subindex = _suggestTopDocCollector.positions(i).Count - 1;
 			if (_cur_result_selected()) {
 				int old_cur_result_index = _cur_result_index();
 				resultsList.Items[old_cur_result_index].Selected = false;
@@ -308,10 +308,10 @@ namespace PelneLin {
 				resultsList.TopItem = resultsList.Items[i];
 			}
 			
-			_results_subindex[i] = subindex;
-			_resultLinesDict.Remove(i);
-			ResultListEntry resultEntry = EntryForHit(i, true);
-			_resultLinesDict[i] = resultEntry;
+			_searchResultIndexByDocNum[i] = subindex;
+			_searchResultByDocNum.Remove(i);
+			SearchFormResultItem resultEntry = getResultsListItem(i, true);
+			_searchResultByDocNum[i] = resultEntry;
 			
 			resultsList.RedrawItems(i, i, true);
 			resultsList.Update();
@@ -330,12 +330,12 @@ namespace PelneLin {
 		}
 		
 		public void PreviousResult() {
-			if (_state == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
+			if (_resultsListState == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
 				if (!_cur_result_selected()) {
 					select_cur_result(resultsList.VirtualListSize - 1, -1);
 				} else {
 					int subresult = 0;
-					_results_subindex.TryGetValue(_cur_result_index(), out subresult);
+					_searchResultIndexByDocNum.TryGetValue(_cur_result_index(), out subresult);
 					if (subresult > 0) {
 						select_cur_result(_cur_result_index(), subresult-1);
 					} else {
@@ -346,13 +346,13 @@ namespace PelneLin {
 		}
 		
 		public void NextResult() {
-			if (_state == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
+			if (_resultsListState == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
 				if (!_cur_result_selected()) {
 					select_cur_result(0, 0);
 				} else {
 					int subresult = 0;
-					_results_subindex.TryGetValue(_cur_result_index(), out subresult);
-					if (subresult < _state_hits.positions(_cur_result_index()).Count-1) {
+					_searchResultIndexByDocNum.TryGetValue(_cur_result_index(), out subresult);
+					if (subresult < _suggestTopDocCollector.positions(_cur_result_index()).Count-1) {
 						select_cur_result(_cur_result_index(), subresult+1);
 					} else {
 						if (_cur_result_index() < resultsList.VirtualListSize - 1) select_cur_result(_cur_result_index() + 1, 0);
@@ -362,15 +362,15 @@ namespace PelneLin {
 		}
 		
 		public void PreviousFile() {
-			if (_state == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
+			if (_resultsListState == ResultsListState.RESULTS && resultsList.VirtualListSize > 0) {
 				if (!_cur_result_selected()) {
 					int i = resultsList.VirtualListSize-1;
-					while (!_state_hits.isFirstForFile(i)) { i--; }
+					while (!_suggestTopDocCollector.isFirstForFile(i)) { i--; }
 					select_cur_result(i, 0);
 				} else {
 					if (_cur_result_index() > 0) {
 						int i = _cur_result_index()-1;
-						while (!_state_hits.isFirstForFile(i)) { i--; }
+						while (!_suggestTopDocCollector.isFirstForFile(i)) { i--; }
 						select_cur_result(i, 0);
 					}
 				}
@@ -379,13 +379,13 @@ namespace PelneLin {
 		
 		public void NextFile() {
 			int len = resultsList.VirtualListSize;
-			if (_state == ResultsListState.RESULTS && len > 0) {
+			if (_resultsListState == ResultsListState.RESULTS && len > 0) {
 				if (!_cur_result_selected()) {
 					select_cur_result(0, 0);
 				} else {
 					if (_cur_result_index() < len - 1) {
 						int i = _cur_result_index()+1;
-						while (i < len && !_state_hits.isFirstForFile(i)) { i++; }
+						while (i < len && !_suggestTopDocCollector.isFirstForFile(i)) { i++; }
 						if (i < len) select_cur_result(i, 0);
 					}
 				}
@@ -393,39 +393,39 @@ namespace PelneLin {
 		}
 		
 		private void suggestThread() {
-			if (!UIGuard.isSuspended) {
+			if (!zz59z.Disabled) {
 				try {
 					while (true) {
 						_log.Info("suggest thread, waiting..");
 						
-						WaitHandle[] handles = { _abortSuggestThread, _abortSuggestThreadReader };
-						int n = WaitHandle.WaitAny(handles, 1000 * PluginConstants.suggestReaderIdleSeconds);
+						WaitHandle[] handles = { _searchThreadStarted, _shutDownThread };
+						int n = WaitHandle.WaitAny(handles, 1000 * suggestReaderIdleSeconds);
 						
 						if (n == WaitHandle.WaitTimeout) {
-							index.closeSuggestThreadReader();
+							_index.closeSuggestThreadReader();
 						} else {
-							if (n == 1 || _abortSuggestThreadReader.WaitOne(0, false)) {
+							if (n == 1 || _shutDownThread.WaitOne(0, false)) {
 								_log.Info("suggest thread, ABORT");
-								_abortSuggestThreadReader.Reset();
+								_shutDownThread.Reset();
 								break;
 							}
 
-							_abortSuggestThread.Reset();
+							_searchThreadStarted.Reset();
 
-							SuggestRequest request = _nextRequestedSuggestRequest;
+							SuggestRequest request = _suggestRequest;
 							List<string> suggestions = null;
 							try {
-								suggestions = index.buildSuggestions(request, _abortSuggestThread);
+								suggestions = _index.buildSuggestions(request, _searchThreadStarted);
 							} catch (System.IO.IOException) {
 							} catch (System.OutOfMemoryException) {
 							}
 
 							if (suggestions == null) {
-								_haveSuggestionsCollector = false;
+								_searchAllFiles = false;
 							} else {
-								if (!_newSuggestionsRequested.WaitOne(0, false)) {
-									if (!_abortSuggestThreadReader.WaitOne(0, false)) {
-										displaySuggestions del = new displaySuggestions(displaySuggestions_internal);
+								if (!_resultsReady.WaitOne(0, false)) {
+									if (!_shutDownThread.WaitOne(0, false)) {
+										displaySuggestions del = new displaySuggestions(_showSuggestions);
 										try {
 											this.Invoke(del, new object[] { suggestions });
 										} catch (System.InvalidOperationException) { }
@@ -435,37 +435,37 @@ namespace PelneLin {
 						}
 					}
 				} catch (System.Exception ex) {
-					UIGuard.reportException(ex);
+					zz59z.ReportFatal(ex);
 				}
 			}
-			index.closeSuggestThreadReader();
+			_index.closeSuggestThreadReader();
 			_log.Info("suggest thread, CLOSING");
-			_suggestThreadFinished.Set();
+			_searchThreadFinished.Set();
 		}
 
 		private EnvDTE.Document getActiveDocument() {
 			try {
-				return _dte.ActiveDocument;
+				return dte.ActiveDocument;
 			} catch {
 				return null;
 			}
 		}
 
 		private void doSearchNow() {
-			performSearch(searchBox.Text, Globals.sortOrder, false);
+			performSearch(searchBox.Text, Settings.sortOrder, false);
 		}
 		
 		private void doSearchNowInNewTab(bool isNewTab) {
 			if (isNewTab) {
-				TabPage currTab = _tabControl.SelectedTab;
-				string previousQuery = _state_hits != null ? _state_hits.queryText() : "";
+				TabPage currTab = tabControl.SelectedTab;
+				string previousQuery = _suggestTopDocCollector != null ? _suggestTopDocCollector.queryText() : "";
 				detachFromSearchContext();
 				SearchContext cx = currTab.Tag as SearchContext;
 				cx.query = previousQuery;
 				cx.querySelectionStart = previousQuery.Length;
 				cx.querySelectionLength = 0;
 			}
-			performSearch(searchBox.Text, Globals.sortOrder, true);
+			performSearch(searchBox.Text, Settings.sortOrder, true);
 		}
 		
 		private void performSearch(String queryText, SortOrder sortOrder, bool allowAutoOpen) {
@@ -478,7 +478,7 @@ namespace PelneLin {
 				_searchNowTimer = null;
 			}
 			if (_searching) {
-				index.cancelSearch(tabId);
+				_index.cancelSearch(tabId);
 				this._searchNowTimer = new System.Windows.Forms.Timer();
 				this._searchNowTimer.Interval = 25;
 				this._searchNowTimer.Tick += delegate(object sender, EventArgs ev) {
@@ -498,19 +498,19 @@ namespace PelneLin {
 						int crash = one / zero;
 					} else {
 						using (FSDirectory fsDir = FSDirectory.Open(new System.IO.DirectoryInfo("PelneLinMetaIndex"))) {
-							using (IndexReader r = IndexReader.Open(fsDir, false)) {
+							using (IndexReader r = DirectoryReader.Open(fsDir)) {
 							}
 						}
 					}
 				}
 
-				if (!Globals.indexExists()) {
+				if (!Settings.CheckTrial()) {
 					_log.Info("performQuery : no index ;\n");
 					return;
 				}
 
-				if (index == null) {
-					MessageBox.Show(this, "Please create a search index using PelneLin > Options.", PluginConstants.pluginName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				if (_index == null) {
+					MessageBox.Show(this, "Please create a search index using PelneLin > Options.", Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					setResultsListState(ResultsListState.NO_INDEX);
 					return;
 				}
@@ -521,10 +521,10 @@ namespace PelneLin {
 				}
 
 				try {
-					loadEditorFont(_dte);
+					loadEditorFont(dte);
 
-					_newSuggestionsRequested.Set();
-					hideSuggestions();
+					_resultsReady.Set();
+					_closeSuggestionBox();
 					updateUIToClearSearch();
 		
 					Update();
@@ -536,13 +536,13 @@ namespace PelneLin {
 
 					if (tabId == getActiveTabId()) showSpinnerAndStopButton();
 					
-					bool makeHighlights = Globals.workLikeGrep;
-					ESSQueryParser parser = new ESSQueryParser(boolButton.Checked, esiOption.Checked, escClearsOption.Checked, AndOrNotOption.Checked);
+					bool makeHighlights = Settings.workLikeGrep;
+					ESSQueryParser parser = new ESSQueryParser(optionButton1.Checked, optionButton3.Checked, optionButton2.Checked, optionButton4.Checked);
 
 					System.DateTime startTime = new System.DateTime();
 					startTime = System.DateTime.Now;
 					
-					Thread thread = new Thread(delegate() {
+					System.Threading.Thread thread = new System.Threading.Thread(delegate() {
 						doSearch_thread(tabId, currentPath, queryText, sortOrder, allowAutoOpen, startTime, makeHighlights, parser);
 					});
 					thread.Start();
@@ -565,18 +565,18 @@ namespace PelneLin {
 					string msg = "Sorry, the .NET framework was unable to allocate enough memory to display all of the results (almost)\n";
 					msg += "This was only when displaying " + outOfMemoryCount.ToString("#,#");
 					msg += " results so your search did not completely break.";
-					if (!queryText.Contains("&") && queryText.Contains("*") && !Globals.regexOn) msg += "\n\nThe narrowest wildcards are one or two character wildcards e.g. ?L* or ?LD? (anchor/scm and bdld/scm/crlt).";
+					if (!queryText.Contains("&") && queryText.Contains("*") && !Settings.isPhrase) msg += "\n\nThe narrowest wildcards are one or two character wildcards e.g. ?L* or ?LD? (anchor/scm and bdld/scm/crlt).";
 					MessageBox.Show(msg, "Out Of Memory", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 				return;
 			}
 			
 			bool doUpdate = false;
-			if (!_tabControl.Visible && tabId == 0) doUpdate = true;
-			else if (_tabControl.Visible && tabId == getActiveTabId()) doUpdate = true;
+			if (!tabControl.Visible && tabId == 0) doUpdate = true;
+			else if (tabControl.Visible && tabId == getActiveTabId()) doUpdate = true;
 			
 			if (!doUpdate) {
-				foreach (TabPage tp in _tabControl.TabPages) {
+				foreach (TabPage tp in tabControl.TabPages) {
 					SearchContext tag = tp.Tag as SearchContext;
 					if (tag.id == tabId) {
 						tag.isRunning = false;
@@ -584,7 +584,7 @@ namespace PelneLin {
 						tag.resultListState = (newHits == null || newHits.length() == 0) ? ResultsListState.NO_HITS : ResultsListState.RESULTS;
 						tag.resultsSelectedIndex = -1;
 						tag.resultsTopIndex = 0;
-						tag.numHitsText = numHitsString(newHits, System.DateTime.Now.Ticks - startTime.Ticks);
+						tag.numHitsText = resultsSummary(newHits, System.DateTime.Now.Ticks - startTime.Ticks);
 						if (outOfMemoryCount > 0) tag.warningMessage = "Out of memory, results incomplete";
 						else tag.warningMessage = queryWarning;
 						pushSearchHistory(ref tag.history, ref tag.numForwards, queryText);
@@ -595,73 +595,73 @@ namespace PelneLin {
 				}				
 			} else {
 			
-				_suppressLastResultUpdates = true;
+				searchAsYouType = true;
 				try {
 	
 					nullHits();
-					_state_hits = newHits;
-					_state_warning = queryWarning;
+					_suggestTopDocCollector = newHits;
+					_lastSearchText = queryWarning;
 					
-					if (Globals.sortOrder != newHits.sortOrder()) {
-						Globals.beforeUpdateSortOrder();
-						Globals.sortOrder = newHits.sortOrder();
-						Globals.updateRegSortOrder();
+					if (Settings.sortOrder != newHits.sortOrder()) {
+						Settings.Load();
+						Settings.sortOrder = newHits.sortOrder();
+						Settings.Save();
 					}
 	
-					hideSuggestions();
+					_closeSuggestionBox();
 					
-					if (_state_hits == null || _state_hits.length() == 0) {
+					if (_suggestTopDocCollector == null || _suggestTopDocCollector.length() == 0) {
 						setResultsListState(ResultsListState.NO_HITS);
 					} else {
 						setResultsListState(ResultsListState.RESULTS);
 					
 						// show time taken:
-						_state_numHitsText = numHitsString(_state_hits, System.DateTime.Now.Ticks - startTime.Ticks);
+						_terms = resultsSummary(_suggestTopDocCollector, System.DateTime.Now.Ticks - startTime.Ticks);
 					}
 		
-					pushSearchHistory(ref _lastQueryHistory, ref _lastQueryHistoryForwards, queryText);
+					pushSearchHistory(ref _openFilePathnames, ref _openFileCount, queryText);
 					updateLastQueryButtons();
 		
 					startSearch(tabId, queryText);
 
 					if (outOfMemoryCount > 0) {
-						_state_warning = "Out of memory, results incomplete";
-						_suppressLastResultUpdates = false;
+						_lastSearchText = "Out of memory, results incomplete";
+						searchAsYouType = false;
 						resultsList.Invalidate();
 						string msg = "Sorry, the .NET framework was unable to allocate enough memory to display all of the results, so some results are missing.";
 						msg += "\n\nThe narrowest wildcards are one or two character wildcards e.g. ?L* or ?LD? (anchor/scm and bdld/scm/crlt).";
 						MessageBox.Show(msg, "Out Of Memory", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					}
 	
-					if (_state_hits != null && _state_hits.length() == 1 && allowAutoOpen) {
-						if ((_state_hits.isIgnoringPositions() && Globals.autoOpenOnIgnorePositionsOption) || (!_state_hits.isIgnoringPositions() && Globals.autoOpenOnCaseClasses)) {
+					if (_suggestTopDocCollector != null && _suggestTopDocCollector.length() == 1 && allowAutoOpen) {
+						if ((_suggestTopDocCollector.isIgnoringPositions() && Settings.openSingleHitFilter) || (!_suggestTopDocCollector.isIgnoringPositions() && Settings.openSingleHitSearch)) {
 							select_cur_result(0, 0);
 						}
 					}
 				} finally {
-					_suppressLastResultUpdates = false;
+					searchAsYouType = false;
 					resultsList.Invalidate();
 				}
 			}
 		}
 		
 		private void searchTimer_tick(object sender, System.EventArgs ev) {
-			if (!UIGuard.shouldSkip(UIGuardMode.JustReEnable)) {
+			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					cancelTooltip();
-					performSearch(searchBox.Text, Globals.sortOrder, true);
+					performSearch(searchBox.Text, Settings.sortOrder, true);
 				} catch (System.Exception x) {
-					UIGuard.reportException(x);
+					zz59z.ReportFatal(x);
 				}
 			}
 		}
 		
 		private void searchButton_click(object sender, System.EventArgs ev) {
-			if (!UIGuard.shouldSkip(UIGuardMode.JustReEnable)) {
+			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					doSearchNowInNewTab(true);
 				} catch (System.Exception x) {
-					UIGuard.reportException(x);
+					zz59z.ReportFatal(x);
 				}
 			}
 		}
@@ -669,44 +669,44 @@ namespace PelneLin {
 		private void clearButton_click(object sender, System.EventArgs ev) {
 			_log.Debug("entered cancel button action\n");
 			
-			if (!UIGuard.shouldSkip(UIGuardMode.JustReEnable)) {
+			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					onActivity();
 					
-					if (_searching) index.cancelSearch(getActiveTabId());
+					if (_searching) _index.cancelSearch(getActiveTabId());
 					else clearResults();
 				} catch (System.Exception x) {
-					UIGuard.reportException(x);
+					zz59z.ReportFatal(x);
 				}
 			}
 		}
 		
 		public void nullHits() {
-			int n = _state_hits == null ? 0 : _state_hits.totalHitCount();
-			_state_hits = null;
+			int n = _suggestTopDocCollector == null ? 0 : _suggestTopDocCollector.totalHitCount();
+			_suggestTopDocCollector = null;
 			if (n > 100000) System.GC.Collect();
 		}
 		
 		public void clearResults() {
 			cancelTooltip();
 			updateUIToClearSearch();
-			_state_warning = "";
+			_lastSearchText = "";
 			setResultsListState(ResultsListState.BLANK);
 			nullHits();
 		}
 		
 		public void showSpinnerAndStopButton() {
 			if (!_searching) {
-				clearButton.Image = Properties.Resources.stop;
-				clearButton.Enabled = true;
+				toolStripButton5.Image = Properties.Resources.stop;
+				toolStripButton5.Enabled = true;
 
-				_searchTimer.Stop();
-				float zoomFactor = getZoomFactor();
-				spinnerBox.Left = extFilterDropdown.Bounds.Left + extFilterDropdown.Bounds.Width - (int)(19f * zoomFactor / 96d);
-				spinnerBox.Top = toolStrip1.Top + extFilterDropdown.Bounds.Top + (int)(3f * zoomFactor / 96d);
-				spinnerBox.BackColor = (_isDark ? _darkToolbarBG : System.Drawing.SystemColors.Window);
-				spinnerBox.Image = _isDark ? Properties.Resources.search_spinner_dark : Properties.Resources.search_spinner;
-				spinnerBox.Show();
+				_buttonReenableTimer.Stop();
+				float zoomFactor = _getDpi();
+				searchBoxPicture.Left = searchBoxHost.Bounds.Left + searchBoxHost.Bounds.Width - (int)(19f * zoomFactor / 96d);
+				searchBoxPicture.Top = toolStrip.Top + searchBoxHost.Bounds.Top + (int)(3f * zoomFactor / 96d);
+				searchBoxPicture.BackColor = (_isDark ? _darkToolbarBG : System.Drawing.SystemColors.Window);
+				searchBoxPicture.Image = _isDark ? Properties.Resources.search_spinner_dark : Properties.Resources.search_spinner;
+				searchBoxPicture.Show();
 
 				_searching = true;
 
@@ -716,13 +716,13 @@ namespace PelneLin {
 		public void hideSpinnerAndStopButton(bool delayClearResults) {
 			if (_searching) {
 				try {
-					spinnerBox.Hide();
-					clearButton.Image = _isDark ? Properties.Resources.dark_clear_search : Properties.Resources.table_delete_modified;
+					searchBoxPicture.Hide();
+					toolStripButton5.Image = _isDark ? Properties.Resources.dark_clear_search : Properties.Resources.table_delete_modified;
 					if (delayClearResults) {
-						clearButton.Enabled = false;
-						_searchTimer.Start();
+						toolStripButton5.Enabled = false;
+						_buttonReenableTimer.Start();
 					} else {
-						clearButton.Enabled = true;
+						toolStripButton5.Enabled = true;
 					}
 				} finally {
 					_searching = false;
@@ -731,21 +731,21 @@ namespace PelneLin {
 		}
 		
 		private void goSearchPrevious() {
-			if (clearPrevButton.Enabled) {
-				string text = _lastQueryHistory[_lastQueryHistory.Count - _lastQueryHistoryForwards - 2];
-				hideSuggestions();
+			if (toolStripButton6.Enabled) {
+				string text = _openFilePathnames[_openFilePathnames.Count - _openFileCount - 2];
+				_closeSuggestionBox();
 				searchBox_setText(text, text.Length);
-				_lastQueryHistoryForwards++;
+				_openFileCount++;
 				updateLastQueryButtons();
 			}
 		}
 		
 		private void goSearchForwards() {
-			if (clearForwardButton.Enabled) {
-				string text = _lastQueryHistory[_lastQueryHistory.Count - _lastQueryHistoryForwards];
-				hideSuggestions();
+			if (toolStripButton7.Enabled) {
+				string text = _openFilePathnames[_openFilePathnames.Count - _openFileCount];
+				_closeSuggestionBox();
 				searchBox_setText(text, text.Length);
-				_lastQueryHistoryForwards--;
+				_openFileCount--;
 				updateLastQueryButtons();
 			}
 		}
@@ -773,14 +773,14 @@ namespace PelneLin {
 			text = text.Trim();
 			if (text != searchBox.Text) {
 				// don't register as activity!
-				_suppressTextChanged = true;
+				_loadingSettings = true;
 				try {
 					searchBox.SelectAll();
 					searchBox.SelectedText = text;
 					searchBox.Select(cursorPos, 0);
 					searchBox.Colourise();
 				} finally {
-					_suppressTextChanged = false;
+					_loadingSettings = false;
 				}
 			}
 		}
@@ -789,12 +789,12 @@ namespace PelneLin {
 		private void searchBox_setText(string text, int newSelectionPos) { searchBox_setText(text, newSelectionPos, 0); }
 		private void searchBox_setText(string text, int newSelectionPos, int newSelectionLength) {
 			// don't register as activity!
-			_suppressTextChanged = true;
+			_loadingSettings = true;
 			try {
 				searchBox.Text = text;
 				if (newSelectionPos != -1) searchBox.Select(newSelectionPos, newSelectionLength);
 			} finally {
-				_suppressTextChanged = false;
+				_loadingSettings = false;
 			}
 		}
 		

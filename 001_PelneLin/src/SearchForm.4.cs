@@ -15,26 +15,26 @@ namespace PelneLin
 		#region Private stuff
 		private void _resultsListView_KeyDown( object sender, KeyEventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 			try
 			{
-				SearchContext context = zz290z.TabPages[zz290z.SelectedIndex].Tag as SearchContext;
+				SearchContext context = tabControl.TabPages[tabControl.SelectedIndex].Tag as SearchContext;
 
 				onActivity();
 
 				if( ev.KeyCode == Keys.Escape
 					||
 					( ev.KeyCode == Keys.Up &&
-						( !hasSelection() || selectedIndex() == 0 ) )
+						( !_cur_result_selected() || _cur_result_index() == 0 ) )
 					)
 				{
 					searchBox.Focus();
 					deferMessages();
 				}
-				else if( ev.KeyCode == Keys.Return || ( ev.KeyCode == Keys.Space && zz214z == "" ) )
+				else if( ev.KeyCode == Keys.Return || ( ev.KeyCode == Keys.Space && _suggestionPrefix == "" ) )
 				{
-					if( zz1f0z == ResultsListState.RESULTS && hasSelection() )
+					if( _resultsListState == ResultsListState.RESULTS && _cur_result_selected() )
 					{
 						_gotoFileLine();
 
@@ -51,7 +51,7 @@ namespace PelneLin
 				{
 					deferMessages();
 				}
-				else if( ev.KeyCode == Keys.C && ev.Control && !ev.Alt && !ev.Shift && zz1f0z == ResultsListState.RESULTS && hasSelection() )
+				else if( ev.KeyCode == Keys.C && ev.Control && !ev.Alt && !ev.Shift && _resultsListState == ResultsListState.RESULTS && _cur_result_selected() )
 				{
 					copySelectedHitToClipboard();
 				}
@@ -61,41 +61,41 @@ namespace PelneLin
 				}
 				else if( ev.KeyCode == Keys.Delete && !ev.Alt
 						&& !context.isLocked
-						&& zz1f0z == ResultsListState.RESULTS && hasSelection()
+						&& _resultsListState == ResultsListState.RESULTS && _cur_result_selected()
 						)
 				{
-					Int32 si = selectedIndex();
-					_clearResultItemCache();
+					Int32 si = _cur_result_index();
+					_clearSearchResultMaps();
 					Boolean removeOccurrence = ev.Control && !ev.Shift;
 					Boolean removeFile = ev.Control && ev.Shift;
-					si = zz1ebz.delete( si, removeOccurrence, removeFile );
-					zz21cz.VirtualListSize = zz1ebz.length();
-					_refreshResultItems();
-					if( zz21cz.VirtualListSize > 0 )
+					si = _suggestTopDocCollector.delete( si, removeOccurrence, removeFile );
+					resultsList.VirtualListSize = _suggestTopDocCollector.length();
+					_clearResultsList();
+					if( resultsList.VirtualListSize > 0 )
 					{
-						_selectHitAndColumn( Math.Min( si, zz21cz.VirtualListSize - 1 ), 0, false );
+						_select_cur_result( Math.Min( si, resultsList.VirtualListSize - 1 ), 0, false );
 					}
 					else
 					{
-						showMessageResults( ResultsListState.BLANK );
+						setResultsListState( ResultsListState.BLANK );
 					}
 				}
 			}
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 		}
 
 		private void _resultsListView_DoubleClick( object sender, EventArgs ev )
 		{
-			if( ApplicationBackgroundForm.shouldSkipEvent( ReEnableMode.JustReEnable ) )
+			if( zz59z.WarnIfDisabled( ReEnableChoice.JustReEnable ) )
 				return;
 
 			try
 			{
-				if( zz1f0z == ResultsListState.RESULTS && hasSelection() )
+				if( _resultsListState == ResultsListState.RESULTS && _cur_result_selected() )
 				{
 					_gotoFileLine();
 				}
@@ -103,7 +103,7 @@ namespace PelneLin
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 
 		}
@@ -112,23 +112,23 @@ namespace PelneLin
 		{
 			onActivity();
 
-			Int32 hitIdx = selectedIndex();
-			String path = zz1ebz.path( hitIdx );
-			if( !FileUtil.exists( path ) )
+			Int32 hitIdx = _cur_result_index();
+			String path = _suggestTopDocCollector.path( hitIdx );
+			if( !System.IO.File.Exists( path ) )
 			{
-				MessageBox.Show( "File seems to be missing: " + path, ss.friendlyName, MessageBoxButtons.OK, MessageBoxIcon.Information );
+				MessageBox.Show( "File seems to be missing: " + path, Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Information );
 			}
 			else
 			{
                 Int32 line = -1;
 				Int32 column = -1;
 				Int32 k = -1;
-				SimpleLuceneHit hit;
+				SearchFormResultItem hit;
 
-				if( !zz1eez.TryGetValue( hitIdx, out hit ) )
+				if( !_searchResultByDocNum.TryGetValue( hitIdx, out hit ) )
 				{
-					hit = _getSimpleLuceneHitFromItemIndex( hitIdx, true );
-					zz1eez[hitIdx] = hit;
+					hit = getResultsListItem( hitIdx, true );
+					_searchResultByDocNum[hitIdx] = hit;
 				}
 				try
 				{
@@ -144,7 +144,7 @@ namespace PelneLin
 
 						try
 						{
-							w = zz1dcz.ItemOperations.OpenFile (filepath, EnvDTE.Constants.vsViewKindTextView);
+							w = dte.ItemOperations.OpenFile (filepath, EnvDTE.Constants.vsViewKindTextView);
 						}
 						catch (Exception openError)
 						{
@@ -155,11 +155,11 @@ namespace PelneLin
 							// file a second time fail on the first try in various circumstances.
 							try
 							{
-								w = zz1dcz.ItemOperations.OpenFile (filepath, EnvDTE.Constants.vsViewKindTextView);
+								w = dte.ItemOperations.OpenFile (filepath, EnvDTE.Constants.vsViewKindTextView);
 							}
 							catch (Exception)
 							{
-								foreach (Window win in zz1dcz.Windows)
+								foreach (Window win in dte.Windows)
 									if (win.Document != null && win.Document.FullName != null && win.Document.FullName.ToLowerInvariant () == filepath.ToLowerInvariant ())
 									{
 										w = win;
@@ -194,19 +194,19 @@ namespace PelneLin
 					// Search for the "currently-displayed-text" in or near the text of the file,
 					// falling back on moving the cursor/selection to the position of the unaltered search term itself.
 
-					if( !zz1ebz.isIgnoringPositions() && hit.hasValidLine() )
+					if( !_suggestTopDocCollector.isIgnoringPositions() && hit.hasHits() )
 					{
 						TextSelection ts = (TextSelection)w.Document.Selection;
-						k = hit.length - hit.startIndex; // length of search term itself
-						String displayedText = hit.item.SubItems[Cols.HIT].Text;
-						Int32 startOffset = hit.startOffset;
-						Int32 endOffset = hit.endOffset;
+						k = hit.sourceEndChar - hit.sourceStartChar; // length of search term itself
+						String displayedText = hit.listItem.SubItems[Cols.HIT].Text;
+						Int32 startOffset = hit.matchStartChar;
+						Int32 endOffset = hit.matchEndChar;
 
 						// Get rid of added result stuff
 						// 1. remove the end marker of secondary hits
-						if( displayedText.EndsWith( ss.SECONDARY_HIT_END_MARKER ) )
+						if( displayedText.EndsWith( Const.moreMarker ) )
 						{
-							displayedText = displayedText.Substring( 0, displayedText.Length - ss.SECONDARY_HIT_END_MARKER.Length );
+							displayedText = displayedText.Substring( 0, displayedText.Length - Const.moreMarker.Length );
 							endOffset -= 2;
 							k -= 2;
 						}
@@ -241,7 +241,7 @@ namespace PelneLin
 							{
 								// go +0, -0, +1, -1, +2, -2 etc around the stored line number
 								Int32 ld = ( l % 2 == 0 ) ? 1 : -1;
-								line = hit.line + ld * ( l / 2 );
+								line = hit.lineNumber + ld * ( l / 2 );
 								try
 								{
 									ts.MoveToLineAndOffset( line, 1 );
@@ -265,7 +265,7 @@ namespace PelneLin
 								break;
 							}
 							// fall back on moving to the position of the unaltered search term
-							displayedText = hit.item.SubItems[( int )Cols.HIT].Text.Substring( hit.startOffset, k );
+							displayedText = hit.listItem.SubItems[( int )Cols.HIT].Text.Substring( hit.matchStartChar, k );
 							startOffset = 0;
 							endOffset = k;
 							triedSearchHitText = true;
@@ -274,8 +274,8 @@ namespace PelneLin
 						if( hitText == -1 )
 						{
 							// couldn't find hit text near that line
-							line = hit.line;
-							hitText = hit.startIndex;
+							line = hit.lineNumber;
+							hitText = hit.sourceStartChar;
 						}
 
 						column = hitText + startOffset;
@@ -302,7 +302,7 @@ namespace PelneLin
 						// document, ask the indexer to handle this file first.
 						if( !preferSearchHitForVisibleText && w.Document.Saved )
 						{
-							zz1ebz.index( hitIdx ).IndexEnqueue( FileUtil.fileName( filepath ), JobQueue.EnqueueAt.Start );
+							_suggestTopDocCollector.index( hitIdx ).IndexEnqueue( System.IO.Path.GetFullPath( filepath ), JobQueue.EnqueueAt.Start );
 						}
 					}
 				}
@@ -317,17 +317,17 @@ namespace PelneLin
 
 		private void _searchBox_TextChanged( object sender, EventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
 			{
 				cancelTooltip();
-				if( zz128z != null && !zz1ddz )
+				if( _index != null && !_loadingSettings )
 				{
 					if( searchBox.Text == "" )
 					{
-						if( zz1dfz != null )
+						if( _suggestionList != null )
 							_closeSuggestionBox();
 					}
 					else
@@ -338,13 +338,13 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 		}
 
 		private void _requestSuggestions( bool highlightFirstTerm )
 		{
-			if( searchBox.Text != "" && zz128z != null )
+			if( searchBox.Text != "" && _index != null )
 			{
 				SuggestRequest request = new SuggestRequest();
 				request.suggestKey = "";
@@ -377,11 +377,11 @@ namespace PelneLin
 				if( request.suggestKey != "" )
 				{
 					request.suggestField = caretPart.field;
-					zz1e4z = request;
-					zz1edz = highlightFirstTerm;
+					_suggestRequest = request;
+					_searchAllFiles = highlightFirstTerm;
 					_ensureSuggestionBox();
-					zz1e7z.Reset();
-					zz1e6z.Set();
+					_resultsReady.Reset();
+					_searchThreadStarted.Set();
 					return;
 				}
 				_closeSuggestionBox();
@@ -391,16 +391,16 @@ namespace PelneLin
 		public void _onSuggestSelect( string suggestion, bool andSearch )
 		{
 			onActivity();
-			_setSearchText( searchBox.Text.Substring( 0, zz1e4z.suggestTokenStart ) + suggestion + searchBox.Text.Substring( zz1e4z.suggestTokenStart + zz1e4z.suggestTokenLength ),
-							zz1e4z.suggestTokenStart + suggestion.Length );
+			searchBox_setText( searchBox.Text.Substring( 0, _suggestRequest.suggestTokenStart ) + suggestion + searchBox.Text.Substring( _suggestRequest.suggestTokenStart + _suggestRequest.suggestTokenLength ),
+							_suggestRequest.suggestTokenStart + suggestion.Length );
 			_closeSuggestionBox();
 			if( andSearch )
-				_search( searchBox.Text, SearchSettings.sortOrder, true );
+				performSearch( searchBox.Text, Settings.sortOrder, true );
 		}
 
 		public void onSearchBoxKeyMessage( Keys key, IntPtr lParam )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
@@ -415,7 +415,7 @@ namespace PelneLin
 						case Keys.Escape:
 							try
 							{
-								zz1dcz.ExecuteCommand( Strings.Decode( "U GJnXWh wJzpc bW Jv Wm1e PWhc bmZeZ21QYmddaHA." ), "" );
+								dte.ExecuteCommand( Strings.Decode( "U GJnXWh wJzpc bW Jv Wm1e PWhc bmZeZ21QYmddaHA." ), "" );
 							}
 							catch( COMException )
 							{
@@ -423,16 +423,16 @@ namespace PelneLin
 							}
 							break;
 						case Keys.F2:
-							if( zz1e2z )
+							if( _shouldSuggest )
 								_closeSuggestionBox();
 							else
 								_requestSuggestions( false );
 							break;
 						case Keys.Tab:
-							if( zz1e2z && zz1dfz.SelectedIndices.Count > 0 )
-								_onSuggestSelect( zz1dfz.Items[zz1dfz.SelectedIndices[0]].Text, false );
+							if( _shouldSuggest && _suggestionList.SelectedIndices.Count > 0 )
+								_onSuggestSelect( _suggestionList.Items[_suggestionList.SelectedIndices[0]].Text, false );
 							else
-								zz21cz.Focus();
+								resultsList.Focus();
 							break;
 					}
 				}
@@ -441,23 +441,23 @@ namespace PelneLin
 					switch( key )
 					{
 						case Keys.P:
-							zz285z.Checked = !zz285z.Checked;
+							optionButton1.Checked = !optionButton1.Checked;
 							break;
 						case Keys.C:
-							zz223z.Checked = !zz223z.Checked;
+							optionButton3.Checked = !optionButton3.Checked;
 							break;
 						case Keys.L:
-							zz27fz.Checked = !zz27fz.Checked;
+							optionButton2.Checked = !optionButton2.Checked;
 							break;
 						case Keys.Z:
-							zz280z.Checked = !zz280z.Checked;
+							optionButton4.Checked = !optionButton4.Checked;
 							break;
 					}
 				}
 				else if( ( flags & 1 ) != 0 )
 				{
 					if( key == Keys.Delete )
-						_clearSearch();
+						clearResults();
 				}
 				else if( ( flags & 2 ) != 0 )
 				{
@@ -466,67 +466,67 @@ namespace PelneLin
 					{
 						case Keys.H:
 						case Keys.OemOpenBrackets:
-							_previousSearch();
+							goSearchPrevious();
 							break;
 						case Keys.L:
 						case Keys.OemCloseBrackets:
-							_nextSearch();
+							goSearchForwards();
 							break;
 						case Keys.J:
-							if( zz1e2z )
+							if( _shouldSuggest )
 								_selectNextSuggestion();
 							else
 								_requestSuggestions( false );
 							break;
 						case Keys.K:
-							if( zz1e2z )
+							if( _shouldSuggest )
 								_selectPreviousSuggestion();
 							break;
 						case Keys.X:
 							searchBox.Cut();
 							break;
 						case Keys.T:
-							_newTab();
+							createNewTab();
 							break;
 						case Keys.D0:
 						case Keys.NumPad0:
-							context = zz290z.TabPages[zz290z.SelectedIndex].Tag as SearchContext;
+							context = tabControl.TabPages[tabControl.SelectedIndex].Tag as SearchContext;
 							context.isLocked = !context.isLocked;
-							_updateTabLockDisplay( zz290z.SelectedIndex );
+							_updateTabLockDisplay( tabControl.SelectedIndex );
 							break;
 						case Keys.F4:
-							if( zz290z.TabCount < 2 )
+							if( tabControl.TabCount < 2 )
 								break;
 							if( ( flags & 4 ) != 0 )
 							{
-								int selected = zz290z.SelectedIndex;
-								for( int tab = zz290z.TabCount - 1; tab >= 0; tab-- )
+								int selected = tabControl.SelectedIndex;
+								for( int tab = tabControl.TabCount - 1; tab >= 0; tab-- )
 								{
 									if( tab != selected )
 									{
-										context = zz290z.TabPages[tab].Tag as SearchContext;
+										context = tabControl.TabPages[tab].Tag as SearchContext;
 										if( !context.isLocked )
-											_closeTab( tab );
+											_removeTab( tab );
 									}
 								}
 								break;
 							}
-							context = zz290z.TabPages[zz290z.SelectedIndex].Tag as SearchContext;
+							context = tabControl.TabPages[tabControl.SelectedIndex].Tag as SearchContext;
 							if( !context.isLocked )
-								_closeTab( zz290z.SelectedIndex );
+								_removeTab( tabControl.SelectedIndex );
 							break;
 						case Keys.Prior:
-							zz290z.SelectedIndex = Math.Max( 0, zz290z.SelectedIndex - 1 );
+							tabControl.SelectedIndex = Math.Max( 0, tabControl.SelectedIndex - 1 );
 							break;
 						case Keys.Next:
-							zz290z.SelectedIndex = Math.Min( zz290z.TabCount - 1, zz290z.SelectedIndex + 1 );
+							tabControl.SelectedIndex = Math.Min( tabControl.TabCount - 1, tabControl.SelectedIndex + 1 );
 							break;
 					}
 				}
 			}
 			catch( Exception e )
 			{
-				ApplicationBackgroundForm.ReportException( e );
+				zz59z.ReportNonFatal( e );
 			}
 		}
 
@@ -539,7 +539,7 @@ namespace PelneLin
 
 		private void _searchBox_KeyDown( object sender, KeyEventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
@@ -554,13 +554,13 @@ namespace PelneLin
 					case Keys.Tab:
 					case Keys.Return:
 						ev.SuppressKeyPress = true;
-						SearchContext context = zz290z.TabPages[zz290z.SelectedIndex].Tag as SearchContext;
+						SearchContext context = tabControl.TabPages[tabControl.SelectedIndex].Tag as SearchContext;
 						if( !context.isLocked )
 						{
-							if( zz1e2z && zz1dfz.SelectedIndices.Count > 0 )
-								_onSuggestSelect( zz1dfz.Items[zz1dfz.SelectedIndices[0]].Text, ev.KeyCode == Keys.Return );
+							if( _shouldSuggest && _suggestionList.SelectedIndices.Count > 0 )
+								_onSuggestSelect( _suggestionList.Items[_suggestionList.SelectedIndices[0]].Text, ev.KeyCode == Keys.Return );
 							else
-								_startSearch( ev.Control );
+								doSearchNowInNewTab( ev.Control );
 						}
 						break;
 					case Keys.Escape:
@@ -594,65 +594,65 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 		}
 
 		private void _searchBox_PreviewKeyDown( object sender, PreviewKeyDownEventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
 			{
-				if( ev.KeyCode == Keys.Tab && zz1e2z && zz1dfz.SelectedIndices.Count > 0 )
+				if( ev.KeyCode == Keys.Tab && _shouldSuggest && _suggestionList.SelectedIndices.Count > 0 )
 					ev.IsInputKey = true;
 			}
 			catch( Exception e )
 			{
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 		}
 
 		private void _selectNextSuggestion()
 		{
 			_ensureSuggestionBox();
-			if( zz1e2z )
+			if( _shouldSuggest )
 			{
-				if( zz1dfz.SelectedIndices.Count == 0 )
+				if( _suggestionList.SelectedIndices.Count == 0 )
 				{
-					zz1dfz.Items[0].Selected = true;
+					_suggestionList.Items[0].Selected = true;
 					return;
 				}
-				int selected = zz1dfz.SelectedIndices[0];
-				if( selected >= zz1dfz.Items.Count - 1 )
+				int selected = _suggestionList.SelectedIndices[0];
+				if( selected >= _suggestionList.Items.Count - 1 )
 					return;
-				zz1dfz.Items[selected].Selected = false;
-				zz1dfz.Items[selected + 1].Selected = true;
+				_suggestionList.Items[selected].Selected = false;
+				_suggestionList.Items[selected + 1].Selected = true;
 				return;
 			}
-			if( zz1f0z == ResultsListState.RESULTS && zz21cz.Items.Count > 0 )
+			if( _resultsListState == ResultsListState.RESULTS && resultsList.Items.Count > 0 )
 			{
-				if( !hasSelection() )
-					_selectHitAndColumn( 0, 0 );
-				zz21cz.Focus();
+				if( !_cur_result_selected() )
+					_select_cur_result( 0, 0 );
+				resultsList.Focus();
 			}
 		}
 
 		private void _selectPreviousSuggestion()
 		{
 			_ensureSuggestionBox();
-			if( zz1e2z && zz1dfz.Items.Count > 0 )
+			if( _shouldSuggest && _suggestionList.Items.Count > 0 )
 			{
-				if( zz1dfz.SelectedIndices.Count == 0 )
+				if( _suggestionList.SelectedIndices.Count == 0 )
 				{
-					zz1dfz.Items[zz1dfz.Items.Count - 1].Selected = true;
+					_suggestionList.Items[_suggestionList.Items.Count - 1].Selected = true;
 					return;
 				}
-				int selected = zz1dfz.SelectedIndices[0];
-				zz1dfz.Items[selected].Selected = false;
+				int selected = _suggestionList.SelectedIndices[0];
+				_suggestionList.Items[selected].Selected = false;
 				if( selected > 0 )
-					zz1dfz.Items[selected - 1].Selected = true;
+					_suggestionList.Items[selected - 1].Selected = true;
 			}
 		}
 
@@ -660,24 +660,24 @@ namespace PelneLin
 		{
 			if( searchBox.Text == "" )
 			{
-				zz1edz = false;
+				_searchAllFiles = false;
 				return;
 			}
 			if( combinedTerms.Count == 0 )
 			{
 				_closeSuggestionBox();
-				zz1edz = false;
+				_searchAllFiles = false;
 				return;
 			}
 			_ensureSuggestionBox();
-			zz1dfz.BeginUpdate();
-			zz1dfz.Items.Clear();
+			_suggestionList.BeginUpdate();
+			_suggestionList.Items.Clear();
 			int maxCountLength = 0;
 			int maxTermWidth = 0;
 			int maxCountWidth = 0;
-			using( Graphics graphics = Graphics.FromHwnd( zz1dfz.Handle ) )
+			using( Graphics graphics = Graphics.FromHwnd( _suggestionList.Handle ) )
 			{
-				Font font = zz1dfz.Font;
+				Font font = _suggestionList.Font;
 				foreach( string combined in combinedTerms )
 				{
 					string[] fields = combined.Split( ' ' );
@@ -694,67 +694,67 @@ namespace PelneLin
 				string[] fields = combined.Split( ' ' );
 				string term = fields[1];
 				string count = fields[2];
-				zz1dfz.Items.Add( new ListViewItem( new string[] { term, count.PadLeft( maxCountLength, '0' ) + Strings.Decode( "GV9i ZV4." ) + ( count == Strings.Decode( "Kg.." ) ? "" : Strings.Decode( "b A.." ) ) } ) );
+				_suggestionList.Items.Add( new ListViewItem( new string[] { term, count.PadLeft( maxCountLength, '0' ) + Strings.Decode( "GV9i ZV4." ) + ( count == Strings.Decode( "Kg.." ) ? "" : Strings.Decode( "b A.." ) ) } ) );
 			}
-			zz1dfz.Height = zz1e1z * combinedTerms.Count + 4;
-			zz1dfz.Width = Math.Max( zz27dz.Width, 2 + maxTermWidth + 5 + maxCountWidth + 5 + 4 + 2 );
-			zz1dfz.Columns[0].Width = maxTermWidth + 5;
-			zz1dfz.Columns[1].Width = 5;
-			zz1dfz.EndUpdate();
-			zz1dfz.Columns[0].Width = Math.Max( zz1dfz.Columns[0].Width, zz1dfz.Width - zz1dfz.Columns[1].Width - 8 );
-			if( zz1edz )
-				zz1dfz.Items[0].Selected = true;
-			zz1dfz.Show();
-			zz1e2z = true;
-			zz1e3z = this.PointToScreen( this.Location );
-			zz21dz.Enabled = true;
+			_suggestionList.Height = _suggestionRowHeight * combinedTerms.Count + 4;
+			_suggestionList.Width = Math.Max( searchBoxHost.Width, 2 + maxTermWidth + 5 + maxCountWidth + 5 + 4 + 2 );
+			_suggestionList.Columns[0].Width = maxTermWidth + 5;
+			_suggestionList.Columns[1].Width = 5;
+			_suggestionList.EndUpdate();
+			_suggestionList.Columns[0].Width = Math.Max( _suggestionList.Columns[0].Width, _suggestionList.Width - _suggestionList.Columns[1].Width - 8 );
+			if( _searchAllFiles )
+				_suggestionList.Items[0].Selected = true;
+			_suggestionList.Show();
+			_shouldSuggest = true;
+			_lastMousePosition = this.PointToScreen( this.Location );
+			timer2.Enabled = true;
 		}
 
 		private void _ensureSuggestionBox()
 		{
-			if( zz1dfz != null && zz1e0z != _currentDpi() )
+			if( _suggestionList != null && _suggestionBoxDpi != _getDpi() )
 			{
-				zz1dfz.Dispose();
-				zz1dfz = null;
+				_suggestionList.Dispose();
+				_suggestionList = null;
 			}
-			if( zz1dfz == null )
+			if( _suggestionList == null )
 			{
 				_log.Info( Strings.Decode( "TF5aa1xhP 2 hr Zhlca15ab WJ nYB lpaGluaSc." ) );
-				SuggestionListView.ownerHandle = this.Handle;
-				zz1dfz = new SuggestionListView( this );
-				float scale = _currentDpi() / 96f;
-				zz1dfz.Font = SystemInformation.FontSmoothingType == 2
+				SuggestListView.parentHandle = this.Handle;
+				_suggestionList = new SuggestListView( this );
+				float scale = _getDpi() / 96f;
+				_suggestionList.Font = SystemInformation.FontSmoothingType == 2
 					? new Font( Strings.Decode( "TF5ga F4ZTkI." ), 9f * scale )
 					: new Font( Strings.Decode( "RmJ ca 2hsa F 9 tGUxaZ2wZTF5rYl8." ), 8.25f * scale );
-				zz1dfz.CreateControl();
-				zz1dfz.View = View.Details;
-				zz1dfz.FullRowSelect = true;
-				zz1dfz.setupAppearance();
-				zz1dfz.Columns.Add( "", 120 );
-				zz1dfz.Columns.Add( "", 70 );
-				zz1dfz.Size = new Size( ( int )( 200f * scale ), ( int )( 50f * scale ) );
-				zz1dfz.OwnerDraw = true;
-				zz1dfz.BackColor = _isDark ? _darkMenuBG : SystemColors.ControlLightLight;
-				zz1dfz.DrawSubItem += new DrawListViewSubItemEventHandler( _suggestionBox_DrawSubItem );
+				_suggestionList.CreateControl();
+				_suggestionList.View = View.Details;
+				_suggestionList.FullRowSelect = true;
+				_suggestionList.setupAppearance();
+				_suggestionList.Columns.Add( "", 120 );
+				_suggestionList.Columns.Add( "", 70 );
+				_suggestionList.Size = new Size( ( int )( 200f * scale ), ( int )( 50f * scale ) );
+				_suggestionList.OwnerDraw = true;
+				_suggestionList.BackColor = _isDark ? _darkMenuBG : SystemColors.ControlLightLight;
+				_suggestionList.DrawSubItem += new DrawListViewSubItemEventHandler( _suggestionBox_DrawSubItem );
 
 				// measure the row height with two sample rows
-				zz1dfz.Items.AddRange( new ListViewItem[] {
+				_suggestionList.Items.AddRange( new ListViewItem[] {
 					new ListViewItem( new string[] { Strings.Decode( "SWJnYA.." ), Strings.Decode( "S GJk" ) } ),
 					new ListViewItem( new string[] { Strings.Decode( "SWhnY A.." ), Strings.Decode( "T1p rZ m JnbQ.." ) } )
 				} );
-				Rectangle first = zz1dfz.GetItemRect( 0 );
-				Rectangle second = zz1dfz.GetItemRect( 1 );
-				zz1e1z = second.Top - first.Top;
-				zz1dfz.Items.Clear();
-				zz1e2z = false;
-				zz1e0z = _currentDpi();
+				Rectangle first = _suggestionList.GetItemRect( 0 );
+				Rectangle second = _suggestionList.GetItemRect( 1 );
+				_suggestionRowHeight = second.Top - first.Top;
+				_suggestionList.Items.Clear();
+				_shouldSuggest = false;
+				_suggestionBoxDpi = _getDpi();
 			}
-			zz1dfz.Location = this.PointToScreen( new Point( this.Location.X + zz27dz.Bounds.Left, this.Location.Y + zz21fz.Top + zz27dz.Bounds.Bottom - 1 ) );
+			_suggestionList.Location = this.PointToScreen( new Point( this.Location.X + searchBoxHost.Bounds.Left, this.Location.Y + toolStrip.Top + searchBoxHost.Bounds.Bottom - 1 ) );
 		}
 
 		private void _suggestionBox_DrawSubItem( object sender, DrawListViewSubItemEventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
@@ -773,7 +773,7 @@ namespace PelneLin
 					string shown = text;
 					if( shown.Length >= 200 )
 						shown = shown.Substring( 0, 197 ) + "¶¶¶";
-					ev.Graphics.DrawString( shown, zz1dfz.Font, foreground, bounds );
+					ev.Graphics.DrawString( shown, _suggestionList.Font, foreground, bounds );
 					if( _isDark )
 						background.Dispose();
 					if( _isDark )
@@ -782,69 +782,69 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				ApplicationBackgroundForm.ReportException( e );
+				zz59z.ReportNonFatal( e );
 			}
 		}
 
 		private void _suggestionSearchBox_GotFocus( object sender_might_be_null, EventArgs ev_might_be_null )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
 			{
-				if( zz1dbz != null )
-					zz1dbz.showAndActivateToolWindow();
+				if( _addin != null )
+					_addin.showAndActivateToolWindow();
 				searchBox.SelectAll();
 			}
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 
 		}
 
 		private void SearchForm_VisibleChanged( object sender, EventArgs ev )
 		{
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 				return;
 
 			try
 			{
-				zz210z.Start();
+				_deferredTimer.Start();
 				_closeSuggestionBox();
 			}
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 
 		}
 
 		private void _closeSuggestionBox()
 		{
-			if( zz1dfz != null )
+			if( _suggestionList != null )
 			{
-				zz1dfz.Hide();
-				zz1dfz.Dispose();
-				zz1dfz = null;
-				zz1e2z = false;
-				zz21dz.Enabled = false;
+				_suggestionList.Hide();
+				_suggestionList.Dispose();
+				_suggestionList = null;
+				_shouldSuggest = false;
+				timer2.Enabled = false;
 			}
 		}
 
 		private Icon _getToolchIconFromExtension(string extension)
 		{
 				Icon icon = null;
-				if( !zz1f6z.TryGetValue( extension, out icon ) )
+				if( !_iconForExt.TryGetValue( extension, out icon ) )
 				{
 					icon = ShellIcons.getAssociatedIcon( Strings.Decode( "aWhg" ) + extension );
 
 					if( icon == null )
-						icon = Icon.FromHandle( ( ( Bitmap )zz21az.Images[4] ).GetHicon() );
-					zz1f6z.Add( extension, icon );
+						icon = Icon.FromHandle( ( ( Bitmap )imageList.Images[4] ).GetHicon() );
+					_iconForExt.Add( extension, icon );
 				}
 				return icon;
 		}
@@ -860,56 +860,56 @@ namespace PelneLin
 		private void _resultsListView_RetrieveVirtualItem( object sender, RetrieveVirtualItemEventArgs ev )
 		{
 
-			if( ApplicationBackgroundForm.closing )
+			if( zz59z.Disabled )
 			{
-				ev.Item = itemWithoutHits( Strings.Decode( "TGh ua1xeG Ux eWmtcY RlhWmwZX G tabGFeXRo." ), Strings.Decode( "S15s bVprbRlPYmxuWmUZT G1 uXWJ oGW1oGV t r YmdgGWJtGVtaXGQn" ), zz1d7z );
+				ev.Item = itemWithoutHits( Strings.Decode( "TGh ua1xeG Ux eWmtcY RlhWmwZX G tabGFeXRo." ), Strings.Decode( "S15s bVprbRlPYmxuWmUZT G1 uXWJ oGW1oGV t r YmdgGWJtGVtaXGQn" ), _messageRowImageIndex );
 				return;
 			}
 			try
 			{
-				if( zz1f0z == ResultsListState.NO_HITS )
+				if( _resultsListState == ResultsListState.NO_HITS )
 				{
-					String message = "No hits for '" + searchBox.Text + "' (case " + ( SearchSettings.matchCase ? Strings.Decode( "SGc." ) : Strings.Decode( "SF9f" ) )
-											+ Strings.Decode( "JRkZSWFrWmxeGQ.." ) + ( SearchSettings.matchWholeTerms ? Strings.Decode( "SGc." ) : Strings.Decode( "SF9f" ) ) + Strings.Decode( "Ig.." );
-					ev.Item = itemWithoutHits( message, zz1d7z );
+					String message = "No hits for '" + searchBox.Text + "' (case " + ( Settings.isCaseSensitive ? Strings.Decode( "SGc." ) : Strings.Decode( "SF9f" ) )
+											+ Strings.Decode( "JRkZSWFrWmxeGQ.." ) + ( Settings.isPhrase ? Strings.Decode( "SGc." ) : Strings.Decode( "SF9f" ) ) + Strings.Decode( "Ig.." );
+					ev.Item = itemWithoutHits( message, _messageRowImageIndex );
 				}
-				else if( zz1f0z == ResultsListState.NO_INDEX )
-					ev.Item = itemWithoutHits( "No index created", zz1d7z );
-				else if( zz1f0z == ResultsListState.NO_QUERY )
-					ev.Item = itemWithoutHits( "Type text for query.", zz1d7z );
-				else if( zz1f0z == ResultsListState.NO_QUERY_JUST_FILTERS )
-					ev.Item = itemWithoutHits( "Type text for query to use filters.", zz1d7z );
-				else if( zz1f0z == ResultsListState.OUT_OF_MEMORY )
-					ev.Item = itemWithoutHits( "Out of memory.", zz1d7z );
-				else if( zz1f0z == ResultsListState.RESULTS )
+				else if( _resultsListState == ResultsListState.NO_INDEX )
+					ev.Item = itemWithoutHits( "No index created", _messageRowImageIndex );
+				else if( _resultsListState == ResultsListState.NO_QUERY )
+					ev.Item = itemWithoutHits( "Type text for query.", _messageRowImageIndex );
+				else if( _resultsListState == ResultsListState.NO_QUERY_JUST_FILTERS )
+					ev.Item = itemWithoutHits( "Type text for query to use filters.", _messageRowImageIndex );
+				else if( _resultsListState == ResultsListState.OUT_OF_MEMORY )
+					ev.Item = itemWithoutHits( "Out of memory.", _messageRowImageIndex );
+				else if( _resultsListState == ResultsListState.RESULTS )
 				{
-					SimpleLuceneHit simpleLuceneHit = null;
-					if( !zz1eez.TryGetValue( ev.ItemIndex, out simpleLuceneHit ) )
+					SearchFormResultItem simpleLuceneHit = null;
+					if( !_searchResultByDocNum.TryGetValue( ev.ItemIndex, out simpleLuceneHit ) )
 					{
-						if( zz1f5z )
+						if( searchAsYouType )
 						{
-							ev.Item = itemWithoutHits( "Log file cannot be read", zz1d7z );
+							ev.Item = itemWithoutHits( "Log file cannot be read", _messageRowImageIndex );
 							return;
 						}
 						else
 						{
-							simpleLuceneHit = _getSimpleLuceneHitFromItemIndex( ev.ItemIndex, true );
+							simpleLuceneHit = getResultsListItem( ev.ItemIndex, true );
 
-							zz1eez[ev.ItemIndex] = simpleLuceneHit;
+							_searchResultByDocNum[ev.ItemIndex] = simpleLuceneHit;
 						}
 					}
-					ev.Item = simpleLuceneHit.item;
+					ev.Item = simpleLuceneHit.listItem;
 				}
 			}
 			#region catch( Exception e ) - retrieve virtual item
 
 			catch( OutOfMemoryException )
 			{
-				ev.Item = itemWithoutHits( "Out of memory!", "Please increase the page file size in the PC's Control Panel.", zz1d7z );
+				ev.Item = itemWithoutHits( "Out of memory!", "Please increase the page file size in the PC's Control Panel.", _messageRowImageIndex );
 			}
 			catch( System.Exception e )
 			{
-				ApplicationBackgroundForm.CrashAndBurn( e );
+				zz59z.ReportFatal( e );
 			}
 			#endregion
 		}
@@ -920,10 +920,10 @@ namespace PelneLin
 			if( j >= 0 )
 			{
 				Int32 column = 0;
-				if( zz1efz.TryGetValue( j, out column ) )
-					_selectHitAndColumn( j, column, true );
+				if( _searchResultIndexByDocNum.TryGetValue( j, out column ) )
+					_select_cur_result( j, column, true );
 				else
-					_selectHitAndColumn( j, 0, true );
+					_select_cur_result( j, 0, true );
 
 				return true;
 			}
@@ -933,18 +933,18 @@ namespace PelneLin
 		private Int32 _searchForPrefixFromIndex( string prefix )
 		{
 			prefix = prefix.ToLower().Replace( "_", " " );
-			int start = hasSelection() ? selectedIndex() : 0;
+			int start = _cur_result_selected() ? _cur_result_index() : 0;
 
-			if( prefix.Length == 1 && start < zz1ebz.length() - 1 )
+			if( prefix.Length == 1 && start < _suggestTopDocCollector.length() - 1 )
 				start++;
 
-			if( SearchSettings.sortOrder == SortOrder.FolderAscending || SearchSettings.sortOrder == SortOrder.FolderDescending )
+			if( Settings.sortOrder == SortOrder.FolderAscending || Settings.sortOrder == SortOrder.FolderDescending )
 			{
-				for( int j = start; j < zz1ebz.length(); j++ )
+				for( int j = start; j < _suggestTopDocCollector.length(); j++ )
 				{
-					if( !zz1ebz.isFirstForFolder( j ) )
+					if( !_suggestTopDocCollector.isFirstForFolder( j ) )
 						continue;
-					String ci = _getExactFileDisplayName( j ).ToLower();
+					String ci = sortKeyForItem( j ).ToLower();
 					if( ci.StartsWith( prefix ) )
 						return j;
 					String wordPrefix = " " + prefix;
@@ -958,16 +958,16 @@ namespace PelneLin
 				var result = -1;
 
 				Int32 order =
-					( SearchSettings.sortOrder == SortOrder.FileAscending || SearchSettings.sortOrder == SortOrder.FolderAscending || SearchSettings.sortOrder == SortOrder.ExtensionAscending
+					( Settings.sortOrder == SortOrder.FileAscending || Settings.sortOrder == SortOrder.FolderAscending || Settings.sortOrder == SortOrder.ExtensionAscending
 						? 1 : -1 );
 
 				int low = start;
-				int high = zz1ebz.length();
+				int high = _suggestTopDocCollector.length();
 				int mid = low + ( ( high - low ) / 2 );
 
 				do
 				{
-					var test = _getExactFileDisplayName( mid );
+					var test = sortKeyForItem( mid );
 					var testlow = test.Substring( 0, Math.Min(test.Length, prefix.Length) ).ToLower();
 					int cmp = prefix.CompareTo( testlow ) * order;
 
@@ -980,7 +980,7 @@ namespace PelneLin
 							// but in this case we want to make sure we pick the same match every time
 							// so it won't flip around as we type more letters
 
-							test = _getExactFileDisplayName( mid - 1 );
+							test = sortKeyForItem( mid - 1 );
 							var testlowlow = test.Substring( 0, Math.Min(test.Length, prefix.Length) ).ToLower();
 							if( prefix.CompareTo( testlowlow ) * order == 0 )
 								cmp = -1;

@@ -12,60 +12,60 @@ namespace PelneLin
         /// <returns>Filename, folder or extension of the item's file, according to the current sort order.</returns>
         string sortKeyForItem(int itemIndex)
         {
-            string filePath = zz1ebz.path(itemIndex);
-            if ((zz57bz.zz594z == SortOrder.FileAscending) || (zz57bz.zz594z == SortOrder.FileDescending)) return ZlpPathHelper.GetFileNameFromFilePath(filePath);
-            if ((zz57bz.zz594z == SortOrder.FolderAscending) || (zz57bz.zz594z == SortOrder.FolderDescending)) return ZlpPathHelper.GetDirectoryPathNameFromFilePath(filePath);
+            string filePath = _suggestTopDocCollector.path(itemIndex);
+            if ((Settings.sortOrder == SortOrder.FileAscending) || (Settings.sortOrder == SortOrder.FileDescending)) return ZlpPathHelper.GetFileNameFromFilePath(filePath);
+            if ((Settings.sortOrder == SortOrder.FolderAscending) || (Settings.sortOrder == SortOrder.FolderDescending)) return ZlpPathHelper.GetDirectoryPathNameFromFilePath(filePath);
             else return ZlpPathHelper.GetExtension(filePath);
         }
 
-        private zz569z getResultsListItem(int itemIndex, bool allowRecursion)
+        private SearchFormResultItem getResultsListItem(int itemIndex, bool allowRecursion)
         {
             int captureGroup = 0;
-            zz1efz.TryGetValue(itemIndex, out captureGroup);
-            return zz576z.zz577z(zz1ebz, itemIndex, captureGroup, allowRecursion, zz57bz.zz595z, zz1fbz, zz1eez);
+            _searchResultIndexByDocNum.TryGetValue(itemIndex, out captureGroup);
+            return SearchResults.buildSingleResultText(_suggestTopDocCollector, itemIndex, captureGroup, allowRecursion, Settings.verbosity, _pathnameToResultsSettings, _searchResultByDocNum);
         }
 
         void setResultsListState(ResultsListState newState)
         {
-            zz1f0z = newState;
+            _resultsListState = newState;
 
-            zz2b0z();
+            _clearSearchResultMaps();
 
-            zz21cz.zz133z = true;
+            resultsList.mouseWillHideText = true;
             try
             {
-                zz21cz.VirtualListSize = 0;
-                zz21cz.VirtualListSize = zz1f0z == ResultsListState.BLANK ? 0 :
-                    zz1f0z == ResultsListState.NO_HITS ? 1 :
-                    zz1f0z == ResultsListState.NO_INDEX ? 1 :
-                    zz1f0z == ResultsListState.NO_QUERY ? 1 :
-                    zz1f0z == ResultsListState.NO_QUERY_JUST_FILTERS ? 1 :
-                    zz1f0z == ResultsListState.OUT_OF_MEMORY ? 1 :
-                    zz1ebz.length();
+                resultsList.VirtualListSize = 0;
+                resultsList.VirtualListSize = _resultsListState == ResultsListState.BLANK ? 0 :
+                    _resultsListState == ResultsListState.NO_HITS ? 1 :
+                    _resultsListState == ResultsListState.NO_INDEX ? 1 :
+                    _resultsListState == ResultsListState.NO_QUERY ? 1 :
+                    _resultsListState == ResultsListState.NO_QUERY_JUST_FILTERS ? 1 :
+                    _resultsListState == ResultsListState.OUT_OF_MEMORY ? 1 :
+                    _suggestTopDocCollector.length();
             }
             finally
             {
-                zz21cz.zz133z = false;
+                resultsList.mouseWillHideText = false;
             }
 
-            if (zz1f0z != ResultsListState.RESULTS) zz1ecz = "";
-            zz21cz.Invalidate();
-            var itemsHandle = zz40az.SendMessage(zz21cz.Handle, 0x101F, IntPtr.Zero, IntPtr.Zero);
-            zz40az.InvalidateRect(itemsHandle, IntPtr.Zero, false);
+            if (_resultsListState != ResultsListState.RESULTS) _terms = "";
+            resultsList.Invalidate();
+            var itemsHandle = NativeMethods.SendMessage(resultsList.Handle, 0x101F, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.InvalidateRect(itemsHandle, IntPtr.Zero, false);
 
-            zz2ffz();
+            resizeHitColumn();
 
-            if (zz21cz.VirtualListSize > 0) zz21cz.EnsureVisible(0);
+            if (resultsList.VirtualListSize > 0) resultsList.EnsureVisible(0);
 
-            if (zz1f0z == ResultsListState.RESULTS)
+            if (_resultsListState == ResultsListState.RESULTS)
             {
-                bool ignoresPositions = zz1ebz.isIgnoringPositions();
-                zz21cz.Columns[(int)Cols.LINE].Text = ignoresPositions ? "" : zz558z.zz1af4zz("RWJnX g..");
-                zz21cz.Columns[(int)Cols.HIT].Text = ignoresPositions ? "" : zz558z.zz1af4zz("QWJt");
-                zz2c1z();
+                bool ignoresPositions = _suggestTopDocCollector.isIgnoringPositions();
+                resultsList.Columns[(int)Cols.LINE].Text = ignoresPositions ? "" : zz558z.zz1af4zz("RWJnX g..");
+                resultsList.Columns[(int)Cols.HIT].Text = ignoresPositions ? "" : zz558z.zz1af4zz("QWJt");
+                clear_cur_result();
             }
 
-            zz340z();
+            _updateControlStates();
             updatePartialResultsWarning();
         }
         #endregion
@@ -111,41 +111,41 @@ namespace PelneLin
         }
         public void updatePartialResultsWarning()
         {
-            bool old = zz1f2z;
-            zz1f2z = (zz128z != null &&
-                      zz128z.isntYetBuilt() && (zz1f0z == ResultsListState.RESULTS || zz1f0z == ResultsListState.NO_HITS));
-            if (old != zz1f2z) this.Invoke(new MethodInvoker(() => zz340z()));
+            bool old = _partialResults;
+            _partialResults = (_index != null &&
+                      _index.isntYetBuilt() && (_resultsListState == ResultsListState.RESULTS || _resultsListState == ResultsListState.NO_HITS));
+            if (old != _partialResults) this.Invoke(new MethodInvoker(() => _updateControlStates()));
         }
 
         void indexTimer_Tick(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz) return;
+            if (zz59z.Disabled) return;
             try {
-                if (zz128z != null) zz128z.onIndexTimer();
-            } catch (Exception ex) { zz59z.zz6dz(ex); }
+                if (_index != null) _index.onIndexTimer();
+            } catch (Exception ex) { zz59z.ReportFatal(ex); }
         }
 
         void drawTextGdi(string s, Graphics g, IntPtr hFont, Color fg, Color? bg, int x, int y, int TA_Flags)
         {
             var hDC = g.GetHdc();
-            var prevFont = zz463z.SelectObject(hDC, hFont);
-            var prevTextAlignMode = zz463z.SetTextAlign(hDC, (uint)((int)zz463z.TA_.BASELINE | TA_Flags));
-            var prevTextColour = zz463z.SetTextColor(hDC, zz17dz.zz1a6z(fg));
+            var prevFont = GDI.SelectObject(hDC, hFont);
+            var prevTextAlignMode = GDI.SetTextAlign(hDC, (uint)(GDI.TA_BASELINE | TA_Flags));
+            var prevTextColour = GDI.SetTextColor(hDC, Misc.lColorRef(fg));
             uint prevBkColor = 0; int prevBkMode = 0;
-            if (bg != null) prevBkColor = zz463z.SetBkColor(hDC, zz17dz.zz1a6z(bg.Value));
-            else            prevBkMode  = zz463z.SetBkMode(  hDC, 1); // transparent
-            zz463z.ExtTextOut(hDC, x, y, 0, IntPtr.Zero, s, (uint)s.Length, IntPtr.Zero);
-            if (bg != null) zz463z.SetBkColor(hDC, prevBkColor); else zz463z.SetBkMode(hDC, prevBkMode);
-            zz463z.SetTextColor(hDC, prevTextColour);
-            zz463z.SetTextAlign(hDC, prevTextAlignMode);
-            zz463z.SelectObject(hDC, prevFont);
+            if (bg != null) prevBkColor = GDI.SetBkColor(hDC, Misc.lColorRef(bg.Value));
+            else            prevBkMode  = GDI.SetBkMode(  hDC, 1); // transparent
+            GDI.ExtTextOut(hDC, x, y, 0, IntPtr.Zero, s, (uint)s.Length, IntPtr.Zero);
+            if (bg != null) GDI.SetBkColor(hDC, prevBkColor); else GDI.SetBkMode(hDC, prevBkMode);
+            GDI.SetTextColor(hDC, prevTextColour);
+            GDI.SetTextAlign(hDC, prevTextAlignMode);
+            GDI.SelectObject(hDC, prevFont);
             g.ReleaseHdc();
         }
 
         void items_DrawColumnHeader(object sender, DrawListViewColumnHeaderEventArgs ev)
         {
             var ev_bounds = new Rectangle(ev.Bounds.Left, ev.Bounds.Top, ev.Bounds.Width, ev.Bounds.Height);
-            float scale = this.Font.Size / 72 * zz2a7z();
+            float scale = this.Font.Size / 72 * _getDpi();
             int yy = ev_bounds.Top + ev_bounds.Height/2 + (int)(scale/2.5);
             // Colors.
             if (_isDark)
@@ -164,53 +164,53 @@ namespace PelneLin
                                      fg.B + (bg.B - fg.B) / 3);
             // Draw triangles showing sorting order.
             var hDC = ev.Graphics.GetHdc();
-            var prevFont = zz463z.SelectObject(hDC, zz1f8z);
-            zz463z.zz46az sizeDownTriangleCenter, sizeDot;
-            zz463z.GetTextExtentPoint32(hDC, "▼", 1, out sizeDownTriangleCenter);
-            zz463z.GetTextExtentPoint32(hDC, zz558z.zz1af4zz("Jw.."), 1, out sizeDot);
-            zz463z.SelectObject(hDC, prevFont);
+            var prevFont = GDI.SelectObject(hDC, _creditsHeadingHFont);
+            GDI.SIZE sizeDownTriangleCenter, sizeDot;
+            GDI.GetTextExtentPoint32(hDC, "▼", 1, out sizeDownTriangleCenter);
+            GDI.GetTextExtentPoint32(hDC, zz558z.zz1af4zz("Jw.."), 1, out sizeDot);
+            GDI.SelectObject(hDC, prevFont);
             ev.Graphics.ReleaseHdc();
             if (ev.ColumnIndex == (int)Cols.FOLDER)
             {
-                drawSortArrow(ev.Graphics, ev_bounds.Right - 6, yy, fgg, zz57bz.zz594z == SortOrder.FolderDescending, (zz57bz.zz594z != SortOrder.FolderAscending && zz57bz.zz594z != SortOrder.FolderDescending));
+                drawSortArrow(ev.Graphics, ev_bounds.Right - 6, yy, fgg, Settings.sortOrder == SortOrder.FolderDescending, (Settings.sortOrder != SortOrder.FolderAscending && Settings.sortOrder != SortOrder.FolderDescending));
             } else if (ev.ColumnIndex == (int)Cols.FILE) {
-                drawSortArrow(ev.Graphics, ev_bounds.Right - 6, yy, fgg, zz57bz.zz594z == SortOrder.ExtensionDescending, (zz57bz.zz594z != SortOrder.ExtensionAscending && zz57bz.zz594z != SortOrder.ExtensionDescending));
-                drawTextGdi(zz558z.zz1af4zz("Jw.."), ev.Graphics, zz1f8z, fgg, null, ev_bounds.Right - 6 - sizeDownTriangleCenter.zz46bz, yy, 2); // faintly seperate the two
-                drawSortArrow(ev.Graphics, ev_bounds.Right - 6 - sizeDownTriangleCenter.zz46bz - sizeDot.zz46bz, yy, fgg, zz57bz.zz594z == SortOrder.FileDescending,   (zz57bz.zz594z != SortOrder.FileAscending   && zz57bz.zz594z != SortOrder.FileDescending));
+                drawSortArrow(ev.Graphics, ev_bounds.Right - 6, yy, fgg, Settings.sortOrder == SortOrder.ExtensionDescending, (Settings.sortOrder != SortOrder.ExtensionAscending && Settings.sortOrder != SortOrder.ExtensionDescending));
+                drawTextGdi(zz558z.zz1af4zz("Jw.."), ev.Graphics, _creditsHeadingHFont, fgg, null, ev_bounds.Right - 6 - sizeDownTriangleCenter.cx, yy, 2); // faintly seperate the two
+                drawSortArrow(ev.Graphics, ev_bounds.Right - 6 - sizeDownTriangleCenter.cx - sizeDot.cx, yy, fgg, Settings.sortOrder == SortOrder.FileDescending,   (Settings.sortOrder != SortOrder.FileAscending   && Settings.sortOrder != SortOrder.FileDescending));
             }
 
             // Draw column search box(es).
-            bool hasColumnSearchBox = ((ev.ColumnIndex == (int)Cols.FOLDER && ((zz57bz.zz594z == SortOrder.FolderAscending) || (zz57bz.zz594z == SortOrder.FolderDescending))) ||
-                                       (ev.ColumnIndex == (int)Cols.FILE   && ((zz57bz.zz594z == SortOrder.FileAscending)   || (zz57bz.zz594z == SortOrder.FileDescending) || (zz57bz.zz594z == SortOrder.ExtensionAscending) || (zz57bz.zz594z == SortOrder.ExtensionDescending))));
-            if (hasColumnSearchBox && zz214z != "")
-                drawTextGdi(zz558z.zz1af4zz("GQ..") + zz214z + zz558z.zz1af4zz("GQ.."), ev.Graphics, zz1ffz, SystemColors.InfoText, Color.FromArgb(255, 255, 180), ev_bounds.Left + (int)(scale*4), yy, 0);
+            bool hasColumnSearchBox = ((ev.ColumnIndex == (int)Cols.FOLDER && ((Settings.sortOrder == SortOrder.FolderAscending) || (Settings.sortOrder == SortOrder.FolderDescending))) ||
+                                       (ev.ColumnIndex == (int)Cols.FILE   && ((Settings.sortOrder == SortOrder.FileAscending)   || (Settings.sortOrder == SortOrder.FileDescending) || (Settings.sortOrder == SortOrder.ExtensionAscending) || (Settings.sortOrder == SortOrder.ExtensionDescending))));
+            if (hasColumnSearchBox && _suggestionPrefix != "")
+                drawTextGdi(zz558z.zz1af4zz("GQ..") + _suggestionPrefix + zz558z.zz1af4zz("GQ.."), ev.Graphics, _linkHFont, SystemColors.InfoText, Color.FromArgb(255, 255, 180), ev_bounds.Left + (int)(scale*4), yy, 0);
 
             // Hdr text.
             var textColour = _isDark ? _darkToolbarFG : ev.ForeColor;
             var hdrCaption = ev.Header.Text;
             if (ev.ColumnIndex == (int)Cols.LINE) hdrCaption += zz558z.zz1af4zz("GQ..");
-            drawTextGdi(hdrCaption, ev.Graphics, zz1ffz, textColour, null, ev.ColumnIndex == (int)Cols.LINE ? ev_bounds.Right - 4 : ev_bounds.Left + 5, yy,
+            drawTextGdi(hdrCaption, ev.Graphics, _linkHFont, textColour, null, ev.ColumnIndex == (int)Cols.LINE ? ev_bounds.Right - 4 : ev_bounds.Left + 5, yy,
                 ev.ColumnIndex == (int)Cols.LINE ? 2 : 0);
-            if (ev.ColumnIndex == (int)Cols.FOLDER && (zz1f2z || zz1f3z != "")) // indicate to user that the list might be limited
+            if (ev.ColumnIndex == (int)Cols.FOLDER && (_partialResults || _lastSearchText != "")) // indicate to user that the list might be limited
             {
-                string warn = zz1f3z != "" ? zz1f3z : zz558z.zz1af4zz("IU laa21iWm UZa15sbmVtbB kmGWJnXGhmaWV ebV4ZYmddXnEi");
-                drawTextGdi(warn, ev.Graphics, zz1ffz, Color.FromArgb(255, 32, 0), null, ev_bounds.Left + (int)(scale*4), yy, 0);
+                string warn = _lastSearchText != "" ? _lastSearchText : zz558z.zz1af4zz("IU laa21iWm UZa15sbmVtbB kmGWJnXGhmaWV ebV4ZYmddXnEi");
+                drawTextGdi(warn, ev.Graphics, _linkHFont, Color.FromArgb(255, 32, 0), null, ev_bounds.Left + (int)(scale*4), yy, 0);
             }
             // Number of hits.
             var sizeHdrCaption = TextRenderer.MeasureText(ev.Graphics, ev.Header.Text, this.Font);
             var x = ev_bounds.Left + sizeHdrCaption.Width + 4;
-            if ((zz1ebz != null && zz1ebz.isIgnoringPositions() && ev.ColumnIndex == (int)Cols.FILE) || ((zz1ebz == null || !zz1ebz.isIgnoringPositions()) && ev.ColumnIndex == (int)Cols.HIT))
-                if (zz1ecz != "")
+            if ((_suggestTopDocCollector != null && _suggestTopDocCollector.isIgnoringPositions() && ev.ColumnIndex == (int)Cols.FILE) || ((_suggestTopDocCollector == null || !_suggestTopDocCollector.isIgnoringPositions()) && ev.ColumnIndex == (int)Cols.HIT))
+                if (_terms != "")
                 {
-                    drawTextGdi(zz1ecz, ev.Graphics, zz1ffz, SystemColors.GrayText, null, ev_bounds.Left + sizeHdrCaption.Width + 4, yy, 0);
-                    var sizeResultsSummary = TextRenderer.MeasureText(ev.Graphics, zz1ecz, this.Font);
+                    drawTextGdi(_terms, ev.Graphics, _linkHFont, SystemColors.GrayText, null, ev_bounds.Left + sizeHdrCaption.Width + 4, yy, 0);
+                    var sizeResultsSummary = TextRenderer.MeasureText(ev.Graphics, _terms, this.Font);
                     x += sizeResultsSummary.Width + 6;
                 }
             if (ev.ColumnIndex == (int)Cols.HIT)
             {
-                var sizeLastSearch = TextRenderer.MeasureText(ev.Graphics, zz57bz.zz592z, this.Font);
+                var sizeLastSearch = TextRenderer.MeasureText(ev.Graphics, Settings.licensedTo, this.Font);
                 var xLastSearch = ev_bounds.Left + ev_bounds.Width - sizeLastSearch.Width - 16;
-                drawTextGdi(zz57bz.zz592z, ev.Graphics, zz1ffz, SystemColors.GrayText, null, System.Math.Max(x, xLastSearch), yy, 0);
+                drawTextGdi(Settings.licensedTo, ev.Graphics, _linkHFont, SystemColors.GrayText, null, System.Math.Max(x, xLastSearch), yy, 0);
             }
         }
 
@@ -218,34 +218,34 @@ namespace PelneLin
         {
             string s = isDescending ? "▼" : "▲";
             var drawColour = isHollow ? hollowColour : SystemColors.GrayText;
-            drawTextGdi(s, g, zz1f8z, drawColour, null, x, y, 2);
+            drawTextGdi(s, g, _creditsHeadingHFont, drawColour, null, x, y, 2);
             if (isHollow)
             {
-                drawTextGdi(s, g, zz1faz, SystemColors.ButtonFace, null, x-2, y-1, 2);
+                drawTextGdi(s, g, _creditsItemHFont, SystemColors.ButtonFace, null, x-2, y-1, 2);
             }
         }
 
         void items_DrawSubItem(object sender, DrawListViewSubItemEventArgs ev)
         {
-            if (zz59z.zz5bz) return;
+            if (zz59z.Disabled) return;
             var b = ev.Bounds;
             try
             {
-                if (zz1f0z != ResultsListState.RESULTS)
+                if (_resultsListState != ResultsListState.RESULTS)
                 {
                     ev.DrawDefault = true;
                     return;
                 }
-                if (zz1f5z) return;
+                if (searchAsYouType) return;
 
                 b = new Rectangle(0, ev.Bounds.Top, ev.Bounds.Width, ev.Bounds.Height);
-                var left = zz21cz.Columns[ev.ColumnIndex].DisplayIndex;
-                foreach (ColumnHeader columnz in zz21cz.Columns) if (columnz.DisplayIndex < left) b.Offset(columnz.Width, 0);
+                var left = resultsList.Columns[ev.ColumnIndex].DisplayIndex;
+                foreach (ColumnHeader columnz in resultsList.Columns) if (columnz.DisplayIndex < left) b.Offset(columnz.Width, 0);
                 // Format results and prepare to draw it.
-                var item = zz1eez[ev.ItemIndex];
+                var item = _searchResultByDocNum[ev.ItemIndex];
                 var backColour = _colours[Colour.PlainTextBackground];
                 var bg_is_dark = backColour.R <= 160 && backColour.G <= 160 && backColour.B <= 160;
-                var isSelected = zz2bfz() && ev.ItemIndex == zz2c0z();
+                var isSelected = _cur_result_selected() && ev.ItemIndex == _cur_result_index();
                 if (isSelected)
                 {
                     var wasBack = _colours[Colour.PlainTextBackground];
@@ -263,7 +263,7 @@ namespace PelneLin
                                                     wasBack.G - (wasBack.G - useHighlightColour.G) * gSubAmount / 100,
                                                     wasBack.B - (wasBack.B - useHighlightColour.B) * bSubAmount / 100);
                     }
-                    if (!zz21cz.Focused) backColour = Color.FromArgb(backColour.R + (wasBack.R - backColour.R) * 40 / 100,
+                    if (!resultsList.Focused) backColour = Color.FromArgb(backColour.R + (wasBack.R - backColour.R) * 40 / 100,
                                                                     backColour.G + (wasBack.G - backColour.G) * 40 / 100,
                                                                     backColour.B + (wasBack.B - backColour.B) * 40 / 100);
                 }
@@ -271,22 +271,22 @@ namespace PelneLin
                 // File.
                 if (ev.ColumnIndex == (int)Cols.FILE) // Filename/path.
                 {
-                    var fileColour = item.zz4c0z ? _colours[Colour.PlainText] : _greyText;
+                    var fileColour = item.isFirstForFile ? _colours[Colour.PlainText] : _greyText;
                     using (var g = ev.Graphics)
                     using (Brush brush = new SolidBrush(backColour))
                     {
                         var eachIconWidth = 16;
                         var yy = b.Top + System.Math.Max(0, b.Height - eachIconWidth) / 2;
                         g.FillRectangle(brush, new Rectangle(b.Left, b.Top, b.Width, b.Height));
-                        var iconPath = item.zz573z;
-                        if (iconPath == zz558z.zz1af4zz("J1xs")) zz21az.Draw(g, b.Left + 1, yy, 1);
-                        else if (iconPath == zz558z.zz1af4zz("J1xpaQ..")) zz21az.Draw(g, b.Left + 1, yy, 2);
-                        else if (iconPath == zz558z.zz1af4zz("J1xxcQ..")) zz21az.Draw(g, b.Left + 1, yy, 2);
-                        else if (iconPath == zz558z.zz1af4zz("J2Nab 1o.")) zz21az.Draw(g, b.Left + 1, yy, 3);
-                        else if (iconPath == zz558z.zz1af4zz("J2NsZQ..")) zz21az.Draw(g, b.Left + 1, yy, 3);
+                        var iconPath = item.extension;
+                        if (iconPath == zz558z.zz1af4zz("J1xs")) imageList.Draw(g, b.Left + 1, yy, 1);
+                        else if (iconPath == zz558z.zz1af4zz("J1xpaQ..")) imageList.Draw(g, b.Left + 1, yy, 2);
+                        else if (iconPath == zz558z.zz1af4zz("J1xxcQ..")) imageList.Draw(g, b.Left + 1, yy, 2);
+                        else if (iconPath == zz558z.zz1af4zz("J2Nab 1o.")) imageList.Draw(g, b.Left + 1, yy, 3);
+                        else if (iconPath == zz558z.zz1af4zz("J2NsZQ..")) imageList.Draw(g, b.Left + 1, yy, 3);
                         else
                         {
-                            var icon = zz2e1z(item.zz573z);
+                            var icon = _getToolchIconFromExtension(item.extension);
                             eachIconWidth = icon.Width;
                             yy = b.Top + System.Math.Max(0, b.Height - icon.Height) / 2;
                             g.DrawIcon(icon, b.Left + 1, yy);
@@ -300,17 +300,17 @@ namespace PelneLin
                 // Folder/extension.
                 else if (ev.ColumnIndex == (int)Cols.FOLDER)
                 {
-                    if (zz21cz.zz132z != 0)
+                    if (resultsList.countRecursive != 0)
                     {
                         ev.DrawDefault = false;
                         return;
                     }
-                    var textColour = item.zz4c1z ? _colours[Colour.PlainText] : _greyText;
+                    var textColour = item.isFirstForFolder ? _colours[Colour.PlainText] : _greyText;
                     using (var g = ev.Graphics)
                     using( Brush brush = new SolidBrush(backColour)) {
                         g.FillRectangle(brush, new Rectangle(b.Left, b.Top, b.Width, b.Height)); 
                         var textBounds = new Rectangle(b.Left, b.Top + 1, b.Width - 6, b.Height-1);
-                        string withEllipses = zz17dz.zz198z(ev.SubItem.Text, textBounds.Width, g, this.Font);
+                        string withEllipses = Misc.lEllipsisPath(ev.SubItem.Text, textBounds.Width, g, this.Font);
                         TextRenderer.DrawText(g, withEllipses, this.Font, textBounds, textColour, Color.Transparent, TextFormatFlags.PathEllipsis);
                     };
                 }
@@ -320,8 +320,8 @@ namespace PelneLin
                 else if (ev.ColumnIndex == (int)Cols.LINE)
                 {
                     var text = ev.SubItem.Text;
-                    if (item.zz56dz == item.zz56ez) text = "";
-                    var colour = item.zz572z ? _colours[Colour.PlainText] : _greyText;
+                    if (item.matchStartChar == item.matchEndChar) text = "";
+                    var colour = item.isFirstForLine ? _colours[Colour.PlainText] : _greyText;
                     using (var g = ev.Graphics)
                     using (Brush brush = new SolidBrush(backColour))
                     {
@@ -329,14 +329,14 @@ namespace PelneLin
                         g.FillRectangle(brush, new Rectangle(b.Left, b.Top, b.Width, b.Height));
                         var textBounds = new Rectangle(b.Left, b.Top+1, b.Width, b.Height-1);
                         TextRenderer.DrawText(g, text, this.Font, textBounds, colour, Color.Transparent, TextFormatFlags.PathEllipsis | TextFormatFlags.Right);
-                        if (item.zz574z != null)
+                        if (item.otherSubresults != null)
                         {
                             var hDC = ev.Graphics.GetHdc();
-                            zz463z.zz46az size_text;
-                            zz463z.GetTextExtentPoint32(hDC, text, text.Length, out size_text);
+                            GDI.SIZE size_text;
+                            GDI.GetTextExtentPoint32(hDC, text, text.Length, out size_text);
                             ev.Graphics.ReleaseHdc();
-                            textBounds = new Rectangle(b.Left, b.Top + 1, b.Width - (int)(size_text.zz46bz * zz2a7z() / 96), b.Height - 1);
-                            string regexGroup = string.Format(zz558z.zz1af4zz("d Cl2Mxk."), item.zz574z.Count+1);
+                            textBounds = new Rectangle(b.Left, b.Top + 1, b.Width - (int)(size_text.cx * _getDpi() / 96), b.Height - 1);
+                            string regexGroup = string.Format(zz558z.zz1af4zz("d Cl2Mxk."), item.otherSubresults.Count+1);
                             TextRenderer.DrawText(g, regexGroup, this.Font, textBounds, _greyText, Color.Transparent, TextFormatFlags.Right);
                         }
                     }
@@ -351,7 +351,7 @@ namespace PelneLin
                     ev.Graphics.FillRectangle(brush, b);
                     // text
                     var textBounds = new Rectangle(b.Left + 6, b.Top + 1, b.Width - 6, b.Height - 1);
-                    if (!zz1ebz.isIgnoringPositions() && !item.zz575z())
+                    if (!_suggestTopDocCollector.isIgnoringPositions() && !item.hasHits())
                     {
                         using (var g = ev.Graphics)
                         {
@@ -359,25 +359,25 @@ namespace PelneLin
                             TextRenderer.DrawText(g, text, this.Font, textBounds, _greyText, Color.Transparent, TextFormatFlags.PathEllipsis); 
                         }
                     }
-                    else if (item.zz56dz != item.zz56ez)
+                    else if (item.matchStartChar != item.matchEndChar)
                     {
                         var text = ev.SubItem.Text;
 
-                        var         startPosInLine  = item.zz56dz;
-                        var         endPosInLine    = item.zz56ez;
-                        var         queryNumber     = item.zz56fz;
-                        var         allPhrases      = new List<string>(item.zz56bz);
-                        var allColoursPhrases= new List<Colour>(item.zz56cz);
+                        var         startPosInLine  = item.matchStartChar;
+                        var         endPosInLine    = item.matchEndChar;
+                        var         queryNumber     = item.queryNumber;
+                        var         allPhrases      = new List<string>(item.matchTokens);
+                        var allColoursPhrases= new List<Colour>(item.matchColours);
                         List<int[]> allCaptures     = null;
-                        if (item.zz574z != null)
+                        if (item.otherSubresults != null)
                         {
                             allCaptures = new List<int[]>();
-                            for (int i = 0; i < item.zz574z.Count; i++) allCaptures.Add((int[])item.zz574z[i].Clone());
+                            for (int i = 0; i < item.otherSubresults.Count; i++) allCaptures.Add((int[])item.otherSubresults[i].Clone());
                         }
 
                         item = null;
 
-                        if (zz57bz.zz5a0z)
+                        if (Settings.stripResultLeadingSpace)
                         {
                             var charsRemovedFromThisLine = text.Length - text.TrimStart().Length;
                             if (charsRemovedFromThisLine > 0)
@@ -400,11 +400,11 @@ namespace PelneLin
                         // Get x position of beginning of highlight
                         IntPtr hDC = ev.Graphics.GetHdc();
                         IntPtr prevHFont = IntPtr.Zero;
-                        if (zz57bz.zz597z == HitFont.Editor && zz1fez != IntPtr.Zero)
+                        if (Settings.hitFont == HitFont.Editor && _boldHFont != IntPtr.Zero)
                         {
-                            prevHFont = zz463z.SelectObject(hDC, zz1fez);
+                            prevHFont = GDI.SelectObject(hDC, _boldHFont);
                         }
-                        else prevHFont = zz463z.SelectObject(hDC, zz1ffz);
+                        else prevHFont = GDI.SelectObject(hDC, _linkHFont);
 
                         var  prevString = text.Substring(0, startPosInLine);
                         prevString = prevString.Replace(zz558z.zz1af4zz("Ag.."), zz558z.zz1af4zz("GRk."));
@@ -412,16 +412,16 @@ namespace PelneLin
                         var  hitString  = text.Substring(startPosInLine, endPosInLine - startPosInLine);
                         hitString = hitString.Replace(zz558z.zz1af4zz("Ag.."), zz558z.zz1af4zz("GRk."));
 
-                        zz463z.zz46az preSize2, hitSize; // only cx is used
-                        zz463z.GetTextExtentPoint32(hDC, prevString, prevString.Length, out preSize2);
-                        zz463z.GetTextExtentPoint32(hDC, hitString, hitString.Length, out hitSize);
+                        GDI.SIZE preSize2, hitSize; // only cx is used
+                        GDI.GetTextExtentPoint32(hDC, prevString, prevString.Length, out preSize2);
+                        GDI.GetTextExtentPoint32(hDC, hitString, hitString.Length, out hitSize);
 
-                        zz463z.zz46az[] subSectionParts = null;         // only the cx property is relevant
-                        zz463z.zz46az[] subSectionHighlights = null;    // only the cx property is relevant
+                        GDI.SIZE[] subSectionParts = null;         // only the cx property is relevant
+                        GDI.SIZE[] subSectionHighlights = null;    // only the cx property is relevant
                         if (allCaptures != null)
                         {
-                            subSectionParts = new zz463z.zz46az[allCaptures.Count];
-                            subSectionHighlights = new zz463z.zz46az[allCaptures.Count];
+                            subSectionParts = new GDI.SIZE[allCaptures.Count];
+                            subSectionHighlights = new GDI.SIZE[allCaptures.Count];
                             for (int i = 0; i < allCaptures.Count; i++)
                             {
                                 var subSectionCaptureGroup = allCaptures[i];
@@ -429,18 +429,18 @@ namespace PelneLin
                                 var subSectionHighlight = text.Substring(subSectionCaptureGroup[0], subSectionCaptureGroup[1] - subSectionCaptureGroup[0]);
                                 subSectionPart      = subSectionPart     .Replace(zz558z.zz1af4zz("Ag.."), zz558z.zz1af4zz("GRk."));
                                 subSectionHighlight = subSectionHighlight.Replace(zz558z.zz1af4zz("A g.."), zz558z.zz1af4zz("GRk."));
-                                zz463z.GetTextExtentPoint32(hDC, subSectionPart, subSectionPart.Length, out subSectionParts[i]);
-                                zz463z.GetTextExtentPoint32(hDC, subSectionHighlight, subSectionHighlight.Length, out subSectionHighlights[i]);
-                                subSectionParts[i] .zz46bz -= 1;
-                                subSectionHighlights[i].zz46bz = subSectionHighlights[i].zz46bz + 2;
+                                GDI.GetTextExtentPoint32(hDC, subSectionPart, subSectionPart.Length, out subSectionParts[i]);
+                                GDI.GetTextExtentPoint32(hDC, subSectionHighlight, subSectionHighlight.Length, out subSectionHighlights[i]);
+                                subSectionParts[i] .cx -= 1;
+                                subSectionHighlights[i].cx = subSectionHighlights[i].cx + 2;
                             }
                         }
-                        preSize2 .zz46bz = preSize2.zz46bz - 1;
-                        hitSize.zz46bz = hitSize.zz46bz + 2;
+                        preSize2 .cx = preSize2.cx - 1;
+                        hitSize.cx = hitSize.cx + 2;
 
                         // Cut substring to visible
                         var sizePreCutOff = preSize2; var sizeHitCutOff = hitSize;
-                        while (preSize2.zz46bz + hitSize.zz46bz + 10 > textBounds.Width)
+                        while (preSize2.cx + hitSize.cx + 10 > textBounds.Width)
                         {
                             if (allPhrases[0] != zz558z.zz1af4zz("Jycn"))
                             {
@@ -461,18 +461,18 @@ namespace PelneLin
                             }
                             allPhrases.RemoveAt(1);
                             allColoursPhrases.RemoveAt(1);
-                            zz463z.GetTextExtentPoint32(hDC, prevString, prevString.Length, out preSize2);
+                            GDI.GetTextExtentPoint32(hDC, prevString, prevString.Length, out preSize2);
                         }
 
                         // Update capture groups accordingly
                         if (allCaptures != null)
                         {
                             for (int i = 0; i < allCaptures.Count; i++)
-                                subSectionParts[i].zz46bz -= (sizePreCutOff.zz46bz - preSize2.zz46bz);
+                                subSectionParts[i].cx -= (sizePreCutOff.cx - preSize2.cx);
                         }
 
                         // Release
-                        if (prevHFont != IntPtr.Zero) zz463z.SelectObject(hDC, prevHFont);
+                        if (prevHFont != IntPtr.Zero) GDI.SelectObject(hDC, prevHFont);
                         ev.Graphics.ReleaseHdc();
 
                         var highlightColour = highlightColourFor(queryNumber, bg_is_dark);
@@ -492,8 +492,8 @@ namespace PelneLin
                                     }
                                     using( var cgHighlightBrush = new SolidBrush(cGColour))
                                     { 
-                                        var x = textBounds.Left + subSectionParts[i].zz46bz;
-                                        var cgHitWidth = subSectionHighlights[i].zz46bz;
+                                        var x = textBounds.Left + subSectionParts[i].cx;
+                                        var cgHitWidth = subSectionHighlights[i].cx;
                                         var cgLeftPastBoundary = System.Math.Max(0, textBounds.Left - x);
                                         if (cgLeftPastBoundary < cgHitWidth)
                                         {
@@ -507,8 +507,8 @@ namespace PelneLin
                             // Highlight for matched term(s).
                             using( var highlightBrush = new SolidBrush(highlightColour))
                             {
-                                var x = textBounds.Left + preSize2.zz46bz;
-                                var hitWidth = System.Math.Min(hitSize.zz46bz, textBounds.Width-preSize2.zz46bz);
+                                var x = textBounds.Left + preSize2.cx;
+                                var hitWidth = System.Math.Min(hitSize.cx, textBounds.Width-preSize2.cx);
                                 ev.Graphics.FillRectangle(highlightBrush, x, b.Top, hitWidth, b.Height);
                             };
                         }
@@ -520,12 +520,12 @@ namespace PelneLin
 
                         hDC = ev.Graphics.GetHdc();
                         IntPtr prevHFont2 = IntPtr.Zero;
-                        if (zz57bz.zz597z == HitFont.Editor && zz1fez != IntPtr.Zero)
+                        if (Settings.hitFont == HitFont.Editor && _boldHFont != IntPtr.Zero)
                         {
-                            prevHFont2 = zz463z.SelectObject(hDC, zz1fez);
+                            prevHFont2 = GDI.SelectObject(hDC, _boldHFont);
                             textBounds = new Rectangle(textBounds.Left, textBounds.Top - 1, textBounds.Width, textBounds.Height + 1);
                         }
-                        else prevHFont2 = zz463z.SelectObject(hDC, zz1ffz);
+                        else prevHFont2 = GDI.SelectObject(hDC, _linkHFont);
 
                         bool done_up_to_lastPhraseI = false;
                         string prevThingy = "";
@@ -539,18 +539,18 @@ namespace PelneLin
                             if (phraseI == allPhrases.Count - 1 || allColoursPhrases[phraseI + 1] != colourEnumType)
                             {
                                 // Draw text
-                                zz463z.SetTextAlign(hDC, (uint)zz463z.TA_.UPDATECP);
-                                zz463z.SetBkMode(hDC, 1);
-                                if (!done_up_to_lastPhraseI) zz463z.MoveToEx(hDC, textBounds.Left, textBounds.Top, IntPtr.Zero);
-                                uint prevColor = zz463z.SetTextColor(hDC, zz17dz.zz1a6z(backlitTextColour));
-                                var rect = zz463z.zz43cz.zz469z(textBounds);
-                                zz463z.ExtTextOut(hDC, textBounds.Left, textBounds.Top, (uint)zz463z.ETO_.CLIPPED, ref rect, prevThingy, (uint)prevThingy.Length, null);
+                                GDI.SetTextAlign(hDC, (uint)GDI.TA_UPDATECP);
+                                GDI.SetBkMode(hDC, 1);
+                                if (!done_up_to_lastPhraseI) GDI.MoveToEx(hDC, textBounds.Left, textBounds.Top, IntPtr.Zero);
+                                uint prevColor = GDI.SetTextColor(hDC, Misc.lColorRef(backlitTextColour));
+                                var rect = GDI.RECT.FromRectangle(textBounds);
+                                GDI.ExtTextOut(hDC, textBounds.Left, textBounds.Top, (uint)GDI.ETO.ETO_CLIPPED, ref rect, prevThingy, (uint)prevThingy.Length, null);
                                 done_up_to_lastPhraseI = true;
                                 prevThingy = "";
                             }
                         }
 
-                        if (prevHFont2 != IntPtr.Zero) zz463z.SelectObject(hDC, prevHFont2);
+                        if (prevHFont2 != IntPtr.Zero) GDI.SelectObject(hDC, prevHFont2);
                         ev.Graphics.ReleaseHdc();
                         #endregion
                     }
@@ -572,7 +572,7 @@ namespace PelneLin
             }
             catch (Exception ex)
             {
-                zz59z.zz6ez(ex);
+                zz59z.ReportNonFatal(ex);
             }
         }
 
@@ -603,10 +603,10 @@ namespace PelneLin
 
         void items_DrawItem(object sender, DrawListViewItemEventArgs ev)
         {
-            if (zz59z.zz5bz) return;
+            if (zz59z.Disabled) return;
             try
             {
-                if (zz1f0z != ResultsListState.RESULTS)
+                if (_resultsListState != ResultsListState.RESULTS)
                 {
                     using( Brush brush = new SolidBrush(_colours[Colour.PlainTextBackground]))
                     {
@@ -618,26 +618,26 @@ namespace PelneLin
             }
             catch (Exception ex)
             {
-                zz59z.zz6ez(ex);
+                zz59z.ReportNonFatal(ex);
             }
         }
 
         void onLocationOrSizeChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz) return;
+            if (zz59z.Disabled) return;
             try
             {
-                if (!searchBox.Focused || this.PointToScreen(this.Location) != zz1e3z) zz2e0z();
+                if (!searchBox.Focused || this.PointToScreen(this.Location) != _lastMousePosition) _closeSuggestionBox();
             }
             catch (Exception ex)
             {
-                zz59z.zz6ez(ex);
+                zz59z.ReportNonFatal(ex);
             }
         }
 
         private bool indexesAreAllReadOnly()
         { 
-            if (zz128z != null) return zz128z.allIndexesAreReadOnly();
+            if (_index != null) return _index.allIndexesAreReadOnly();
             return false;
         }
     }

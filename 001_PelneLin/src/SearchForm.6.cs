@@ -15,34 +15,34 @@ namespace PelneLin
     {
         private void optionsButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
-                OptionsForm optionsForm = new OptionsForm(zz2f2z());
-                string oldInclusions = optionsForm.zz14az.Text;
-                string oldExclusions = optionsForm.zz153z.Text;
-                if (zz17dz.zz18bz(optionsForm) == DialogResult.OK)
+                IndexingOptions optionsForm = new IndexingOptions(indexesAreAllReadOnly());
+                string oldInclusions = optionsForm.tbIncludePaths.Text;
+                string oldExclusions = optionsForm.tbIndexPaths.Text;
+                if (Misc.lShowDialog(optionsForm) == DialogResult.OK)
                 {
-                    if (zz128z != null && (optionsForm.zz14az.Text != oldInclusions || optionsForm.zz153z.Text != oldExclusions))
-                        zz128z.onNewClusions();
+                    if (_index != null && (optionsForm.tbIncludePaths.Text != oldInclusions || optionsForm.tbIndexPaths.Text != oldExclusions))
+                        _index.onNewClusions();
                 }
-                this.setUpColours(zz1dcz);
+                this.setUpColours(dte);
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void refreshIndex(int index_i, bool evenUnchanged = false)
         {
-            Index index = zz128z.getIndex(index_i);
+            Index index = _index.getIndex(index_i);
 
             if (index.isReadOnly() == true)
             {
-                MessageBox.Show(zz558z.zz1af4zz("TWFibBl iZ 11e cRlibBloaV 5nGWteWl 0 ma GdlcicZGU1o GWteX2teb GEZY m 0lGW l lXlpsXhlubF4ZWhlPYmxuWmUZTG1uXWJo GWJnbG1aZ1xeGW1 hWm0 ZYV psG WJtG W hpXmcZX2hrGXBrYm1iZ2An"), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(zz558z.zz1af4zz("TWFibBl iZ 11e cRlibBloaV 5nGWteWl 0 ma GdlcicZGU1o GWteX2teb GEZY m 0lGW l lXlpsXhlubF4ZWhlPYmxuWmUZTG1uXWJo GWJnbG1aZ1xeGW1 hWm0 ZYV psG WJtG W hpXmcZX2hrGXBrYm1iZ2An"), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
@@ -51,63 +51,63 @@ namespace PelneLin
 
         private void refreshIndexMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
                 int n = (int)((ToolStripMenuItem)sender).Tag;
-                if (zz128z.numIndexes() == 1)
+                if (_index.numIndexes() == 1)
                     refreshIndex(0);
                 else if (n != -1)
                     refreshIndex(n);
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void refreshIndexAllMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
                 int n = (int)((ToolStripMenuItem)sender).Tag;
-                if (zz128z.numIndexes() == 1)
+                if (_index.numIndexes() == 1)
                     refreshIndex(0, true);
                 else if (n != -1)
                     refreshIndex(n, true);
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }        
 
         private void indexPropertiesMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
                 int n = (int)((ToolStripMenuItem)sender).Tag;
                 Index index = null;
-                if (zz128z.numIndexes() == 1)
+                if (_index.numIndexes() == 1)
                 {
                     n = 0;
-                    index = zz128z.getIndex(0);
+                    index = _index.getIndex(0);
                 }
                 else if (n != -1)
-                    index = zz128z.getIndex(n);
+                    index = _index.getIndex(n);
 
                 if (index != null)
                 {
-                    IndexPropertiesFull propsForm = new IndexPropertiesFull(index, zz1dbz.currentSolutionPathname);
-                    if (zz17dz.zz18bz(propsForm) == DialogResult.OK)
+                    IndexPropertiesFull propsForm = new IndexPropertiesFull(index, _addin.currentSolutionPathname);
+                    if (Misc.lShowDialog(propsForm) == DialogResult.OK)
                     {
                         string indexPathname = index.primaryIndexPathname();
                         bool readOnly = propsForm.readOnlyRadioButton.Checked;
@@ -116,31 +116,31 @@ namespace PelneLin
 
                         // load disk copies of settings again so that other instances
                         //  in the IDE have changes reflected here
-                        zz57bz.zz5c7z();
+                        Settings.Load();
                         if (n == 0)
                         {
-                            zz57bz.zz58az[zz1dbz.currentSolutionPathname].isReadOnly = readOnly;
-                            zz57bz.zz58az[zz1dbz.currentSolutionPathname].indexPrefix = indexPrefix;
-                            zz57bz.zz58az[zz1dbz.currentSolutionPathname].resultsPrefix = resultsPrefix;
+                            Settings.solutions[_addin.currentSolutionPathname].isReadOnly = readOnly;
+                            Settings.solutions[_addin.currentSolutionPathname].indexPrefix = indexPrefix;
+                            Settings.solutions[_addin.currentSolutionPathname].resultsPrefix = resultsPrefix;
                         }
                         else
                         {
-                            SecondaryIndexEntry sie = zz57bz.zz5c9z(zz1dbz.currentSolutionPathname, indexPathname);
+                            SecondaryIndexEntry sie = Settings.FindSecondaryIndex(_addin.currentSolutionPathname, indexPathname);
                             sie.properties.isReadOnly = readOnly;
                             sie.properties.indexPrefix = indexPrefix;
                             sie.properties.resultsPrefix = resultsPrefix;
                         }
-                        zz57bz.zz5c5z();
+                        Settings.Save();
 
                         if (readOnly != index.isReadOnly())
                         {
                             this.clearResults();
-                            zz128z.closeIndex(n);
+                            _index.closeIndex(n);
                             try
                             {
                                 SolutionIndex si = new SolutionIndex(indexPathname, readOnly, indexPrefix, resultsPrefix);
                                 Index newindex = new Index(this, si);
-                                zz128z.addIndex(newindex, n == 0 ? true : false);
+                                _index.addIndex(newindex, n == 0 ? true : false);
                                 index = newindex;
                             }
                             catch (ESSIndexException)
@@ -160,13 +160,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
         
         private void previousResultShortcut_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -175,13 +175,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void quoteButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -189,34 +189,34 @@ namespace PelneLin
                 onActivity();
                 cancelTooltip();
 
-                zz285z.Image = zz285z.Checked ? Properties.Resources.velvotec_quote_yes : Properties.Resources.velvotec_quote;
+                optionButton1.Image = optionButton1.Checked ? Properties.Resources.velvotec_quote_yes : Properties.Resources.velvotec_quote;
 
-                if (!zz1ddz)
+                if (!_loadingSettings)
                 {
                     // load disk copies of settings again so that other instances
                     //  in the IDE have changes reflected here
-                    zz57bz.zz5c7z();
+                    Settings.Load();
 
-                    zz57bz.zz59bz = zz285z.Checked;
+                    Settings.isPhrase = optionButton1.Checked;
 
-                    zz57bz.zz5c5z();
+                    Settings.Save();
 
                     searchBox.Colourise();
-                    if (zz128z != null)
-                        zz2c4z();
+                    if (_index != null)
+                        doSearchNow();
                 }
 
 
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void matchCaseButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -224,33 +224,33 @@ namespace PelneLin
                 onActivity();
                 cancelTooltip();
 
-                zz223z.Image = zz223z.Checked ? Properties.Resources.match_case_yes : Properties.Resources.font;
+                optionButton3.Image = optionButton3.Checked ? Properties.Resources.match_case_yes : Properties.Resources.font;
 
-                if (!zz1ddz)
+                if (!_loadingSettings)
                 {
                     // load disk copies of settings again so that other instances
                     //  in the IDE have changes reflected here
-                    zz57bz.zz5c7z();
+                    Settings.Load();
 
-                    zz57bz.zz59dz = zz223z.Checked;
+                    Settings.isCaseSensitive = optionButton3.Checked;
 
-                    zz57bz.zz5c5z();
+                    Settings.Save();
 
-                    if (zz128z != null && !zz1ddz)
-                        zz2c4z();
+                    if (_index != null && !_loadingSettings)
+                        doSearchNow();
                 }
 
 
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void approxButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -258,31 +258,31 @@ namespace PelneLin
                 onActivity();
                 cancelTooltip();
 
-                zz27fz.Image = zz27fz.Checked ? Properties.Resources.velvotec_approx_yes : Properties.Resources.velvotec_approx;
+                optionButton2.Image = optionButton2.Checked ? Properties.Resources.velvotec_approx_yes : Properties.Resources.velvotec_approx;
 
-                if (!zz1ddz)
+                if (!_loadingSettings)
                 {
                     // load disk copies of settings again so that other instances
                     //  in the IDE have changes reflected here
-                    zz57bz.zz5c7z();
+                    Settings.Load();
 
-                    zz57bz.zz59cz = zz27fz.Checked;
+                    Settings.isLoose = optionButton2.Checked;
 
-                    zz57bz.zz5c5z();
+                    Settings.Save();
 
-                    if (zz128z != null && !zz1ddz)
-                        zz2c4z();
+                    if (_index != null && !_loadingSettings)
+                        doSearchNow();
                 }
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void fuzzyButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -290,148 +290,148 @@ namespace PelneLin
                 onActivity();
                 cancelTooltip();
 
-                zz280z.Image = zz280z.Checked ? Properties.Resources.velvotec_fuzzy_yes : Properties.Resources.velvotec_fuzzy;
+                optionButton4.Image = optionButton4.Checked ? Properties.Resources.velvotec_fuzzy_yes : Properties.Resources.velvotec_fuzzy;
 
-                if (!zz1ddz)
+                if (!_loadingSettings)
                 {
                     // load disk copies of settings again so that other instances
                     //  in the IDE have changes reflected here
-                    zz57bz.zz5c7z();
+                    Settings.Load();
 
-                    zz57bz.zz59ez = zz280z.Checked;
+                    Settings.isFuzzy = optionButton4.Checked;
 
-                    zz57bz.zz5c5z();
+                    Settings.Save();
 
-                    if (zz128z != null && !zz1ddz)
-                        zz2c4z();
+                    if (_index != null && !_loadingSettings)
+                        doSearchNow();
                 }
 
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void searchForm_Resize(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
             {
                 int winUIZoom = 0;
-                if (zz1fcz == true && zz17dz.zz1a3z(this.Handle, ref winUIZoom))
+                if (_perMonitorDpi == true && Misc.lGetWindowDpi(this.Handle, ref winUIZoom))
                 {
                     int controlBarHeight = (int)(27 * (winUIZoom / 96.0));
-                    int newerVersionAvailableHeight = zz290z.Visible ? zz290z.Height + 2 : 0;
+                    int newerVersionAvailableHeight = tabControl.Visible ? tabControl.Height + 2 : 0;
 
-                    zz21fz.Size = new System.Drawing.Size(this.Width, controlBarHeight);
-                    zz21cz.Location = new System.Drawing.Point(0, controlBarHeight + newerVersionAvailableHeight);
-                    zz21cz.Size = new System.Drawing.Size(this.Width, this.Height - controlBarHeight - newerVersionAvailableHeight);
+                    toolStrip.Size = new System.Drawing.Size(this.Width, controlBarHeight);
+                    resultsList.Location = new System.Drawing.Point(0, controlBarHeight + newerVersionAvailableHeight);
+                    resultsList.Size = new System.Drawing.Size(this.Width, this.Height - controlBarHeight - newerVersionAvailableHeight);
                 }
                 this.resizeHitColumn();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void resultsList_ColumnWidthChanged(object sender, ColumnWidthChangedEventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
             {
-                if (zz1dez == false)
+                if (_resizingHitColumn == false)
                 {
                     this.resizeHitColumn();
-                    if (zz57bz.zz5a6z != zz21cz.Columns[(int)Cols.FILE].Width ||
-                        zz57bz.zz5a5z != zz21cz.Columns[(int)Cols.FOLDER].Width ||
-                        zz57bz.zz5a7z != zz21cz.Columns[(int)Cols.LINE].Width)
+                    if (Settings.columnWidthFile != resultsList.Columns[(int)Cols.FILE].Width ||
+                        Settings.columnWidthFolder != resultsList.Columns[(int)Cols.FOLDER].Width ||
+                        Settings.columnWidthNumber != resultsList.Columns[(int)Cols.LINE].Width)
                     {
                         // load disk copies of settings again so that other instances
                         //  in the IDE have changes reflected here
-                        zz57bz.zz5c7z();
+                        Settings.Load();
 
-                        zz57bz.zz5a6z = zz21cz.Columns[(int)Cols.FILE].Width;
-                        zz57bz.zz5a5z = zz21cz.Columns[(int)Cols.FOLDER].Width;
-                        zz57bz.zz5a7z = zz21cz.Columns[(int)Cols.LINE].Width;
+                        Settings.columnWidthFile = resultsList.Columns[(int)Cols.FILE].Width;
+                        Settings.columnWidthFolder = resultsList.Columns[(int)Cols.FOLDER].Width;
+                        Settings.columnWidthNumber = resultsList.Columns[(int)Cols.LINE].Width;
 
-                        zz57bz.zz5c5z();
+                        Settings.Save();
                     }
                 }
-                zz2b1z();
+                _clearResultsList();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void resizeHitColumn()
         {
-            zz1dez = true;
+            _resizingHitColumn = true;
             int pad = 3;
-            if ((((int)zz40az.GetWindowLong(zz21cz.Handle, -16)) & 0x200000) != 0)
+            if ((((int)NativeMethods.GetWindowLong(resultsList.Handle, -16)) & 0x200000) != 0)
                 pad += SystemInformation.VerticalScrollBarWidth;
-            zz21cz.Columns[(int)Cols.HIT].Width = this.Width - zz21cz.Columns[(int)Cols.FOLDER].Width - zz21cz.Columns[(int)Cols.FILE].Width - zz21cz.Columns[(int)Cols.LINE].Width - pad;
-            zz1dez = false;
+            resultsList.Columns[(int)Cols.HIT].Width = this.Width - resultsList.Columns[(int)Cols.FOLDER].Width - resultsList.Columns[(int)Cols.FILE].Width - resultsList.Columns[(int)Cols.LINE].Width - pad;
+            _resizingHitColumn = false;
         }
 
         private void searchForm_FontChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
             {
-                zz1dez = false;
+                _resizingHitColumn = false;
                 updateFonts();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void updateFonts()
         {
             // dispose of Fonts. so that they'll be recreated
-            if (zz1f7z != null)
-                zz1f7z.Dispose();
-            if (zz1f9z != null)
-                zz1f9z.Dispose();
-            int winUIZoom = zz2a7z();
+            if (_creditsHeadingFont != null)
+                _creditsHeadingFont.Dispose();
+            if (_creditsItemFont != null)
+                _creditsItemFont.Dispose();
+            int winUIZoom = _getDpi();
             double scale = winUIZoom / 96.0;
-            zz1f7z = new Font(zz558z.zz1af4zz("Omt iWmU."), (int)(11 * scale), FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
-            zz1f9z = new Font(zz558z.zz1af4zz("OmtiWmU."), (int)(7 * scale), FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
-            zz1f8z = zz1f7z.ToHfont();
-            zz1faz = zz1f9z.ToHfont();
+            _creditsHeadingFont = new Font(zz558z.zz1af4zz("Omt iWmU."), (int)(11 * scale), FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            _creditsItemFont = new Font(zz558z.zz1af4zz("OmtiWmU."), (int)(7 * scale), FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 0);
+            _creditsHeadingHFont = _creditsHeadingFont.ToHfont();
+            _creditsItemHFont = _creditsItemFont.ToHfont();
 
             ImageList il = new ImageList();
             il.ImageSize = new System.Drawing.Size(1, this.Font.Height + 1);    // 1 = not important
-            zz21cz.SmallImageList = il;
+            resultsList.SmallImageList = il;
 
-            this.loadEditorFont(zz1dcz);
+            this.loadEditorFont(dte);
 
-            zz27dz.zz89z(zz21fz, zz2a7z());
+            searchBoxHost.setToolStrip(toolStrip, _getDpi());
 
-            zz25ez.Size = new System.Drawing.Size((int)(zz206z * zz2a7z() / 96.0), 20);
-            zz290z.Width = this.Width - 2;
-            zz290z.zz7ez(zz2a7z());
-            zz28ez.Width = (int)(zz207z * zz2a7z() / 96.0);
-            zz28ez.Height = (int)(zz208z * zz2a7z() / 96.0);
-            zz1ffz = this.Font.ToHfont();
+            zoomTrackBar.Size = new System.Drawing.Size((int)(_zoomTrackBarWidth96 * _getDpi() / 96.0), 20);
+            tabControl.Width = this.Width - 2;
+            tabControl.setDpi(_getDpi());
+            searchBoxPicture.Width = (int)(_searchBoxPictureWidth96 * _getDpi() / 96.0);
+            searchBoxPicture.Height = (int)(_searchBoxPictureHeight96 * _getDpi() / 96.0);
+            _linkHFont = this.Font.ToHfont();
 
-            this.zz2aaz();
+            this._resizeHandler();
         }
 
         private void nextResultButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -441,13 +441,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void previousResultButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -457,13 +457,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void nextFileButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -473,13 +473,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void previousFileButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -489,30 +489,30 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void searchBox_TextChanged(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
             {
                 onActivity();
                 cancelTooltip();
-                this.zz366z();
+                this._onSearchTextChanged();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void cancelTooltip_Event(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
@@ -521,30 +521,30 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void indexSolutionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
             {
-                if (!zz1dcz.Solution.IsOpen)
-                    MessageBox.Show(zz558z.zz1af4zz("Um huGWFab 1 4Z bWgZY Vp vXh laGWxoZW5tYmhnGW hpXm cZW15faGteGXJo bhlcW mcZXmd aW2VeG Ux obmtcXhlMXlprXGEn"), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                else if (zz128z != null)
+                if (!dte.Solution.IsOpen)
+                    MessageBox.Show(zz558z.zz1af4zz("Um huGWFab 1 4Z bWgZY Vp vXh laGWxoZW5tYmhnGW hpXm cZW15faGteGXJo bhlcW mcZXmd aW2VeG Ux obmtcXhlMXlprXGEn"), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                else if (_index != null)
                     MessageBox.Show(zz558z.zz1af4zz("T Ghua1 x eGUxeW mtcYRli bB l aZWteWl1yG V5nWltlXl 0 ZX2hrGW 1hYmw ZbGhl bm1 iaGc nGRlSaG4ZX F pnGW5s XhltYV4ZaG1hXms ZXGhmZlpnXWwZaGcZbWFeG UZoa14 ZZl5nbhltaBldYmxaW2 Ve GWJtGWhrG Vxh WmdgXhltYV4ZcFpyGWJtGXBoa2RsJw.."),
-                        zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                else if (!zz1dbz.checkSolutionOK())
-                    zz17dz.zz18bz(new NoSavedSolution());
-                else if (!zz1dbz.zz1c9z())
-                    zz1dbz.unindexedSolutionPrompt();
+                        Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                else if (!_addin.checkSolutionOK())
+                    Misc.lShowDialog(new NoSavedSolution());
+                else if (!_addin.openSolutionIndex())
+                    _addin.unindexedSolutionPrompt();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
@@ -552,27 +552,27 @@ namespace PelneLin
         {
             try
             {
-                if (!zz1dcz.Solution.IsOpen)
-                    MessageBox.Show(zz558z.zz1af4zz("TWFea14 gb Bl naBlsaGVu b WJoZxloaV5 nJRlsaBlt Y V5rXiB sGWdobWFiZ2 AZbWgZXWJsWltlXic."), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (!dte.Solution.IsOpen)
+                    MessageBox.Show(zz558z.zz1af4zz("TWFea14 gb Bl naBlsaGVu b WJoZxloaV5 nJRlsaBlt Y V5rXiB sGWdobWFiZ2 AZbWgZXWJsWltlXic."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 else
                 {
                     // load disk copies of settings again so that other instances
                     //  in the IDE have changes reflected here
-                    zz57bz.zz5c7z();
+                    Settings.Load();
 
                     string indexPath = null;
                     string indexLucenePath = null;
 
-                    if (zz128z != null)
+                    if (_index != null)
                     {
-                        indexPath = zz128z.primaryIndexPathname();
-                        indexLucenePath = zz128z.primaryIndexLucenePathame();
+                        indexPath = _index.primaryIndexPathname();
+                        indexLucenePath = _index.primaryIndexLucenePathame();
                     }
-                    if (indexPath == null && zz1dcz.Solution!=null && zz1dcz.Solution.FullName!=null && zz1dcz.Solution.FullName!="")
+                    if (indexPath == null && dte.Solution!=null && dte.Solution.FullName!=null && dte.Solution.FullName!="")
                     {
-                        string solutionPathname = zz17dz.zz19cz(zz1dcz.Solution.FullName);
+                        string solutionPathname = Misc.lpathname_x(dte.Solution.FullName);
                         SolutionIndex entry;
-                        if (zz57bz.zz58az.TryGetValue(solutionPathname, out entry) && entry.indexPathname != zz558z.zz1af4zz("P WhnIG0 Z YmddXnE."))
+                        if (Settings.solutions.TryGetValue(solutionPathname, out entry) && entry.indexPathname != zz558z.zz1af4zz("P WhnIG0 Z YmddXnE."))
                         {
                             indexPath = entry.indexPathname;
                             indexLucenePath = entry.indexPathname + zz558z.zz1af4zz("VVh iZ1 1ecQ..");
@@ -580,16 +580,16 @@ namespace PelneLin
                     }
                     if (indexPath == null)
                     {
-                        MessageBox.Show(zz558z.zz1af4zz("TWF i bB lsaGVubWJoZ xlh WmwZZ2gZYmddXnEnG RlSaG 4 Z XFp nG W5s XhltY V4Z Gz 5nWl tl XhlMaG5rXF4ZT F 5aa 1xhGV 9oaxltYW Js GWxoZW5tYmhn G xlcaGZmWmddGW1oGVxrXlptXhloZ14n"), zz3e1z.zz3e2z, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(zz558z.zz1af4zz("TWF i bB lsaGVubWJoZ xlh WmwZZ2gZYmddXnEnG RlSaG 4 Z XFp nG W5s XhltY V4Z Gz 5nWl tl XhlMaG5rXF4ZT F 5aa 1xhGV 9oaxltYW Js GWxoZW5tYmhn G xlcaGZmWmddGW1oGVxrXlptXhloZ14n"), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return;
                     }
 
 
-                    bool indexShared = !(zz57bz.zz58az[zz1dbz.currentSolutionPathname].indexPathname == indexPath);
+                    bool indexShared = !(Settings.solutions[_addin.currentSolutionPathname].indexPathname == indexPath);
                     if (!indexShared)
                     {
-                        foreach (string key in zz57bz.zz58az.Keys)
-                            if ((key != zz1dbz.currentSolutionPathname) && zz57bz.zz58az[key].indexPathname == indexPath)
+                        foreach (string key in Settings.solutions.Keys)
+                            if ((key != _addin.currentSolutionPathname) && Settings.solutions[key].indexPathname == indexPath)
                             {
                                 indexShared = true;
                                 break;
@@ -597,16 +597,16 @@ namespace PelneLin
                     }
                     string prompt_s = indexShared ? zz558z.zz1af4zz("TW F ibBlw Ym VlGV 1e bVp cY RltYWJsG W xoZW5tYm h nGV 9raGYZYm1sGWJnXV5x") : zz558z.zz1af4zz("TWFib BlwYmV l G V1 eZV 5tXhl t YW JsGWx oZW5tYmhnIGwZYmddXnE.");
                     if (MessageBox.Show(prompt_s + zz558z.zz1af4zz("JRlsaBly aG4ZcGhn IG0 ZW14Z Wl t lXhltaBlsXl p rXGEZ Y m0ZbmxiZ2AZPmdta2JaZx lMaG5rXF4ZTF 5aa1xhJxkZU mhuGVxaZxlaZXB ac mwZ XGFaZ2BeGXJobmsZZmJnXRl vYloZb WFeGRs,Z 1 pbZV 4 ZTGh ua1xe GUx eWmtcY RlfaG sZbWFibBlsaGVubWJoZxsZXGhmZlpnXSc."),
-                        zz3e1z.zz3e2z, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) ==
+                        Const.messageCaption, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) ==
                         DialogResult.OK)
                     {
                         _log.Info(zz558z.zz1af4zz("G z1ibFpb ZV4ZTGhua1xeG UxeWmtcY R lfaGsZ bWFibBlsaGVub WJoZxsnJyc."));
 
                         string idxPath = indexPath;
                         string idxLucenePath = indexLucenePath;
-                        string solutionPath = zz1dbz.currentSolutionPathname;
+                        string solutionPath = _addin.currentSolutionPathname;
 
-                        zz1dbz.CloseAnyOpenStuff();
+                        _addin.CloseAnyOpenStuff();
                         GC.Collect();
 
                         if (!indexShared)
@@ -625,17 +625,17 @@ namespace PelneLin
                                 catch (Exception ex1)
                                 {
                                     retry = MessageBox.Show(zz558z.zz1af4zz("Pmtra G sZ XV5lXm1iZ2AZIA..") + idxPath + zz558z.zz1af4zz("IDMZ") + ex1.Message,
-                                        zz3e1z.zz3e2z, MessageBoxButtons.RetryCancel, MessageBoxIcon.Asterisk) == DialogResult.Retry;
+                                        Const.messageCaption, MessageBoxButtons.RetryCancel, MessageBoxIcon.Asterisk) == DialogResult.Retry;
                                 }
                             }
                         }
                         else
                             _log.Info(zz558z.zz1af4zz("GxkZR2h tGV1e Z V5tYmdgGWxhWmteXRliZ11ecSc."));
 
-                        zz57bz.zz58az[solutionPath] = new SolutionIndex(zz558z.zz1af4zz("PWhnIG0Z Y mddXnE."), false, "", "");
-                        zz57bz.zz58bz.Remove(solutionPath);
+                        Settings.solutions[solutionPath] = new SolutionIndex(zz558z.zz1af4zz("PWhnIG0Z Y mddXnE."), false, "", "");
+                        Settings.secondaryIndexes.Remove(solutionPath);
 
-                        zz57bz.zz5c5z();
+                        Settings.Save();
 
                         _log.Info(zz558z.zz1af4zz("PWhnXic."));
                     }
@@ -643,13 +643,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void searchBox_GotFocus(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -658,7 +658,7 @@ namespace PelneLin
             } // try
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             } // catch
         } // searchBox_GotFocus()
 
@@ -676,12 +676,12 @@ namespace PelneLin
         {
             activityEvent.Set();
             activityRestartTime = DateTime.Now.AddSeconds(seconds);
-            zz230z.Enabled = true;
+            timer4.Enabled = true;
         }
 
         private void activityTimer_Tick(object sender, EventArgs ev)
         {
-            if (zz59z.zz5bz)
+            if (zz59z.Disabled)
                 return;
 
             try
@@ -689,12 +689,12 @@ namespace PelneLin
                 if (DateTime.Now > activityRestartTime)
                 {
                     activityEvent.Reset();
-                    zz230z.Enabled = false;
+                    timer4.Enabled = false;
                 }
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
@@ -705,7 +705,7 @@ namespace PelneLin
 
         private void appendSearchTerm(string text, int leading, int trailing)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -716,7 +716,7 @@ namespace PelneLin
                     leading++;
                 }
                 int n = searchBox.Text.Length;
-                this.zz2cez(searchBox.Text + text);
+                this.searchBox_setText(searchBox.Text + text);
                 searchBox.Focus();
                 if (leading != -1 && trailing != -1)
                     searchBox.Select(n + leading, text.Length - leading - trailing);
@@ -726,7 +726,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
@@ -832,7 +832,7 @@ namespace PelneLin
 
         private void helpButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -843,76 +843,76 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void aboutButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
-                zz17dz.zz18bz(new zz37z());
+                Misc.lShowDialog(new About());
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void registerButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
             {
-                zz17dz.zz18bz(new zzfez());
-                this.zz340z();
+                Misc.lShowDialog(new CachePathDialog());
+                this._updateControlStates();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6dz(ex1);
+                zz59z.ReportFatal(ex1);
             }
         }
 
         private void resultsActionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
             {
                 cancelTooltip();
-                this.zz2cbz();
+                this.goSearchPrevious();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void resultsSecondaryActionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.JustReEnable))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
             {
                 cancelTooltip();
-                this.zz2ccz();
+                this.goSearchForwards();
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void dismissHintButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.zz6bz(zz55z.ReEnableAndContinue))
+            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -923,24 +923,24 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.zz6ez(ex1);
+                zz59z.ReportNonFatal(ex1);
             }
         }
 
         private void dismissHint()
         {
-            if (zz2a5z.Visible)
+            if (label1.Visible)
             {
-                zz2a5z.Hide();
-                zz2a4z.Hide();
-                zz2a3z.Hide();
-                zz21cz.Anchor |= AnchorStyles.Bottom;
+                label1.Hide();
+                button1.Hide();
+                panel1.Hide();
+                resultsList.Anchor |= AnchorStyles.Bottom;
 
-                zz57bz.zz5c7z();
-                if (!zz57bz.zz590z)
+                Settings.Load();
+                if (!Settings.seenDockHint)
                 {
-                    zz57bz.zz590z = true;
-                    zz57bz.zz5c5z();
+                    Settings.seenDockHint = true;
+                    Settings.Save();
                 }
             }
         }

@@ -302,7 +302,7 @@ namespace PelneLin
 
         public SearchForm()
         {
-            if (_Package._inPackageShutdown_)
+            if (zz59z.Disabled)
                 return;
 
             try
@@ -313,7 +313,7 @@ namespace PelneLin
 
                 InitializeComponent();
 
-                _perMonitorDpi = DpiHelper.isPerMonitorDpiAware();
+                _perMonitorDpi = Misc.lIsPerMonitorDpiAware();
                 if (_perMonitorDpi)
                     resultsList.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
@@ -327,9 +327,9 @@ namespace PelneLin
 
                 searchBox = searchBoxHost.TextBox;
                 searchBox.SetRelations(this, searchBoxHost);
-                searchBox.KeyDown += new KeyEventHandler(searchBox_KeyDown);
-                searchBox.PreviewKeyDown += new PreviewKeyDownEventHandler(searchBox_PreviewKeyDown);
-                searchBox.Click += new EventHandler(searchBox_Click);
+                searchBox.KeyDown += new KeyEventHandler(_searchBox_KeyDown);
+                searchBox.PreviewKeyDown += new PreviewKeyDownEventHandler(_searchBox_PreviewKeyDown);
+                searchBox.Click += new EventHandler(_suggestionSearchBox_GotFocus);
                 searchBox.TextChanged += new EventHandler(searchBox_TextChanged);
 
                 _searchBoxWidth96 = (int)(searchBox.Size.Width / (_getDpi() / 96.0));
@@ -338,9 +338,9 @@ namespace PelneLin
 
                 zoomTrackBar = new ToolStripTrackBar();
                 zoomTrackBar.Name = StringCipher.decode("XGhnbV5xb U1 rWlxkO1pr");
-                zoomTrackBar.Minimum = ESSSettings.minZoom;
-                zoomTrackBar.Maximum = ESSSettings.maxZoom;
-                zoomTrackBar.Value = ESSSettings.zoom;
+                zoomTrackBar.Minimum = Settings.verbosityStandardSmallJobs;
+                zoomTrackBar.Maximum = Settings.verbosityStandardFastReadyJobs;
+                zoomTrackBar.Value = Settings.verbosity;
                 zoomTrackBar.Size = new Size((int)(_zoomTrackBarWidth96 * _getDpi() / 96.0), 20);
                 zoomTrackBar.ToolTipText = zoomLabel.ToolTipText;
                 zoomTrackBar.GotFocus += new EventHandler(zoomTrackBar_GotFocus);
@@ -353,10 +353,10 @@ namespace PelneLin
                 toolStrip.Items.Insert(toolStrip.Items.IndexOf(zoomLabel) + 1, zoomTrackBar);
 
                 _loadingSettings = true;
-                optionButton1.Checked = ESSSettings.option1;
-                optionButton2.Checked = ESSSettings.option2;
-                optionButton3.Checked = ESSSettings.option3;
-                optionButton4.Checked = ESSSettings.option4;
+                optionButton1.Checked = Settings.isPhrase;
+                optionButton2.Checked = Settings.isLoose;
+                optionButton3.Checked = Settings.isCaseSensitive;
+                optionButton4.Checked = Settings.isFuzzy;
                 _loadingSettings = false;
 
                 toolStrip.Resize += new EventHandler(toolStrip_Resize);
@@ -380,12 +380,12 @@ namespace PelneLin
                 resultsList.Size = new Size(this.Size.Width - resultsList.Location.X - 3, resultsList.Size.Height);
 
                 _firstLayout = true;
-                fileNameHdr.Width = ESSSettings.fileNameColumnWidth;
-                lineNumHdr.Width = ESSSettings.lineNumColumnWidth;
-                pathNameHdr.Width = ESSSettings.pathNameColumnWidth;
+                fileNameHdr.Width = Settings.columnWidthFile;
+                lineNumHdr.Width = Settings.columnWidthNumber;
+                pathNameHdr.Width = Settings.columnWidthFolder;
                 _updateColumns();
 
-                searchBox.LostFocus += new EventHandler(searchBox_LostFocus);
+                searchBox.LostFocus += new EventHandler(onLocationOrSizeChanged);
 
                 foreach (string ext in new string[] {
                     StringCipher.decode("J1xs"), StringCipher.decode("J29b"), StringCipher.decode("J29j"), StringCipher.decode("J2Nab1o."),
@@ -397,7 +397,7 @@ namespace PelneLin
                     StringCipher.decode("J2hdZQ.."), StringCipher.decode("J 2 1xbQ.."), StringCipher.decode("J11oX A.."), StringCipher.decode("J11scA.."),
                     StringCipher.decode("J11saQ.."), StringCipher.decode("J2xl Zw.."), StringCipher.decode("J2 9caWtoYw.."), StringCipher.decode("J1xs aWtoYw.."),
                     StringCipher.decode("J29 b aWt oYw.."), StringCipher.decode("J2 9 jbGl raGM.") })
-                    _loadIconForExtension(ext);
+                    _getToolchIconFromExtension(ext);
 
                 _updateControlStates();
 
@@ -409,10 +409,10 @@ namespace PelneLin
                 if (tooltipHandle != IntPtr.Zero)
                     NativeMethods.SendMessage(tooltipHandle, TTM_SETDELAYTIME, (IntPtr)TTDT_AUTOPOP, (IntPtr)15000);
 
-                if (ESSSettings.firstRun)
+                if (Settings.firstRun)
                     _onFirstRun();
                 _applySettings();
-                resultsList.setSearchForm(this);
+                resultsList.attachSearchForm(this);
 
                 _deferredTimer = new System.Windows.Forms.Timer();
                 _deferredTimer.Interval = 100;
@@ -427,14 +427,14 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                _Package.showException(e);
+                zz59z.ReportFatal(e);
             }
         }
 
         private int _getDpi()
         {
             int dpiX = 0;
-            if (_perMonitorDpi && DpiHelper.getDpiForWindow(Handle, ref dpiX))
+            if (_perMonitorDpi && Misc.lGetWindowDpi(Handle, ref dpiX))
                 return dpiX;
 
             using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
@@ -452,7 +452,7 @@ namespace PelneLin
 
         ~SearchForm()
         {
-            Win32.DeleteObject(_boldHFont);
+            NativeMethods.DeleteObject(_boldHFont);
         }
 
         private void toolStrip_Resize(object sender, EventArgs e)
@@ -501,7 +501,7 @@ namespace PelneLin
 
         private void toolStrip_GotFocus(object sender, EventArgs ev)
         {
-            if (_Package._inPackageShutdown_)
+            if (zz59z.Disabled)
                 return;
 
             try
@@ -511,13 +511,13 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                _Package.showException(e);
+                zz59z.ReportFatal(e);
             }
         }
 
         private void resultsList_GotFocus(object sender, EventArgs ev)
         {
-            if (_Package._inPackageShutdown_)
+            if (zz59z.Disabled)
                 return;
 
             try
@@ -527,37 +527,37 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                _Package.showException(e);
+                zz59z.ReportFatal(e);
             }
         }
 
         private void zoomTrackBar_GotFocus(object sender, EventArgs ev)
         {
-            if (_Package._inPackageShutdown_)
+            if (zz59z.Disabled)
                 return;
 
             try
             {
-                ESSSettings.reload();
+                Settings.Load();
 
                 if (_addin != null)
                     _addin.showAndActivateToolWindow();
             }
             catch (System.Exception e)
             {
-                _Package.showException(e);
+                zz59z.ReportFatal(e);
             }
         }
 
         private void zoomTrackBar_ValueChanged(object sender, EventArgs e)
         {
-            ESSSettings.zoom = zoomTrackBar.Value;
+            Settings.verbosity = zoomTrackBar.Value;
             _clearResultsList();
         }
 
         private void zoomTrackBar_SaveSettings(object sender, EventArgs e)
         {
-            ESSSettings.SaveSettingsToStorage();
+            Settings.Save();
         }
 
         private void _clearSearchResultMaps()
@@ -585,7 +585,7 @@ namespace PelneLin
             _suggestionPrefix = "";
 
             _log.Info(StringCipher.decode("TF5aa 1 xh P2hrZhlabW1 aXGF iZ2AZbWgZ") + _index.primaryIndexPathname() + StringCipher.decode("GSFaZ10Z") + _index.numIndexes().ToString() + StringCipher.decode("GWZoa14i"));
-            _setResultsListState(ResultsListState.BLANK);
+            setResultsListState(ResultsListState.BLANK);
             onIndexChanged();
 
             // Remove the existing tabs.
@@ -633,7 +633,7 @@ namespace PelneLin
             catch (Newtonsoft.Json.JsonSerializationException) {}
 
             _updateControlStates();
-            _suggestThread = new System.Threading.Thread(new ThreadStart(_suggestThreadHandler));
+            _suggestThread = new System.Threading.Thread(new ThreadStart(suggestThread));
             _suggestThread.Start();
         }
 
@@ -693,7 +693,7 @@ namespace PelneLin
                 _searchThreadFinished.Reset();
                 _searchThreadStarted.Reset();
 
-                _setResultsListState(ResultsListState.BLANK);
+                setResultsListState(ResultsListState.BLANK);
                 _suggestTopDocCollector = null;
                 _index.closeSearcher();
                 _index = null;
@@ -715,7 +715,7 @@ namespace PelneLin
                         SearchContext context = tabControl.TabPages[i].Tag as SearchContext;
                         // Copy in the visible settings here in lieu of them saving dynamically.
                         if (i == tabControl.SelectedIndex)
-                            savecurrenttab_info(context);
+                            populateNewSearchContext(context);
                         toSave.history.Add(new SavedSearchContext(context));
                     }
 
@@ -746,22 +746,22 @@ namespace PelneLin
             item.Enabled = _index != null;
 
             item = indexMenuItem2;
-            item.Enabled = _fillMenuItem(item, new EventHandler(indexMenuItem2_Click), false);
+            item.Enabled = setupIndexMenu(item, new EventHandler(indexMenuItem2_Click), false);
 
             item = indexMenuItem3;
             item.Enabled = _index != null;
             item.Tag = -1;
-            _fillMenuItem(item, new EventHandler(indexMenuItem3_Click), true);
+            setupIndexMenu(item, new EventHandler(refreshIndexMenuItem_Click), true);
 
             item = indexMenuItem4;
             item.Enabled = _index != null;
             item.Tag = -1;
-            _fillMenuItem(item, new EventHandler(indexMenuItem4_Click), true);
+            setupIndexMenu(item, new EventHandler(refreshIndexAllMenuItem_Click), true);
 
             item = indexMenuItem5;
             item.Enabled = _index != null;
             item.Tag = -1;
-            _fillMenuItem(item, new EventHandler(indexMenuItem5_Click), true);
+            setupIndexMenu(item, new EventHandler(indexPropertiesMenuItem_Click), true);
         }
 
         public void StopSuggestThread()

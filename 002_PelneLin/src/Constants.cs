@@ -215,7 +215,8 @@ namespace PelneLin
 	{
 		IEFR_Ignore,
 		IEFR_Disable,
-		IEFR_Crash
+		IEFR_Crash,
+		IEFR_Retry
 	};
 
 	public enum SortOrder

@@ -70,7 +70,7 @@ namespace PelneLin
 
 		public IndexPropertiesFull(Index index, string solutionPathname)
 		{
-			if (!zz59z.zz5bz)
+			if (!zz59z.Disabled)
 			{
 				try
 				{
@@ -114,30 +114,30 @@ namespace PelneLin
 				}
 				catch (Exception ex)
 				{
-					zz59z.zz6dz(ex);
+					zz59z.ReportFatal(ex);
 				}
 			}
 		}
 		private void OnFormPaint(object sender, PaintEventArgs e)
 		{
-			zz17dz.zz18az(sender, e);
+			Misc.paintBackground(sender, e);
 		}
 
 		private void addRootButton_Click(object sender, EventArgs ev)
 		{
-			rootsHelper.zzedz(this, rootsEdit);
+			rootsHelper.AddRoot(this, rootsEdit);
 		}
 
 		private void removeRootButton_Click(object sender, EventArgs ev)
 		{
-			rootsHelper.zzefz(rootsEdit);
+			rootsHelper.RemoveCurrentLine(rootsEdit);
 		}
 
 		private void okButton_Click(object sender, EventArgs ev)
 		{
 			if (rootsEdit.Enabled)
 			{
-				base.DialogResult = rootsHelper.zzf0z(rootsEdit);
+				base.DialogResult = rootsHelper.ValidateRoots(rootsEdit);
 				if (base.DialogResult == DialogResult.OK && inclusionsEdit.Text.Trim() == "" && ignoreGlobalInclusionsCheckbox.Checked)
 				{
 					MessageBox.Show(zz558z.zz1af4zz("UmhuGV1oZyB tGWFab14ZWmdyGWJn XGVub GJoZ2wZWmddGXJobiBrXhliYGdoa2JnYBltYV4ZX V5fWm 5lbW wnG RlHa Bl fYmVeb BlwaG5lXR lbX hliZ1xlbl1eXSc."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -88,7 +88,7 @@ namespace PelneLin
 
         protected override void WndProc(ref Message m)
         {
-            if (Globals.disableWndProcHooks)
+            if (zz59z.Disabled)
             {
                 base.WndProc(ref m);
                 return;
@@ -206,7 +206,7 @@ namespace PelneLin
             }
             catch (Exception exception)
             {
-                Globals.logException(exception);
+                zz59z.ReportNonFatal(exception);
             }
         }
 

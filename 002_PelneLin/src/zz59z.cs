@@ -44,13 +44,13 @@ namespace PelneLin
 		[DllImport("shell32.dll", EntryPoint = "ShellExecuteA")]
 			public static extern IntPtr ShellExecuteA(IntPtr hwnd, string operation, string file, string paramaters, string directory, int showCmd);
 
-		public static bool WarnIfDisabled(DisabledWarningMode onWarning)
+		public static bool WarnIfDisabled(ReEnableChoice onWarning)
 		{
 			if (Disabled)
 			{
 				string warning = StringDecoder.Decode("Pmd ta2JaZxlMaG 5 rXF4ZTF5 aa1 xh GW J sGV 1ibF pbZ V5d GV9oZWV ocGJnY Bla Zx lu Z1 5xaV5cb V5dGV5xXF5pbWJoZycGAwYD");
 
-				if (onWarning == DisabledWarningMode.JustExit)
+				if (onWarning == ReEnableChoice.StayDisabled)
 				{
 					MessageBox.Show(warning + StringDecoder.Decode("TWg Z a 14mXmdaW2 VeGWJtJRlubF4ZbWFeGRtGaGteGSgZPm d aW2VeGUxobm tcXhl MX lpr X GEnJy cbGVxoZmZaZ10n"),
 						StringDecoder.Decode("Pmdta2JaZxlM aG5rXF4Z TF5aa1xh"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -75,7 +75,7 @@ namespace PelneLin
 
 					if (!Disabled)
 					{
-						return onWarning == DisabledWarningMode.JustReEnable;
+						return onWarning == ReEnableChoice.JustReEnable;
 					}
 
 					return true;
@@ -154,12 +154,12 @@ namespace PelneLin
 
 			if (stackTrace.Contains(StringDecoder.Decode("RW5cX md eJ0debSc.")))
 			{
-				if (e is System.IO.IOException || e is NoSuchDirectoryException)
+				if (e is System.IO.IOException || e is DirectoryNotFoundException)
 				{
 					IndexExceptionForm efo = new IndexExceptionForm();
 
 					efo.errorDetailsTextBox.Text = e.GetType().Name + StringDecoder.Decode("M xk.") + e.Message;
-					UiHelpers.ShowModal(efo);
+					Misc.lShowDialog(efo);
 
 					if (efo.result == IndexExceptionFormResult.IEFR_Retry)
 					{
@@ -183,7 +183,7 @@ namespace PelneLin
 				form.disableCheckBox.Text = StringDecoder.Decode("Pmdta2JaZxlM aG5rXF4ZTF5aa1xhGXBiZWUZ Z 2hwGVteGV1 i bFpbZV5dGV 9oaxltY WJsGWxebGxiaGcZIVteXFpubF4ZbWFeG Vx rWmxhGXBabBl aGV9 abVplGWhnXiI.");
 			}
 
-			UiHelpers.ShowModal(form); 
+			Misc.lShowDialog(form); 
 
 			return false;
 		}
@@ -231,7 +231,7 @@ namespace PelneLin
 			this.errorDetailsTextBox.Height = Math.Min(this.errorDetailsTextBox.Height, this.actionsLabel.Top - this.errorDetailsTextBox.Top - 10);    // Some users have lower-resolution screens, so take precautions
 			this.actionsTextBox.Height = Math.Min(this.actionsTextBox.Height, this.emailLabel.Top - this.actionsTextBox.Top - 10);
 
-			this.emailTextBox.Text = UserOptions.ErrorReportEmail; // We use this field to remember the email address they entered                       
+			this.emailTextBox.Text = Settings.crashEmail; // We use this field to remember the email address they entered                       
 
 			string msg;
 			if (e.Data.Contains(StringDecoder.Decode("XG hmJ 15nbWti Wmcn XGtabGFdbmZp")))
@@ -240,7 +240,7 @@ namespace PelneLin
 			}
 			else
 			{
-				msg = UiHelpers.BuildExceptionReport(this, crashingThreadName, e, parentStack, StringDecoder.Decode("PG5 ra15nbRle X W JtaGszGQ..") + UiHelpers.GetVersionDescription());
+				msg = Misc.lExceptionReport(this, crashingThreadName, e, parentStack, StringDecoder.Decode("PG5 ra15nbRle X W JtaGszGQ..") + Misc.lVersionDescription());
 			}
 
 			this.errorDetailsTextBox.Text = msg.Replace(StringDecoder.Decode("Bg.."), "").Replace(StringDecoder.Decode("Aw.."), StringDecoder.Decode("B gM."));
@@ -278,7 +278,7 @@ namespace PelneLin
 				resp.Close();
 				responseStream.Close();
 
-				MessageBox.Show(responseText, ProductInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(responseText, Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
 				if (responseText.StartsWith(StringDecoder.Decode("P G ta b GEZa15 paGttG Wt eXF5ib15d")))
 				{
@@ -293,13 +293,13 @@ namespace PelneLin
 			catch (WebException)
 			{
 				// Annoying
-				MessageBox.Show(StringDecoder.Decode("TW Fea14ZcFps GVoZaWtoW2VeZhlsXmddYmdgGW1hX hlca1psYRlrXml oa20 ZJhlcaG5lX Rly aG4Za WV eWmxeG V5mW mJlGW1hXhlca 1psYRl rXmloa 20ZYm dsbV5aXSUZWmddGW1hXmcZXGV iXGQZGz 1 oZyBtGWx eZ10bOBkZTWFaZ2RsGg.."), ProductInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(StringDecoder.Decode("TW Fea14ZcFps GVoZaWtoW2VeZhlsXmddYmdgGW1hX hlca1psYRlrXml oa20 ZJhlcaG5lX Rly aG4Za WV eWmxeG V5mW mJlGW1hXhlca 1psYRl rXmloa 20ZYm dsbV5aXSUZWmddGW1hXmcZXGV iXGQZGz 1 oZyBtGWx eZ10bOBkZTWFaZ2RsGg.."), Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 
 			try
 			{
-				UserOptions.ErrorReportEmail = this.emailTextBox.Text; // We use this field to remember the email address they entered
-				UserOptions.Save();
+				Settings.crashEmail = this.emailTextBox.Text; // We use this field to remember the email address they entered
+				Settings.Save();
 			}
 			catch (Exception)
 			{
@@ -339,7 +339,7 @@ namespace PelneLin
 
 		private void OnFormPaint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			UiHelpers.PaintBackground(sender, e);
+			Misc.paintBackground(sender, e);
 		}
 
 		protected override void Dispose(bool disposing)

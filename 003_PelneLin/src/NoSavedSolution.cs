@@ -21,7 +21,7 @@ namespace PelneLin
 
         void onPaint(object sender, PaintEventArgs e)
         {
-            zz178z.zz185z(sender, e);
+            Misc.paintBackground(sender, e);
         }
 
         protected override void Dispose( bool disposing )

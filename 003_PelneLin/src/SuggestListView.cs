@@ -17,6 +17,16 @@ namespace PelneLin
             this.searchForm = searchForm;
         }
 
+        // A borderless list without headers, drawn double-buffered.
+        public void setupAppearance()
+        {
+            HeaderStyle = ColumnHeaderStyle.None;
+            BorderStyle = BorderStyle.FixedSingle;
+            MultiSelect = false;
+            HideSelection = false;
+            EnableDoubleBuffering();
+        }
+
         protected override System.Windows.Forms.CreateParams CreateParams
         {
             get
@@ -31,7 +41,7 @@ namespace PelneLin
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            if (zz55z.zz57z) return;
+            if (zz59z.Disabled) return;
             try
             {
                 if (m.Msg == 33/*WM_MOUSEACTIVATE*/)
@@ -54,7 +64,7 @@ namespace PelneLin
             }
             catch (Exception ee)
             {
-                zz55z.zz69z(ee);
+                zz59z.ReportFatal(ee);
             }
         }
     }

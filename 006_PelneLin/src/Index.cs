@@ -34,6 +34,7 @@ namespace PelneLin
 		public const string ROOTS_FILENAME = "roots.txt";
 		public const string SETTINGS_FILENAME = "IndexSettings.xml";
 		public const string LUCENE_FOLDERNAME = "_index";
+		public static string idxFilename = Path.DirectorySeparatorChar + LUCENE_FOLDERNAME;	// the index folder's Lucene folder, as a suffix
 
 		private static ILog _log = LogManager.GetLogger(typeof(Index));
 
@@ -520,7 +521,7 @@ namespace PelneLin
 			}
 		}
 
-		// "<document count> <term>" for the indexed terms of the request's field that start with its key, most used first.
+		// "<sortable document count> <term> <document count>" for the indexed terms of the request's field that start with its key, most used first.
 		public List<string> buildSuggestions(SuggestRequest suggestRequest, ManualResetEvent suggestGo)
 		{
 			List<string> suggestions = new List<string>();
@@ -538,7 +539,7 @@ namespace PelneLin
 					if (suggestGo.WaitOne(0)) return null;
 					string term = termsEnum.Term.Utf8ToString();
 					if (!term.StartsWith(suggestRequest.suggestKey, StringComparison.Ordinal)) break;
-					suggestions.Add(termsEnum.DocFreq.ToString("D10") + " " + term);
+					suggestions.Add(termsEnum.DocFreq.ToString("D10") + " " + term + " " + termsEnum.DocFreq);
 				}
 				while (termsEnum.MoveNext());
 			}

@@ -953,5 +953,25 @@ namespace PelneLin.Properties
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        // The same images under the names the search window's other renderings use.
+        internal static System.Drawing.Bitmap velvotec_approx { get { return rjh_approx; } }
+        internal static System.Drawing.Bitmap velvotec_approx_yes { get { return rjh_approx_yes; } }
+        internal static System.Drawing.Bitmap velvotec_back { get { return rjh_back; } }
+        internal static System.Drawing.Bitmap velvotec_forward { get { return rjh_forward; } }
+        internal static System.Drawing.Bitmap velvotec_fuzzy { get { return rjh_fuzzy; } }
+        internal static System.Drawing.Bitmap velvotec_fuzzy_yes { get { return rjh_fuzzy_yes; } }
+        internal static System.Drawing.Bitmap velvotec_next_double { get { return rjh_next_double; } }
+        internal static System.Drawing.Bitmap velvotec_next_single { get { return rjh_next_single; } }
+        internal static System.Drawing.Bitmap velvotec_page_add { get { return rjh_page_add; } }
+        internal static System.Drawing.Bitmap velvotec_page_delete { get { return rjh_page_delete; } }
+        internal static System.Drawing.Bitmap velvotec_previous_double { get { return rjh_previous_double; } }
+        internal static System.Drawing.Bitmap velvotec_previous_single { get { return rjh_previous_single; } }
+        internal static System.Drawing.Bitmap velvotec_quote { get { return rjh_quote; } }
+        internal static System.Drawing.Bitmap velvotec_quote_yes { get { return rjh_quote_yes; } }
+        internal static System.Drawing.Bitmap dark_velvotec_next_double { get { return dark_rjh_next_double; } }
+        internal static System.Drawing.Bitmap dark_velvotec_next_single { get { return dark_rjh_next_single; } }
+        internal static System.Drawing.Bitmap dark_velvotec_previous_double { get { return dark_rjh_previous_double; } }
+        internal static System.Drawing.Bitmap dark_velvotec_previous_single { get { return dark_rjh_previous_single; } }
     }
 }
