@@ -8,7 +8,7 @@ packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages:
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 home=$(mktemp -d)
 set +e
-HOME="$home" xvfb-run -a mono "$runner" tests/PelneLin.Tests/bin/Debug/net48/PelneLin.Tests.dll "$@" | tee "$home/run.log"
+HOME="$home" xvfb-run -a mono "$runner" tests/PelneLin.Tests/bin/Debug/net48/PelneLin.Tests.dll -noshadow "$@" | tee "$home/run.log"
 status=${PIPESTATUS[0]}
 set -e
 summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+" "$home/run.log" | tail -1)

@@ -377,7 +377,7 @@ namespace PelneLin
             int pad = 3;
             if ((((int)NativeMethods.GetWindowLong(resultsList.Handle, -16)) & 0x200000) != 0)
                 pad += SystemInformation.VerticalScrollBarWidth;
-            resultsList.Columns[(int)Cols.HIT].Width = this.Width - resultsList.Columns[(int)Cols.FOLDER].Width - resultsList.Columns[(int)Cols.FILE].Width - resultsList.Columns[(int)Cols.LINE].Width - pad;
+            resultsList.Columns[(int)Cols.HIT].Width = Math.Max(0, this.Width - resultsList.Columns[(int)Cols.FOLDER].Width - resultsList.Columns[(int)Cols.FILE].Width - resultsList.Columns[(int)Cols.LINE].Width - pad);
             _resizingHitColumn = false;
         }
 

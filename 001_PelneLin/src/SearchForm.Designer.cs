@@ -6,6 +6,8 @@ namespace PelneLin
 		{
 			this.components = new System.ComponentModel.Container();
 			this.toolStrip = new System.Windows.Forms.ToolStrip();
+			this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
+			this.contextMenuStrip2 = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.searchBoxHost = new PelneLin.ESSToolStripTextBox();
 			this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
 			this.toolStripButton5 = new System.Windows.Forms.ToolStripButton();

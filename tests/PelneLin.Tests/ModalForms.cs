@@ -23,9 +23,12 @@ namespace PelneLin.Tests
 		{
 			foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
 			{
-				if (!form.Visible || !form.IsHandleCreated) continue;
+				if (!form.Visible || !form.IsHandleCreated || !form.Modal) continue;
 				FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-				lock (seen) seen.Add(form.GetType().Name + ": " + (message != null ? message.GetValue(form) : form.Text));
+				string text = form.GetType().Name + ": " + (message != null ? message.GetValue(form) : form.Text);
+				foreach (Control c in form.Controls) if (c is TextBox) text += "\n" + c.Text;
+				lock (seen) seen.Add(text);
+				Console.WriteLine("closed " + text);
 				form.BeginInvoke(new MethodInvoker(form.Close));
 			}
 		}

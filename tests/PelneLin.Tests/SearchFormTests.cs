@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using PelneLin;
+using Xunit;
+
+namespace PelneLin.Tests
+{
+	// The search window over an index of a temporary folder, driven through its own handlers.
+	public class SearchFormTests : IDisposable
+	{
+		readonly EngineTests sources = new EngineTests();
+		readonly Form host = new Form();
+		readonly SearchForm form = new SearchForm();
+		readonly ModalForms dialogs = new ModalForms();
+
+		public SearchFormTests()
+		{
+			form.Dock = DockStyle.Fill;
+			host.Size = new System.Drawing.Size(1000, 600);
+			host.Controls.Add(form);
+			form.setUpColours(null);
+			host.Show();
+			// unpainted: Mono's list view hands one Graphics to all its sub-items, which the painting code disposes
+			field<Control>(form, "resultsList").Visible = false;
+			form.setIndex(new CompositeIndex(sources.open(false)));
+		}
+
+		public void Dispose()
+		{
+			dialogs.Dispose();
+			form.closeAllIndexes();
+			host.Dispose();
+			sources.Dispose();
+		}
+
+		internal static object call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+				.First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+		}
+
+		internal static T field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+		}
+
+		// Pumps the window's messages until the condition holds.
+		internal static void waitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 200 && !condition(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(25);
+			}
+			Assert.True(condition());
+		}
+
+		internal static List<string[]> rows(SearchForm form)
+		{
+			SearchTextBox list = field<SearchTextBox>(form, "resultsList");
+			var result = new List<string[]>();
+			for (int i = 0; i < list.VirtualListSize; i++)
+			{
+				var ev = new RetrieveVirtualItemEventArgs(i);
+				call(form, "_resultsListView_RetrieveVirtualItem", list, ev);
+				result.Add(ev.Item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray());
+			}
+			return result;
+		}
+
+		internal void search(string query)
+		{
+			form.searchBox.Text = query;
+			call(form, "searchButton_click", null, EventArgs.Empty);
+			waitFor(() => !field<bool>(form, "_searching") && field<ResultsListState>(form, "_resultsListState") != ResultsListState.BLANK);
+		}
+
+		[Fact]
+		public void QueryListsHitRows()
+		{
+			search("greeting");
+			var hits = rows(form);
+			Assert.Equal(new[] { "Program.cs", "util.py" }, hits.Select(r => r[1]).ToArray());
+			Assert.Equal(new[] { "5", "1" }, hits.Select(r => r[2]).ToArray());
+			Assert.Contains("greeting", hits[1][3]);
+		}
+	}
+}
