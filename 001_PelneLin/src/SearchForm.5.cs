@@ -272,7 +272,7 @@ namespace PelneLin
                 if (ev.ColumnIndex == (int)Cols.FILE) // Filename/path.
                 {
                     var fileColour = item.isFirstForFile ? _colours[Colour.PlainText] : _greyText;
-                    using (var g = ev.Graphics)
+                    var g = ev.Graphics;
                     using (Brush brush = new SolidBrush(backColour))
                     {
                         var eachIconWidth = 16;
@@ -306,7 +306,7 @@ namespace PelneLin
                         return;
                     }
                     var textColour = item.isFirstForFolder ? _colours[Colour.PlainText] : _greyText;
-                    using (var g = ev.Graphics)
+                    var g = ev.Graphics;
                     using( Brush brush = new SolidBrush(backColour)) {
                         g.FillRectangle(brush, new Rectangle(b.Left, b.Top, b.Width, b.Height)); 
                         var textBounds = new Rectangle(b.Left, b.Top + 1, b.Width - 6, b.Height-1);
@@ -322,7 +322,7 @@ namespace PelneLin
                     var text = ev.SubItem.Text;
                     if (item.matchStartChar == item.matchEndChar) text = "";
                     var colour = item.isFirstForLine ? _colours[Colour.PlainText] : _greyText;
-                    using (var g = ev.Graphics)
+                    var g = ev.Graphics;
                     using (Brush brush = new SolidBrush(backColour))
                     {
                         text += zz558z.zz1af4zz("GQ..");
@@ -353,7 +353,7 @@ namespace PelneLin
                     var textBounds = new Rectangle(b.Left + 6, b.Top + 1, b.Width - 6, b.Height - 1);
                     if (!_suggestTopDocCollector.isIgnoringPositions() && !item.hasHits())
                     {
-                        using (var g = ev.Graphics)
+                        var g = ev.Graphics;
                         {
                             string text = zz558z.zz1af4zz("IU1hYmwZX2J lXhl hWm wZW15eZxlrXiZiZ11ecV5dGWxiZ1xeGXJobhlrWmcZbWFibBlsXl p rXGE 0GWl l Xlp sXhlrbmcZbWFeGWxeWmtcYRlaYFpiZyci");
                             TextRenderer.DrawText(g, text, this.Font, textBounds, _greyText, Color.Transparent, TextFormatFlags.PathEllipsis); 
@@ -561,7 +561,7 @@ namespace PelneLin
             }
             catch (OutOfMemoryException)
             {
-                using (var g = ev.Graphics) // might be partially complete
+                var g = ev.Graphics; // might be partially complete
                 {
                     ev.DrawDefault = false;
                     try { g.ReleaseHdc(); }

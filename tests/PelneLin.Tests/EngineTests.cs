@@ -11,8 +11,8 @@ namespace PelneLin.Tests
 	// An index built over a temporary folder of source files, searched as the search window does.
 	public class EngineTests : IDisposable
 	{
-		readonly string root = Path.Combine(Path.GetTempPath(), "ess-src-" + Guid.NewGuid().ToString("N"));
-		readonly string indexPath = Path.Combine(Path.GetTempPath(), "ess-idx-" + Guid.NewGuid().ToString("N"));
+		internal readonly string root = Path.Combine(Path.GetTempPath(), "ess-src-" + Guid.NewGuid().ToString("N"));
+		internal readonly string indexPath = Path.Combine(Path.GetTempPath(), "ess-idx-" + Guid.NewGuid().ToString("N"));
 		readonly List<Index> opened = new List<Index>();
 
 		public EngineTests()

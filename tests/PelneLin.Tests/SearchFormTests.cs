@@ -24,8 +24,6 @@ namespace PelneLin.Tests
 			host.Controls.Add(form);
 			form.setUpColours(null);
 			host.Show();
-			// unpainted: Mono's list view hands one Graphics to all its sub-items, which the painting code disposes
-			field<Control>(form, "resultsList").Visible = false;
 			form.setIndex(new CompositeIndex(sources.open(false)));
 		}
 

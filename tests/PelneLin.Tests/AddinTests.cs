@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EnvDTE;
+using Extensibility;
+using PelneLin;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace PelneLin.Tests
+{
+	// The add-in as the package drives it, over the Visual Studio stand-in.
+	public class AddinTests : IDisposable
+	{
+		readonly EngineTests sources = new EngineTests();
+		readonly ModalForms dialogs = new ModalForms();
+		readonly Dte dte = new Dte();
+		readonly Addin addin = new Addin();
+		readonly Form host = new Form { Size = new System.Drawing.Size(1000, 600) };
+		Array custom = new object[0];
+
+		public void Dispose()
+		{
+			addin.OnBeginShutdown(ref custom);
+			addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+			foreach (Editor editor in dte.editors.ToList()) editor.Close();
+			dialogs.Dispose();
+			host.Dispose();
+			sources.Dispose();
+		}
+
+		[Fact]
+		public void SearchCommandFindsTheEditorSelection()
+		{
+			string solution = Path.Combine(sources.root, "app.sln");
+			File.WriteAllText(solution, "");
+			Index built = sources.open(false);
+			built.stopIndexing();
+			built.closeSearcher();
+			Settings.Load();
+			Settings.solutions[Misc.lpathname_x(solution)] = new SolutionIndex(sources.indexPath, false, "", "");
+			Settings.Save();
+
+			addin.OnConnection(dte.AsDTE2(), ext_ConnectMode.ext_cm_Startup, null, ref custom);
+			SearchForm form = (SearchForm)addin.onToolWindowCreate1();
+			form.Dock = DockStyle.Fill;
+			host.Controls.Add(form);
+			host.Show();
+			dte.solution.fullName = solution;
+			addin.OnSolutionOpened();
+
+			dte.OpenFile(Path.Combine(sources.root, "lib", "util.py"), EnvDTE.Constants.vsViewKindTextView);
+			dte.activeEditor.text.Select(4, 8);
+			object varIn = null, varOut = null;
+			bool handled = false;
+			addin.Exec("Addin.Search", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+
+			Assert.True(handled);
+			Assert.Equal("greeting", form.searchBox.Text);
+			SearchFormTests.waitFor(() => SearchFormTests.rows(form).Count == 2);
+			Assert.Equal(new[] { "Program.cs", "util.py" }, SearchFormTests.rows(form).Select(r => r[1]).ToArray());
+			Assert.Empty(dialogs.seen);
+		}
+	}
+}
