@@ -186,10 +186,13 @@ namespace PelneLin
 		// Offers to create an index for the open solution, and opens it.
 		public void unindexedSolutionPrompt()
 		{
-			NewIndexDialog dialog = new NewIndexDialog(dte.Solution.FullName);
-			if (Misc.lShowDialog(dialog) != DialogResult.OK)
-				return;
-			string indexPathname = Path.Combine(dialog.ParentFolderTextBox.Text, dialog.IndexNameTextBox.Text);
+			string indexPathname;
+			using (NewIndexDialog dialog = new NewIndexDialog(dte.Solution.FullName))
+			{
+				if (Misc.lShowDialog(dialog) != DialogResult.OK)
+					return;
+				indexPathname = Path.Combine(dialog.ParentFolderTextBox.Text, dialog.IndexNameTextBox.Text);
+			}
 			Settings.Load();
 			Settings.solutions[solutionPathname] = new SolutionIndex(indexPathname, false, "", "");
 			Settings.AddIndex(indexPathname);

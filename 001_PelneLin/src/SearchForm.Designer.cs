@@ -2,6 +2,17 @@ namespace PelneLin
 {
 	public partial class SearchForm : UserControlWithSensibleFont
 	{
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+				components.Dispose();
+			if (disposing && _deferredTimer != null)
+				_deferredTimer.Dispose();
+			if (disposing && _buttonReenableTimer != null)
+				_buttonReenableTimer.Dispose();
+			base.Dispose(disposing);
+		}
+
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();

@@ -30,6 +30,58 @@ namespace PelneLin.Tests
 			sources.Dispose();
 		}
 
+		SearchForm connect()
+		{
+			addin.OnConnection(dte.AsDTE2(), ext_ConnectMode.ext_cm_Startup, null, ref custom);
+			SearchForm form = (SearchForm)addin.onToolWindowCreate1();
+			form.Dock = DockStyle.Fill;
+			host.Controls.Add(form);
+			host.Show();
+			return form;
+		}
+
+		// An unindexed solution: the index is made through the new-index dialog's OK, which first refuses an empty name.
+		[Fact]
+		public void UnindexedSolutionPromptCreatesTheIndex()
+		{
+			string parent = Path.Combine(Path.GetTempPath(), "ess-new-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(parent);
+			dialogs.answerType = typeof(NewIndexDialog);
+			dialogs.answer = form =>
+			{
+				var dialog = (NewIndexDialog)form;
+				dialog.ParentFolderTextBox.Text = parent;
+				dialog.IndexNameTextBox.Text = " ";
+				SearchFormTests.call(dialog, "OkButton_Click", null, EventArgs.Empty);
+				Assert.Equal(DialogResult.None, dialog.DialogResult);
+				dialog.IndexNameTextBox.Text = "app";
+				SearchFormTests.call(dialog, "OkButton_Click", null, EventArgs.Empty);
+			};
+			try
+			{
+				SearchForm form = connect();
+				dte.solution.fullName = sources.root;
+				addin.OnSolutionOpened();
+
+				Assert.Equal(new[] { "MessageBoxForm: You must enter an index name." }, dialogs.seen);
+				Assert.True(Directory.Exists(Path.Combine(parent, "app", "_index")));
+				Settings.Load();
+				Assert.Equal(Path.Combine(parent, "app"), Settings.solutions[Misc.lpathname_x(sources.root)].indexPathname);
+				form.searchBox.Text = "greeting";
+				SearchFormTests.waitFor(() =>
+				{
+					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
+					return SearchFormTests.rows(form).Count == 2;
+				});
+			}
+			finally
+			{
+				addin.CloseAnyOpenStuff();
+				Directory.Delete(parent, true);
+			}
+		}
+
 		[Fact]
 		public void SearchCommandFindsTheEditorSelection()
 		{
@@ -42,11 +94,7 @@ namespace PelneLin.Tests
 			Settings.solutions[Misc.lpathname_x(solution)] = new SolutionIndex(sources.indexPath, false, "", "");
 			Settings.Save();
 
-			addin.OnConnection(dte.AsDTE2(), ext_ConnectMode.ext_cm_Startup, null, ref custom);
-			SearchForm form = (SearchForm)addin.onToolWindowCreate1();
-			form.Dock = DockStyle.Fill;
-			host.Controls.Add(form);
-			host.Show();
+			SearchForm form = connect();
 			dte.solution.fullName = solution;
 			addin.OnSolutionOpened();
 

@@ -12,6 +12,10 @@ namespace PelneLin.Tests
 	class ModalForms : IDisposable
 	{
 		public readonly List<string> seen = new List<string>();
+		// Answers, on its own thread, the modal forms of the test's choosing, instead of closing them.
+		public Type answerType;
+		public Action<Form> answer;
+		readonly HashSet<Form> answered = new HashSet<Form>();
 		readonly System.Threading.Timer timer;
 
 		public ModalForms()
@@ -24,6 +28,11 @@ namespace PelneLin.Tests
 			foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
 			{
 				if (!form.Visible || !form.IsHandleCreated || !form.Modal) continue;
+				if (answerType != null && answerType.IsInstanceOfType(form))
+				{
+					lock (answered) if (answered.Add(form)) form.BeginInvoke(new MethodInvoker(() => answer(form)));
+					continue;
+				}
 				FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				string text = form.GetType().Name + ": " + (message != null ? message.GetValue(form) : form.Text);
 				foreach (Control c in form.Controls) if (c is TextBox) text += "\n" + c.Text;
