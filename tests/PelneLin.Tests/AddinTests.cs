@@ -82,8 +82,8 @@ namespace PelneLin.Tests
 			}
 		}
 
-		[Fact]
-		public void SearchCommandFindsTheEditorSelection()
+		// The solution with its index in the settings, opened in the search window.
+		SearchForm openIndexedSolution()
 		{
 			string solution = Path.Combine(sources.root, "app.sln");
 			File.WriteAllText(solution, "");
@@ -97,7 +97,13 @@ namespace PelneLin.Tests
 			SearchForm form = connect();
 			dte.solution.fullName = solution;
 			addin.OnSolutionOpened();
+			return form;
+		}
 
+		[Fact]
+		public void SearchCommandFindsTheEditorSelection()
+		{
+			SearchForm form = openIndexedSolution();
 			dte.OpenFile(Path.Combine(sources.root, "lib", "util.py"), EnvDTE.Constants.vsViewKindTextView);
 			dte.activeEditor.text.Select(4, 8);
 			object varIn = null, varOut = null;
@@ -109,6 +115,34 @@ namespace PelneLin.Tests
 			SearchFormTests.waitFor(() => SearchFormTests.rows(form).Count == 2);
 			Assert.Equal(new[] { "Program.cs", "util.py" }, SearchFormTests.rows(form).Select(r => r[1]).ToArray());
 			Assert.Empty(dialogs.seen);
+		}
+
+		// Index properties: a one-sided prefix mapping is refused; a whole one is saved and maps the hits' folders.
+		[Fact]
+		public void IndexPropertiesMapPrefixes()
+		{
+			SearchForm form = openIndexedSolution();
+			IndexPropertiesFull dialog = null;
+			dialogs.answerType = typeof(IndexPropertiesFull);
+			dialogs.answer = dialogForm =>
+			{
+				dialog = (IndexPropertiesFull)dialogForm;
+				dialog.indexPrefixTextBox.Text = sources.root;
+				SearchFormTests.call(dialog, "okButton_Click", null, EventArgs.Empty);
+				Assert.Equal(DialogResult.None, dialog.DialogResult);
+				dialog.resultsPrefixTextBox.Text = "/mapped";
+				SearchFormTests.call(dialog, "okButton_Click", null, EventArgs.Empty);
+			};
+			SearchFormTests.call(form, "indexPropertiesMenuItem_Click", new ToolStripMenuItem { Tag = 0 }, EventArgs.Empty);
+			dialog.Dispose();	// the window does not: Mono's finaliser for it fails
+
+			Assert.Equal(new[] { "MessageBoxForm: If you specify one side of a directory mapping, you must also specify the other side." }, dialogs.seen);
+			Settings.Load();
+			Assert.Equal("/mapped", Settings.solutions[addin.currentSolutionPathname].resultsPrefix);
+			form.searchBox.Text = "greeting";
+			SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+			SearchFormTests.waitFor(() => SearchFormTests.rows(form).Count == 2);
+			Assert.Equal(new[] { "/mapped", "/mapped/lib" }, SearchFormTests.rows(form).Select(r => r[0]).ToArray());
 		}
 	}
 }
