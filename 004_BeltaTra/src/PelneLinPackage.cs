@@ -285,20 +285,20 @@ namespace BeltaTra
         /// Called after a folder has been opened from within Visual Studio.
         /// </summary>
         /// <param name="folderPath">the opened path</param>
-        int IVsSolutionEvents7.OnAfterOpenFolder(string folderPath)
+        void IVsSolutionEvents7.OnAfterOpenFolder(string folderPath)
         {
             if (_addin != null)
                 _addin.OnSolutionOpened();
-            return Microsoft.VisualStudio.VSConstants.S_OK;
+            return;
         }
 
         /// <summary>
         /// Called before a folder is going to be closed within Visual Studio.
         /// </summary>
         /// <param name="folderPath">the path</param>
-        int IVsSolutionEvents7.OnBeforeCloseFolder(string folderPath)
+        void IVsSolutionEvents7.OnBeforeCloseFolder(string folderPath)
         {
-            return VSConstants.S_OK;
+            return;
         }
 
         /// <summary>
@@ -306,28 +306,28 @@ namespace BeltaTra
         /// </summary>
         /// <param name="folderPath">the path</param>
         /// <param name="pfCancel">point to a variable to indicate whether the close folder operation should be canceled</param>
-        int IVsSolutionEvents7.OnQueryCloseFolder(string folderPath, ref int pfCancel)
+        void IVsSolutionEvents7.OnQueryCloseFolder(string folderPath, ref int pfCancel)
         {
-            return VSConstants.S_OK;
+            return;
         }
 
         /// <summary>
         /// Called after the folder is closed within Visual Studio.
         /// </summary>
         /// <param name="folderPath">the path</param>
-        int IVsSolutionEvents7.OnAfterCloseFolder(string folderPath)
+        void IVsSolutionEvents7.OnAfterCloseFolder(string folderPath)
         {
             if (_addin != null)
                 _addin.OnSolutionClosed();
-            return VSConstants.S_OK;
+            return;
         }
 
         /// <summary>
         /// Called after all projects and project items have loaded.
         /// </summary>
-        int IVsSolutionEvents7.OnAfterLoadAllDeferredProjects()
+        void IVsSolutionEvents7.OnAfterLoadAllDeferredProjects()
         {
-            return VSConstants.S_OK;
+            return;
         }
         #endregion code to support VS events
     }

@@ -20,7 +20,7 @@ namespace BeltaTra
 
         int IVsShellPropertyEvents.OnShellPropertyChange(int propid, object var)
         {
-            if (propid == (int)__VSSPROPID7.VSSPROPID_ShellInitialized && (bool)var)
+            if (propid == (int)__VSSPROPID4.VSSPROPID_ShellInitialized && (bool)var)
             {
                 ThreadHelper.JoinableTaskFactory.Run(async delegate {
                     await ThreadHelper.JoinableTaskFactory.SwitchToMainThreadAsync();
