@@ -34,10 +34,7 @@ namespace PelneLin.Tests
 					continue;
 				}
 				FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-				string text = form.GetType().Name + ": " + (message != null ? message.GetValue(form) : form.Text);
-				foreach (Control c in form.Controls) if (c is TextBox) text += "\n" + c.Text;
-				lock (seen) seen.Add(text);
-				Console.WriteLine("closed " + text);
+				lock (seen) seen.Add(form.GetType().Name + ": " + (message != null ? message.GetValue(form) : form.Text));
 				form.BeginInvoke(new MethodInvoker(form.Close));
 			}
 		}
