@@ -183,18 +183,31 @@ namespace PelneLin
 			}
 		}
 
-		// Offers to create an index for the open solution, and opens it.
+		// Offers to create an index for the open solution or to use an existing one, and opens it.
 		public void unindexedSolutionPrompt()
 		{
 			string indexPathname;
-			using (NewIndexDialog dialog = new NewIndexDialog(dte.Solution.FullName))
+			bool readOnly = false;
+			using (UserType prompt = new UserType())
 			{
-				if (Misc.lShowDialog(dialog) != DialogResult.OK)
+				Misc.lShowDialog(prompt);
+				if (prompt.pressedButton == prompt.withIndexButton)
+				{
+					indexPathname = prompt.directory;
+					readOnly = prompt.readOnly;
+				}
+				else if (prompt.pressedButton != prompt.paidLicenseButton)
 					return;
-				indexPathname = Path.Combine(dialog.ParentFolderTextBox.Text, dialog.IndexNameTextBox.Text);
+				else
+					using (NewIndexDialog dialog = new NewIndexDialog(dte.Solution.FullName))
+					{
+						if (Misc.lShowDialog(dialog) != DialogResult.OK)
+							return;
+						indexPathname = Path.Combine(dialog.ParentFolderTextBox.Text, dialog.IndexNameTextBox.Text);
+					}
 			}
 			Settings.Load();
-			Settings.solutions[solutionPathname] = new SolutionIndex(indexPathname, false, "", "");
+			Settings.solutions[solutionPathname] = new SolutionIndex(indexPathname, readOnly, "", "");
 			Settings.AddIndex(indexPathname);
 			Settings.Save();
 			openSolutionIndex();

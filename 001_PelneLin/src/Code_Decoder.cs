@@ -8,6 +8,7 @@ global using Strings = PelneLin.Code_Decoder;
 global using StringProtection = PelneLin.Code_Decoder;
 global using StringCipher = PelneLin.Code_Decoder;
 global using Utilities = PelneLin.Code_Decoder;
+global using ProtectedStrings = PelneLin.Code_Decoder;
 using System;
 using System.IO;
 using System.Text;

@@ -510,6 +510,46 @@ namespace PelneLin
 			}
 		}
 
+		// Add secondary index: an index chosen from the list opens beside the solution's own, and is kept in the settings.
+		private void indexMenuItem1_Click(object sender, EventArgs ev)
+		{
+			if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable) || _index == null)
+				return;
+			try
+			{
+				SecondaryIndexEntry entry;
+				using (OpenIndex form = new OpenIndex(_index, true))
+				{
+					if (Misc.lShowDialog(form) != DialogResult.OK || form.selectedIndexDirectory() == null)
+						return;
+					entry = new SecondaryIndexEntry(_addin.currentSolutionPathname, form.selectedIndexDirectory(), form.isReadOnly(), "", "");
+				}
+				_index.addIndex(new Index(this, entry.properties), false);
+				Settings.Load();
+				List<SecondaryIndexEntry> entries = Settings.GetSecondaryIndexes(entry.solutionPathname);
+				entries.Add(entry);
+				Settings.secondaryIndexes[entry.solutionPathname] = entries;
+				Settings.Save();
+				onIndexChanged();
+			}
+			catch (ESSIndexException e)
+			{
+				if (!e._userInformed)
+					MessageBox.Show("The index could not be opened.", Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
+			catch (Exception e)
+			{
+				zz59z.ReportFatal(e);
+			}
+		}
+
+		private void manageIndexesMenuItem_Click(object sender, EventArgs ev)
+		{
+			using (ManageIndex form = new ManageIndex(this, _index))
+				Misc.lShowDialog(form);
+			onIndexChanged();
+		}
+
 		// The export format's <folder>, <file>, <line> and <hit> as the text writer's placeholders.
 		private static string exportLineFormat()
 		{

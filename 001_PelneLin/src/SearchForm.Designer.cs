@@ -78,6 +78,7 @@ namespace PelneLin
 			this.toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
 			this.toolStripMenuItem25 = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem26 = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripMenuItem27 = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator13 = new System.Windows.Forms.ToolStripSeparator();
 			this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
@@ -255,6 +256,7 @@ namespace PelneLin
 				this.toolStripSeparator6,
 				this.indexMenuItem1,
 				this.indexMenuItem2,
+				this.toolStripMenuItem27,
 				this.toolStripSeparator13,
 				this.toolStripMenuItem25,
 				this.toolStripMenuItem26,
@@ -287,8 +289,12 @@ namespace PelneLin
 			this.toolStripSeparator6.Name = "toolStripSeparator6";
 			this.indexMenuItem1.Name = "indexMenuItem1";
 			this.indexMenuItem1.Text = "Add secondary index...";
+			this.indexMenuItem1.Click += new System.EventHandler(this.indexMenuItem1_Click);
 			this.indexMenuItem2.Name = "indexMenuItem2";
 			this.indexMenuItem2.Text = "Remove secondary index";
+			this.toolStripMenuItem27.Name = "toolStripMenuItem27";
+			this.toolStripMenuItem27.Text = "Manage indexes...";
+			this.toolStripMenuItem27.Click += new System.EventHandler(this.manageIndexesMenuItem_Click);
 			this.toolStripDropDownButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			this.toolStripDropDownButton1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 				this.toolStripMenuItem5,

@@ -31,23 +31,23 @@ namespace PelneLin
 		
 		private void getSelections()
 		{
-			Settings.updateSettings();
+			Settings.Load();
 			if (!premiumLicenseCheckbox.Checked)
-				Settings.useOnStartup = OnStartup.Prompt;
+				Settings.onStartup = OnStartup.Prompt;
 			else if (showBalloonCheckbox.Checked)
-				Settings.useOnStartup = OnStartup.Toast;
+				Settings.onStartup = OnStartup.Toast;
 			else
-				Settings.useOnStartup = OnStartup.Nothing;
-			Settings.writeToRegistry();
+				Settings.onStartup = OnStartup.Nothing;
+			Settings.Save();
 		}
 		
 		public string directory = "";
 		
 		private void UserTypeFormLoad(object sender, EventArgs e)
 		{
-			Settings.updateSettings();
-			premiumLicenseCheckbox.Checked = (Settings.useOnStartup != OnStartup.Prompt);
-			showBalloonCheckbox.Checked = !(Settings.useOnStartup == OnStartup.Nothing);
+			Settings.Load();
+			premiumLicenseCheckbox.Checked = (Settings.onStartup != OnStartup.Prompt);
+			showBalloonCheckbox.Checked = !(Settings.onStartup == OnStartup.Nothing);
 			showBalloonCheckbox.Enabled = premiumLicenseCheckbox.Checked;
 		}
 		
@@ -78,7 +78,7 @@ namespace PelneLin
 		void ExistingIndexButtonClick(object sender, EventArgs e)
 		{
 			OpenIndex form = new OpenIndex(null, false);
-			if (ThemeSupport.showDialog(form) == DialogResult.OK)
+			if (ThemeSupport.lShowDialog(form) == DialogResult.OK)
 			{
 				string dir = form.selectedIndexDirectory();
 				if (dir != null)
@@ -122,7 +122,7 @@ namespace PelneLin
 			this.introLabel.Name = "introLabel";
 			this.introLabel.Size = new Size(255, 19);
 			this.introLabel.TabIndex = 0;
-			this.introLabel.Text = "";
+			this.introLabel.Text = "What would you like to do?";
 			// 
 			// paidLicenseButton
 			// 
@@ -133,7 +133,7 @@ namespace PelneLin
 			this.paidLicenseButton.Padding = new Padding(19, 0, 0, 0);
 			this.paidLicenseButton.Size = new Size(285, 35);
 			this.paidLicenseButton.TabIndex = 0;
-			this.paidLicenseButton.Text = "";
+			this.paidLicenseButton.Text = "Create an index for this solution...";
 			this.paidLicenseButton.TextAlign = ContentAlignment.MiddleLeft;
 			this.paidLicenseButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.paidLicenseButton.UseVisualStyleBackColor = true;
@@ -148,7 +148,7 @@ namespace PelneLin
 			this.withIndexButton.Padding = new Padding(19, 0, 0, 0);
 			this.withIndexButton.Size = new Size(285, 35);
 			this.withIndexButton.TabIndex = 1;
-			this.withIndexButton.Text = "";
+			this.withIndexButton.Text = "Use an existing index...";
 			this.withIndexButton.TextAlign = ContentAlignment.MiddleLeft;
 			this.withIndexButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.withIndexButton.UseVisualStyleBackColor = true;
@@ -163,7 +163,7 @@ namespace PelneLin
 			this.withoutIndexButton.Padding = new Padding(19, 0, 0, 0);
 			this.withoutIndexButton.Size = new Size(285, 35);
 			this.withoutIndexButton.TabIndex = 2;
-			this.withoutIndexButton.Text = "";
+			this.withoutIndexButton.Text = "Continue without an index";
 			this.withoutIndexButton.TextAlign = ContentAlignment.MiddleLeft;
 			this.withoutIndexButton.TextImageRelation = TextImageRelation.ImageBeforeText;
 			this.withoutIndexButton.UseVisualStyleBackColor = true;
@@ -175,7 +175,7 @@ namespace PelneLin
 			this.premiumLicenseCheckbox.Name = "premiumLicenseCheckbox";
 			this.premiumLicenseCheckbox.Size = new Size(195, 20);
 			this.premiumLicenseCheckbox.TabIndex = 3;
-			this.premiumLicenseCheckbox.Text = "";
+			this.premiumLicenseCheckbox.Text = "Don't ask me again";
 			this.premiumLicenseCheckbox.UseVisualStyleBackColor = true;
 			this.premiumLicenseCheckbox.CheckedChanged += new EventHandler(this.premiumCheckBoxChanged);
 			// 
@@ -189,7 +189,7 @@ namespace PelneLin
 			this.showBalloonCheckbox.Name = "showBalloonCheckbox";
 			this.showBalloonCheckbox.Size = new Size(209, 35);
 			this.showBalloonCheckbox.TabIndex = 4;
-			this.showBalloonCheckbox.Text = "";
+			this.showBalloonCheckbox.Text = "Show a notification in the search window instead";
 			this.showBalloonCheckbox.UseVisualStyleBackColor = true;
 			// 
 			// startupGroupBox
@@ -202,7 +202,7 @@ namespace PelneLin
 			this.startupGroupBox.Size = new Size(285, 107);
 			this.startupGroupBox.TabIndex = 5;
 			this.startupGroupBox.TabStop = false;
-			this.startupGroupBox.Text = "";
+			this.startupGroupBox.Text = "When a solution has no index";
 			// 
 			// titleLabel
 			// 
@@ -211,7 +211,7 @@ namespace PelneLin
 			this.titleLabel.Name = "titleLabel";
 			this.titleLabel.Size = new Size(297, 18);
 			this.titleLabel.TabIndex = 0;
-			this.titleLabel.Text = "";
+			this.titleLabel.Text = "This solution has no Source Search index.";
 			// 
 			// iconPictureBox
 			// 
@@ -242,7 +242,7 @@ namespace PelneLin
 			this.Name = "UserType";
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
-			this.Text = "";
+			this.Text = "Source Search";
 			this.Load += new EventHandler(this.UserTypeFormLoad);
 			this.Paint += new PaintEventHandler(this.UserTypePaint);
 			this.startupGroupBox.ResumeLayout(false);

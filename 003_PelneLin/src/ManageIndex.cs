@@ -43,7 +43,7 @@ namespace PelneLin {
 			this.populateList(null);
 		}
 		public void populateList(String indexPathnameToSelect) {
-			PopulateListUtils.populateListViewFromMainIndex(pathTextBox.Text.ToLowerInvariant(), currentIndex, indexListView, indexPathnameToSelect);
+			Settings.FillIndexList(pathTextBox.Text.ToLowerInvariant(), currentIndex, indexListView, indexPathnameToSelect);
 		}
 		private void pathTextBox_TextChanged(object sender, System.EventArgs e) {
 			populateList(null);
@@ -60,30 +60,30 @@ namespace PelneLin {
 			if (currentIndex != null) {
 				for (int i = 0; i < indexListView.SelectedItems.Count; i++) {
 					ListViewItem iitem = indexListView.SelectedItems[i];
-					String unloadPath = Path.Combine(iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text, iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text);
+					String unloadPath = Path.Combine(iitem.SubItems[Settings.verbosityNone].Text, iitem.SubItems[Settings.verbosityMinimum].Text);
 					int indexOfIndex = currentIndex.findIndex(unloadPath);
 					if (indexOfIndex != -1) {
-						var s = MainStrings.DependentIndex + iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text
+						var s = MainStrings.DependentIndex + iitem.SubItems[Settings.verbosityMinimum].Text
 							+ MainStrings.IsLoaded + ((indexOfIndex == 0)
 								? MainStrings.PrimaryAndClose
 								: MainStrings.SecondaryAndClose);
-						MessageBox.Show(s, PelneLinPackage.shortName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						MessageBox.Show(s, Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						return;
 					}
 				}
 			}
 			var message = MainStrings.AreYouSureYouWantToUnload;
 			foreach (ListViewItem iitem in indexListView.SelectedItems)
-				message = message + "\n" + Path.Combine(iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text, iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text);
-			if (MessageBox.Show(message, PelneLinPackage.shortName, MessageBoxButtons.YesNo) == DialogResult.Yes) {
+				message = message + "\n" + Path.Combine(iitem.SubItems[Settings.verbosityNone].Text, iitem.SubItems[Settings.verbosityMinimum].Text);
+			if (MessageBox.Show(message, Const.messageCaption, MessageBoxButtons.YesNo) == DialogResult.Yes) {
 				for (int i = 0; i < indexListView.SelectedItems.Count; i++) {
 					ListViewItem iitem = indexListView.SelectedItems[i];
-					String deletePath = Path.Combine(iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text, iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text);
+					String deletePath = Path.Combine(iitem.SubItems[Settings.verbosityNone].Text, iitem.SubItems[Settings.verbosityMinimum].Text);
 					String errMess;
-					if (!Utils.directoryExists(deletePath)) {
+					if (!Directory.Exists(deletePath)) {
 						errMess = MainStrings.CantDeleteAsNotSolmeriaGit120;
-					} else if (!(Directory.Exists(deletePath + "\\" + Utils.INFORMATION_DIR)
-						&& File.Exists(deletePath + "\\" + LogTextBox.LITS_RUNSESSION))
+					} else if (!(Directory.Exists(Path.Combine(deletePath, Index.LUCENE_FOLDERNAME))
+						&& File.Exists(Path.Combine(deletePath, Index.ROOTS_FILENAME)))
 						|| Directory.GetDirectories(deletePath).Length > 1
 						|| Directory.GetFiles(deletePath).Length > 5) {
 						errMess = MainStrings.ThisIsntIndex;
@@ -94,50 +94,50 @@ namespace PelneLin {
 						// Deletion failed - carry on anyway?
 						var oklrc = MainStrings.Failed + deletePath + MainStrings.CouldntBeDeleted + errMess;
 						oklrc += MainStrings.ReallyUnloadAnyway;
-						DialogResult carryOn = MessageBox.Show(oklrc, PelneLinPackage.shortName, MessageBoxButtons.YesNoCancel);
+						DialogResult carryOn = MessageBox.Show(oklrc, Const.messageCaption, MessageBoxButtons.YesNoCancel);
 						if (carryOn == DialogResult.No)
 							continue;
 						if (carryOn == DialogResult.Cancel)
 							break;
 					}
-					PopulateListUtils.ClearRecursionPreventionCaches();
+					Settings.Load();
 					List<String> toRemove = new List<String>();
-					foreach (var pair in PopulateListUtils.typeToNoIndexFiles) {
+					foreach (var pair in Settings.solutions) {
 						if (pair.Value.indexPathname == deletePath) toRemove.Add(pair.Key);
 					}
-					foreach (var s in toRemove) PopulateListUtils.typeToNoIndexFiles.Remove(s);
+					foreach (var s in toRemove) Settings.solutions.Remove(s);
 					toRemove.Clear();
-					foreach (var pair in PopulateListUtils.fileNameToNoIndexFiles) {
+					foreach (var pair in Settings.secondaryIndexes) {
 						for (int ifni = pair.Value.Count - 1; ifni >= 0; ifni--) {
 							SecondaryIndexEntry fni = pair.Value[ifni];
 							if (fni.properties.indexPathname == deletePath) pair.Value.RemoveAt(ifni);
 						}
 						if (pair.Value.Count == 0) toRemove.Add(pair.Key);
 					}
-					foreach (var s in toRemove) PopulateListUtils.fileNameToNoIndexFiles.Remove(s);
+					foreach (var s in toRemove) Settings.secondaryIndexes.Remove(s);
 					String lcDeletePath = deletePath.ToLowerInvariant();
-					for (int ifni = PopulateListUtils.autoLoadIndices.Count - 1; ifni >= 0; ifni--) {
-						if (PopulateListUtils.autoLoadIndices[ifni].ToLowerInvariant() == lcDeletePath) PopulateListUtils.autoLoadIndices.RemoveAt(ifni);
+					for (int ifni = Settings.allIndexes.Count - 1; ifni >= 0; ifni--) {
+						if (Settings.allIndexes[ifni].ToLowerInvariant() == lcDeletePath) Settings.allIndexes.RemoveAt(ifni);
 					}
-					PopulateListUtils.saveRecursionPreventionCaches();
+					Settings.Save();
 				}
 			}
 			populateList(null);
 			indexListView.Focus();
 		}
 		private void renameButton_Click(object sender, System.EventArgs e) {
-			if (CommandGuard.isBusy(GUIDisableMode.StayDisabled)) return;
+			if (zz59z.WarnIfDisabled(ReEnableChoice.StayDisabled)) return;
 			try {
 				if (indexListView.SelectedItems.Count == 1) {
 					ListViewItem iitem = indexListView.SelectedItems[0];
-					String iname = iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text;
-					String path = iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text;
+					String iname = iitem.SubItems[Settings.verbosityMinimum].Text;
+					String path = iitem.SubItems[Settings.verbosityNone].Text;
 					String oldPathname = Path.Combine(path, iname);
 					#region Shows modal form
 					RenameIndexForm form = new RenameIndexForm();
 					form.oldNameTextBox.Text = iname;
 					form.newNameTextBox.Text = iname;
-					if (Utils.showDialog(form) != DialogResult.OK)
+					if (Misc.lShowDialog(form) != DialogResult.OK)
 						return;
 					#endregion
 					#region reNames index directory
@@ -161,11 +161,12 @@ namespace PelneLin {
 						newPathname = Path.Combine(path, iname);
 						String errText
 							= MainStrings.Couldnt14Renaming + ex.Message;
-						MessageBox.Show(errText, PelneLinPackage.shortName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(errText, Const.messageCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
 					// Put the thing back in the current index.
 					if (indexInSearch != -1) {
 						try {
+							oldSolutionIndex.indexPathname = newPathname;
 							Index index = new Index(searchForm, oldSolutionIndex);
 							currentIndex.addIndex(index, wasPrimary);
 						} catch (ESSIndexException) {
@@ -176,21 +177,21 @@ namespace PelneLin {
 					#endregion
 				}
 			} catch (Exception ex) {
-				CommandGuard.reportException(ex);
+				zz59z.ReportNonFatal(ex);
 			}
 		}
 		private void moveButton_Click(object sender, System.EventArgs e) {
 			FolderBrowser2 fb = new FolderBrowser2() {
 				Title = MainStrings.PleaseChooseTheDirectoryYouWantToMove
 					+ ((indexListView.SelectedItems.Count == 1) ? MainStrings.ThisIndexTo : MainStrings.TheseIndicesTo),
-				DirectoryPath = PopulateListUtils.loadIndexInitialDirectory
+				DirectoryPath = Settings.lastExportCD
 			};
 			DialogResult dr = fb.ShowDialog(this);
 			if (dr == DialogResult.OK) {
 				for (int i = 0; i < indexListView.SelectedItems.Count; i++) {
 					ListViewItem iitem = indexListView.SelectedItems[i];
-					String iname = iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text;
-					String path = iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text;
+					String iname = iitem.SubItems[Settings.verbosityMinimum].Text;
+					String path = iitem.SubItems[Settings.verbosityNone].Text;
 					String iPathname = Path.Combine(path, iname);
 					String newInameDir = Path.Combine(fb.DirectoryPath, iname);
 					int indexInSearch = -1;
@@ -222,9 +223,9 @@ namespace PelneLin {
 							+ ": " + errMess;
 						if (i < indexListView.SelectedItems.Count - 1) {
 							oklrc += MainStrings.ContinueDottedLine;
-							dr = MessageBox.Show(oklrc, PelneLinPackage.shortName, MessageBoxButtons.YesNo);
+							dr = MessageBox.Show(oklrc, Const.messageCaption, MessageBoxButtons.YesNo);
 						} else
-							dr = MessageBox.Show(oklrc, PelneLinPackage.shortName, MessageBoxButtons.OK);
+							dr = MessageBox.Show(oklrc, Const.messageCaption, MessageBoxButtons.OK);
 						if (dr == DialogResult.No) {
 							break;
 						}
@@ -238,40 +239,40 @@ namespace PelneLin {
 		}
 
 		private static void adjustNonSrcIndexFilesOnMove(string oldPathname, string newPathname) {
-			PopulateListUtils.ClearRecursionPreventionCaches();
-			List<String> toRemove = new List<String>(PopulateListUtils.typeToNoIndexFiles.Keys);
+			Settings.Load();
+			List<String> toRemove = new List<String>(Settings.solutions.Keys);
 			foreach (var s in toRemove) {
-				if (PopulateListUtils.typeToNoIndexFiles[s].indexPathname == oldPathname) PopulateListUtils.typeToNoIndexFiles[s].indexPathname = newPathname;
+				if (Settings.solutions[s].indexPathname == oldPathname) Settings.solutions[s].indexPathname = newPathname;
 			}
-			foreach (var pair in PopulateListUtils.fileNameToNoIndexFiles) {
-				var fni = PopulateListUtils.getMatching(pair.Value, oldPathname);
+			foreach (var pair in Settings.secondaryIndexes) {
+				var fni = Settings.FindSecondaryIndex(pair.Value, oldPathname);
 				if (fni != null) fni.properties.indexPathname = newPathname;
 			}
 			var lcOldPathname = oldPathname.ToLowerInvariant();
-			for (int ifni = 0; ifni < PopulateListUtils.autoLoadIndices.Count; ifni++) {
-				if (PopulateListUtils.autoLoadIndices[ifni].ToLowerInvariant() == lcOldPathname) {
-					PopulateListUtils.autoLoadIndices[ifni] = newPathname;
+			for (int ifni = 0; ifni < Settings.allIndexes.Count; ifni++) {
+				if (Settings.allIndexes[ifni].ToLowerInvariant() == lcOldPathname) {
+					Settings.allIndexes[ifni] = newPathname;
 					break;
 				}
 			}
-			PopulateListUtils.saveRecursionPreventionCaches();
+			Settings.Save();
 		}
 		private void resetButton_Click(object sender, System.EventArgs e) {
 			var message = MainStrings.AreYouSureYouWantToRename
 				+ ((indexListView.SelectedItems.Count >= 2) ? MainStrings.TheseDirectories : MainStrings.AThisDirectory)
 				+ MainStrings.MergeWith;
 			foreach (ListViewItem iitem in indexListView.SelectedItems)
-				message = message + "\n" + iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text;
+				message = message + "\n" + iitem.SubItems[Settings.verbosityMinimum].Text;
 			message = message + MainStrings.SolutionIndicesAndMay
 				+ ((indexListView.SelectedItems.Count >= 2) ? MainStrings.ThemAre : MainStrings.ThisIs)
 				+ "." + MainStrings.TheSe + ((indexListView.SelectedItems.Count >= 2)
 					? MainStrings.Ares : MainStrings.Is)
 				+ MainStrings.PermaDeleted;
-			if (MessageBox.Show(message, PelneLinPackage.shortName, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK) {
+			if (MessageBox.Show(message, Const.messageCaption, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK) {
 				for (int i = 0; i < indexListView.SelectedItems.Count; i++) {
 					ListViewItem iitem = indexListView.SelectedItems[i];
-					String iPathname = Path.Combine(iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text, iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text);
-					String ifilesPath = iPathname + "\\" + Utils.INFORMATION_DIR;
+					String iPathname = Path.Combine(iitem.SubItems[Settings.verbosityNone].Text, iitem.SubItems[Settings.verbosityMinimum].Text);
+					String ifilesPath = Path.Combine(iPathname, Index.LUCENE_FOLDERNAME);
 					int indexInSearch = -1;
 					SolutionIndex oldSolutionIndex = null;
 					bool wasPrimary = true;
@@ -285,7 +286,7 @@ namespace PelneLin {
 						}
 					}
 					String errMess;
-					if (!Utils.directoryExists(ifilesPath))
+					if (!Directory.Exists(ifilesPath))
 						errMess = MainStrings.CantDeleteAsNotSolmeriaGit120;
 					else
 						errMess = EOUtils.DeleteDirectory(this.Handle, ifilesPath);
@@ -297,7 +298,7 @@ namespace PelneLin {
 						MessageBoxButtons iffy = (i == indexListView.SelectedItems.Count - 1)
 							? MessageBoxButtons.OK
 							: MessageBoxButtons.OKCancel;
-						drc = MessageBox.Show(oklrc, PelneLinPackage.shortName, iffy, MessageBoxIcon.Error);
+						drc = MessageBox.Show(oklrc, Const.messageCaption, iffy, MessageBoxIcon.Error);
 					}
 					// Put the thing back in the current index.
 					if (indexInSearch != -1) {
@@ -314,13 +315,13 @@ namespace PelneLin {
 			}
 		}
 		private void newIndexButton_Click(object sender, System.EventArgs e) {
-			indexListCommands.newIndex(pathTextBox, indexListView);
+			indexListCommands.CreateIndex(pathTextBox, indexListView);
 		}
 		private void openIndexButton_Click(object sender, System.EventArgs e) {
-			indexListCommands.openIndex(this, pathTextBox, indexListView);
+			indexListCommands.OpenIndexes(this, pathTextBox, indexListView);
 		}
 		private void ManageIndex_Paint(object sender, PaintEventArgs e) {
-			Utils.paintFormBackground(sender, e);
+			Misc.paintBackground(sender, e);
 		}
 		private void setButtonClick(object sender, System.EventArgs e) {
 			indexListView.Focus();
@@ -336,7 +337,7 @@ namespace PelneLin {
 			indexListView.SelectedIndices.Clear();
 			indexListView.Focus();
 			foreach (ListViewItem iitem in indexListView.Items) {
-				String iPathname = Path.Combine(iitem.SubItems[PopulateListUtils.PATHINDEX_COLUMN].Text, iitem.SubItems[PopulateListUtils.INDEX_COLUMN].Text);
+				String iPathname = Path.Combine(iitem.SubItems[Settings.verbosityNone].Text, iitem.SubItems[Settings.verbosityMinimum].Text);
 				if (!Directory.Exists(iPathname)) {
 					iitem.Selected = true;
 					iitem.Focused = true;
@@ -347,11 +348,11 @@ namespace PelneLin {
 			indexListView.SelectedIndices.Clear();
 			indexListView.Focus();
 			foreach (ListViewItem iitem in indexListView.Items) {
-				var thePrimarySLNFiles = iitem.SubItems[PopulateListUtils.PRIMARYSLNFILES_COLUMN].Text;
-				var sLNFiless = thePrimarySLNFiles.Split(new string[] { ". . " }, StringSplitOptions.RemoveEmptyEntries);
+				var thePrimarySLNFiles = iitem.SubItems[Settings.verbosityDebug].Text;
+				var sLNFiless = thePrimarySLNFiles.Split(new string[] { " : " }, StringSplitOptions.RemoveEmptyEntries);
 				bool oneExists = false;
 				foreach (String sLNFile in sLNFiless) {
-					oneExists = Utils.fileExists(sLNFile, 1500) || Utils.directoryExists(sLNFile, 1500);
+					oneExists = File.Exists(sLNFile) || Misc.lPathExists(sLNFile, 1500);
 					if (oneExists) break;
 				}
 				if (!oneExists) {

@@ -52,8 +52,8 @@ namespace PelneLin
 			if(indexListView.SelectedIndices.Count>0)
 			{
 				ListViewItem lvi = indexListView.Items[indexListView.SelectedIndices[0]];
-				string path = lvi.SubItems[Settings.verbosityMinimum].Text;
-				string name = lvi.SubItems[Settings.verbosityStandard].Text;
+				string path = lvi.SubItems[Settings.verbosityNone].Text;
+				string name = lvi.SubItems[Settings.verbosityMinimum].Text;
 				
 				return System.IO.Path.Combine(path, name);
 			}
@@ -78,22 +78,22 @@ namespace PelneLin
 
         private void onRefreshClick(object sender, EventArgs e)
         {
-            listHelper.zzcbz(this, utbFilterFragment, indexListView);
+            listHelper.OpenIndexes(this, utbFilterFragment, indexListView);
         }
 
         private void onCreateClick(object sender, EventArgs e)
         {
-            listHelper.zzccz(utbFilterFragment, indexListView);
+            listHelper.CreateIndex(utbFilterFragment, indexListView);
         }
 
         void onPaint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            zz178z.zz185z(sender, e);
+            Misc.paintBackground(sender, e);
         }
 
         private void onItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            okButton.Enabled = (indexListView.SelectedItems.Count == 1) && (indexListView.SelectedItems[0].SubItems[Settings.verbosityDebug].Text=="");
+            okButton.Enabled = (indexListView.SelectedItems.Count == 1) && (indexListView.SelectedItems[0].SubItems[Settings.verbosityStandard].Text=="");
         }
 
         protected override void Dispose( bool disposing )

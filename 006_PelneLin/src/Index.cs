@@ -94,7 +94,7 @@ namespace PelneLin
 		{
 			_form = form;
 			_properties = properties;
-			if (!Directory.Exists(properties.indexPathname) || !Directory.Exists(primaryIndexLucenePathame()))
+			if (!Directory.Exists(primaryIndexLucenePathame()) && (properties.isReadOnly || !File.Exists(Path.Combine(properties.indexPathname, ROOTS_FILENAME))))	// a writable index whose Lucene folder was deleted is made again
 				throw new ESSMissingIndexException(false);
 			_roots = readRoots(properties.indexPathname);
 			_settings.load(Path.Combine(properties.indexPathname, SETTINGS_FILENAME));

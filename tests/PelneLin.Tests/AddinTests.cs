@@ -40,14 +40,14 @@ namespace PelneLin.Tests
 			return form;
 		}
 
-		// An unindexed solution: the index is made through the new-index dialog's OK, which first refuses an empty name.
+		// An unindexed solution, "Create an index": the index is made through the new-index dialog's OK, which first refuses an empty name.
 		[Fact]
 		public void UnindexedSolutionPromptCreatesTheIndex()
 		{
 			string parent = Path.Combine(Path.GetTempPath(), "ess-new-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(parent);
-			dialogs.answerType = typeof(NewIndexDialog);
-			dialogs.answer = form =>
+			dialogs.answers[typeof(UserType)] = form => SearchFormTests.call(form, "PaidLicenseButtonClick", null, EventArgs.Empty);
+			dialogs.answers[typeof(NewIndexDialog)] = form =>
 			{
 				var dialog = (NewIndexDialog)form;
 				dialog.ParentFolderTextBox.Text = parent;
@@ -79,6 +79,88 @@ namespace PelneLin.Tests
 			{
 				addin.CloseAnyOpenStuff();
 				Directory.Delete(parent, true);
+			}
+		}
+
+		static void select(Form dialog, string indexPathname)
+		{
+			SearchFormTests.field<ListView>(dialog, "indexListView").Items.Cast<ListViewItem>()
+				.Single(item => item.SubItems[1].Text == Path.GetFileName(indexPathname)).Selected = true;
+		}
+
+		// An unindexed solution, "Use an existing index": the index chosen in the open dialog becomes the solution's.
+		[Fact]
+		public void UnindexedSolutionOpensAnExistingIndex()
+		{
+			Settings.Load();
+			Settings.AddIndex(sources.indexPath);
+			Settings.Save();
+			OpenIndex chosen = null;
+			dialogs.answers[typeof(UserType)] = form => SearchFormTests.call(form, "ExistingIndexButtonClick", null, EventArgs.Empty);
+			dialogs.answers[typeof(OpenIndex)] = form =>
+			{
+				chosen = (OpenIndex)form;
+				select(form, sources.indexPath);
+				form.DialogResult = DialogResult.OK;
+			};
+			SearchForm window = connect();
+			dte.solution.fullName = sources.root;
+			addin.OnSolutionOpened();
+			chosen.Dispose();
+
+			Settings.Load();
+			Assert.Equal(sources.indexPath, Settings.solutions[addin.currentSolutionPathname].indexPathname);
+			window.searchBox.Text = "greeting";
+			SearchFormTests.waitFor(() =>
+			{
+				SearchFormTests.call(window, "searchButton_click", null, EventArgs.Empty);
+				SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(window, "_searching"));
+				return SearchFormTests.rows(window).Count == 2;
+			});
+			addin.CloseAnyOpenStuff();
+		}
+
+		// Manage indexes: the open index is not deleted; renamed, it is searched at its new folder.
+		[Fact]
+		public void ManageIndexesRenamesTheOpenIndex()
+		{
+			SearchForm form = openIndexedSolution();
+			string renamed = sources.indexPath + "-renamed";
+			RenameIndexForm rename = null;
+			dialogs.answers[typeof(ManageIndex)] = manager =>
+			{
+				select(manager, sources.indexPath);
+				SearchFormTests.call(manager, "unloadButton_Click", null, EventArgs.Empty);
+				SearchFormTests.call(manager, "renameButton_Click", null, EventArgs.Empty);
+				manager.Close();
+			};
+			dialogs.answers[typeof(RenameIndexForm)] = dialog =>
+			{
+				rename = (RenameIndexForm)dialog;
+				rename.newNameTextBox.Text = Path.GetFileName(renamed);
+				rename.DialogResult = DialogResult.OK;
+			};
+			try
+			{
+				SearchFormTests.call(form, "manageIndexesMenuItem_Click", null, EventArgs.Empty);
+				rename.Dispose();
+
+				Assert.Equal(new[] { "MessageBoxForm: The index " + Path.GetFileName(sources.indexPath) + " is open in the search window as its main index. Close the solution before deleting it." }, dialogs.seen);
+				Assert.False(Directory.Exists(sources.indexPath));
+				Settings.Load();
+				Assert.Equal(renamed, Settings.solutions[addin.currentSolutionPathname].indexPathname);
+				form.searchBox.Text = "greeting";
+				SearchFormTests.waitFor(() =>
+				{
+					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
+					return SearchFormTests.rows(form).Count == 2;
+				});
+			}
+			finally
+			{
+				addin.CloseAnyOpenStuff();
+				if (Directory.Exists(renamed)) Directory.Move(renamed, sources.indexPath);
 			}
 		}
 
@@ -123,8 +205,7 @@ namespace PelneLin.Tests
 		{
 			SearchForm form = openIndexedSolution();
 			IndexPropertiesFull dialog = null;
-			dialogs.answerType = typeof(IndexPropertiesFull);
-			dialogs.answer = dialogForm =>
+			dialogs.answers[typeof(IndexPropertiesFull)] = dialogForm =>
 			{
 				dialog = (IndexPropertiesFull)dialogForm;
 				dialog.indexPrefixTextBox.Text = sources.root;

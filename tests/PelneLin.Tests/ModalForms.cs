@@ -12,9 +12,8 @@ namespace PelneLin.Tests
 	class ModalForms : IDisposable
 	{
 		public readonly List<string> seen = new List<string>();
-		// Answers, on its own thread, the modal forms of the test's choosing, instead of closing them.
-		public Type answerType;
-		public Action<Form> answer;
+		// Answers, on its own thread, the modal forms of the test's choosing (by type), instead of closing them.
+		public readonly Dictionary<Type, Action<Form>> answers = new Dictionary<Type, Action<Form>>();
 		readonly HashSet<Form> answered = new HashSet<Form>();
 		readonly System.Threading.Timer timer;
 
@@ -28,7 +27,7 @@ namespace PelneLin.Tests
 			foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
 			{
 				if (!form.Visible || !form.IsHandleCreated || !form.Modal) continue;
-				if (answerType != null && answerType.IsInstanceOfType(form))
+				if (answers.TryGetValue(form.GetType(), out Action<Form> answer))
 				{
 					lock (answered) if (answered.Add(form)) form.BeginInvoke(new MethodInvoker(() => answer(form)));
 					continue;
