@@ -550,6 +550,21 @@ namespace PelneLin
 			onIndexChanged();
 		}
 
+		// The Folder header sorts by folder, the other way on a second click; the File header goes round file and extension, each both ways.
+		private void resultsList_ColumnClick(object sender, ColumnClickEventArgs ev)
+		{
+			SortOrder order = Settings.sortOrder;
+			if (ev.Column == (int)Cols.FOLDER)
+				order = order == SortOrder.FolderAscending ? SortOrder.FolderDescending : SortOrder.FolderAscending;
+			else if (ev.Column == (int)Cols.FILE)
+				order = order == SortOrder.FileAscending ? SortOrder.FileDescending : order == SortOrder.FileDescending ? SortOrder.ExtensionAscending
+					: order == SortOrder.ExtensionAscending ? SortOrder.ExtensionDescending : SortOrder.FileAscending;
+			else
+				return;
+			if (_index != null)
+				performSearch(searchBox.Text, order, false);
+		}
+
 		// The export format's <folder>, <file>, <line> and <hit> as the text writer's placeholders.
 		private static string exportLineFormat()
 		{

@@ -10,6 +10,8 @@ namespace PelneLin
 				_deferredTimer.Dispose();
 			if (disposing && _buttonReenableTimer != null)
 				_buttonReenableTimer.Dispose();
+			if (disposing && _searchNowTimer != null)
+				_searchNowTimer.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -457,6 +459,7 @@ namespace PelneLin
 			this.tabControl.Size = new System.Drawing.Size(598, 22);
 			this.tabControl.TabIndex = 2;
 			this.tabControl.Visible = false;
+			this.tabControl.SelectedIndexChanged += new System.EventHandler(this.tabControl_SelectedIndexChanged);
 			this.firstTabPage.Name = "firstTabPage";
 			this.firstTabPage.Text = "Search";
 			this.firstTabPage.UseVisualStyleBackColor = true;
@@ -491,6 +494,7 @@ namespace PelneLin
 			this.resultsList.DrawItem += new System.Windows.Forms.DrawListViewItemEventHandler(this.items_DrawItem);
 			this.resultsList.DrawSubItem += new System.Windows.Forms.DrawListViewSubItemEventHandler(this.items_DrawSubItem);
 			this.resultsList.RetrieveVirtualItem += new System.Windows.Forms.RetrieveVirtualItemEventHandler(this._resultsListView_RetrieveVirtualItem);
+			this.resultsList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.resultsList_ColumnClick);
 			this.resultsList.DoubleClick += new System.EventHandler(this._resultsListView_DoubleClick);
 			this.resultsList.KeyDown += new System.Windows.Forms.KeyEventHandler(this._resultsListView_KeyDown);
 			this.searchBoxPicture.BackColor = System.Drawing.SystemColors.Window;

@@ -72,9 +72,66 @@ namespace PelneLin.Tests
 
 		internal void search(string query)
 		{
+			form.clearResults();
 			form.searchBox.Text = query;
 			call(form, "searchButton_click", null, EventArgs.Empty);
 			waitFor(() => !field<bool>(form, "_searching") && field<ResultsListState>(form, "_resultsListState") != ResultsListState.BLANK);
+		}
+
+		T get<T>(string name) { return field<T>(form, name); }
+
+		string[] files() { return rows(form).Select(r => r[1]).ToArray(); }
+
+		[Fact]
+		public void TypingSearchesAsYouType()
+		{
+			form.searchBox.Text = "greeting";
+			waitFor(() => rows(form).Count == 2);
+		}
+
+		// Case and Phrase toggles re-run the search with their rule; they are kept in the settings.
+		[Fact]
+		public void TogglesChangeWhichRowsComeBack()
+		{
+			search("Hello");
+			Assert.Equal(new[] { "notes.txt", "Program.cs", "util.py" }, files());
+			get<ToolStripButton>("optionButton3").Checked = true;
+			waitFor(() => files().SequenceEqual(new[] { "util.py" }));
+			Settings.Load();
+			Assert.True(Settings.isCaseSensitive);
+			get<ToolStripButton>("optionButton3").Checked = false;
+
+			search("world hello");
+			Assert.Equal(ResultsListState.NO_HITS, get<ResultsListState>("_resultsListState"));
+			get<ToolStripButton>("optionButton1").Checked = false;
+			waitFor(() => files().Distinct().SequenceEqual(new[] { "notes.txt", "Program.cs" }));
+			get<ToolStripButton>("optionButton1").Checked = true;
+		}
+
+		// The context slider sets how much of the line before the hit each row shows.
+		[Fact]
+		public void ContextSliderWidensTheHitText()
+		{
+			search("world");
+			get<ToolStripTrackBar>("zoomTrackBar").Value = Settings.verbosityStandardSmallJobs;
+			string narrow = rows(form)[1][3];
+			get<ToolStripTrackBar>("zoomTrackBar").Value = Settings.verbosityStandardFastReadyJobs;
+			string wide = rows(form)[1][3];
+			Assert.StartsWith("...", narrow);
+			Assert.Contains("static void Main()", wide);
+		}
+
+		[Fact]
+		public void HeaderShowsTheHitSummaryAndSorts()
+		{
+			search("hello");
+			Assert.StartsWith("(3 hits in 3 files", get<string>("_terms"));
+			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FILE));
+			waitFor(() => files().SequenceEqual(new[] { "notes.txt", "Program.cs", "util.py" }) && Settings.sortOrder == SortOrder.FileAscending);
+			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FILE));
+			waitFor(() => files().SequenceEqual(new[] { "util.py", "Program.cs", "notes.txt" }));
+			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FOLDER));
+			waitFor(() => Settings.sortOrder == SortOrder.FolderAscending);
 		}
 
 		[Fact]
