@@ -74,6 +74,13 @@ namespace VisualStudioStandIn
 		public readonly Dictionary<string, object[]> bindings = new Dictionary<string, object[]>();
 		public Editor activeEditor;
 
+		// Visual Studio is the global service provider of the SDK's shell helpers; this one offers no services.
+		public Dte()
+		{
+			typeof(Microsoft.VisualStudio.Shell.ServiceProvider).Assembly.GetType("Microsoft.VisualStudio.Shell.OleServiceProvider")
+				.GetProperty("GlobalProvider").SetValue(null, new NoServices());
+		}
+
 		public EnvDTE80.DTE2 AsDTE2() { return StandIn.As<EnvDTE80.DTE2>(this); }
 
 		public string get_Version() { return "17.0"; }
@@ -114,6 +121,15 @@ namespace VisualStudioStandIn
 			activeEditor = editor;
 			editor.Activate();
 			return editor.window;
+		}
+	}
+
+	public class NoServices : Microsoft.VisualStudio.OLE.Interop.IServiceProvider
+	{
+		public int QueryService(ref Guid service, ref Guid iid, out IntPtr obj)
+		{
+			obj = IntPtr.Zero;
+			return unchecked((int)0x80004002);	// E_NOINTERFACE
 		}
 	}
 

@@ -199,6 +199,52 @@ namespace PelneLin.Tests
 			Assert.Empty(dialogs.seen);
 		}
 
+		void exec(string command)
+		{
+			object varIn = null, varOut = null;
+			bool handled = false;
+			addin.Exec(command, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+			Assert.True(handled);
+		}
+
+		// The editor's file and the line and text selected in it.
+		string shown()
+		{
+			TextBox text = dte.activeEditor.text;
+			return Path.GetFileName(dte.activeEditor.document.fullName) + ":" + (text.Text.Substring(0, text.SelectionStart).Count(c => c == '\n') + 1) + ":" + text.SelectedText;
+		}
+
+		// A hit opens at its line with the hit selected: the next/previous hit and file commands, a double-click, Enter.
+		[Fact]
+		public void HitsOpenInTheEditor()
+		{
+			File.WriteAllText(Path.Combine(sources.root, "many.txt"), "hello one\r\nand hello two\r\n");
+			SearchForm form = openIndexedSolution();
+			form.searchBox.Text = "hello";
+			SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+			SearchFormTests.waitFor(() => SearchFormTests.rows(form).Count == 5);
+
+			exec("Addin.Next");
+			Assert.Equal("many.txt:1:hello", shown());
+			exec("Addin.NextFile");
+			Assert.Equal("notes.txt:1:hello", shown());
+			exec("Addin.Previous");
+			Assert.Equal("many.txt:2:hello", shown());
+			exec("Addin.PreviousFile");
+			Assert.Equal("many.txt:1:hello", shown());
+
+			ListView list = SearchFormTests.field<ListView>(form, "resultsList");
+			list.SelectedIndices.Clear();
+			list.SelectedIndices.Add(3);
+			SearchFormTests.call(form, "_resultsListView_DoubleClick", list, EventArgs.Empty);
+			Assert.Equal("Program.cs:6:hello", shown());
+			list.SelectedIndices.Clear();
+			list.SelectedIndices.Add(4);
+			SearchFormTests.call(form, "_resultsListView_KeyDown", list, new KeyEventArgs(Keys.Return));
+			Assert.Equal("util.py:2:Hello", shown());
+			Assert.Empty(dialogs.seen);
+		}
+
 		// Index properties: a one-sided prefix mapping is refused; a whole one is saved and maps the hits' folders.
 		[Fact]
 		public void IndexPropertiesMapPrefixes()
