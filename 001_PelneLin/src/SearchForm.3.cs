@@ -427,7 +427,7 @@ namespace PelneLin {
 									if (!_shutDownThread.WaitOne(0, false)) {
 										displaySuggestions del = new displaySuggestions(_showSuggestions);
 										try {
-											this.Invoke(del, new object[] { suggestions });
+											this.BeginInvoke(del, new object[] { suggestions });
 										} catch (System.InvalidOperationException) { }
 									}
 								}

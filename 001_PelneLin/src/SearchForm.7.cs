@@ -180,7 +180,7 @@ namespace PelneLin
 					}
 				}));
 			}
-			catch (InvalidOperationException)
+			catch (Exception e) when (e is InvalidOperationException || e.InnerException is ObjectDisposedException)
 			{
 				// the window has gone
 			}

@@ -148,6 +148,7 @@ namespace PelneLin
 			this.searchBoxHost.MouseDown += new System.Windows.Forms.MouseEventHandler(this.toolStripItem_MouseDown);
 			this.searchBoxHost.MouseEnter += new System.EventHandler(this.toolStripItem_MouseEnter);
 			this.searchBoxHost.MouseLeave += new System.EventHandler(this.toolStripItem_MouseLeave);
+			this.searchBoxHost.TextBox.TextChanged += new System.EventHandler(this._searchBox_TextChanged);
 			this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			this.toolStripButton1.Image = global::PelneLin.Properties.Resources.velvotec_next_single;
 			this.toolStripButton1.Name = "toolStripButton1";

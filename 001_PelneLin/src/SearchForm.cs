@@ -628,6 +628,7 @@ namespace PelneLin
                 _updateTabWidths();
                 if (!tabControl.Visible && tabControl.TabPages.Count > 1)
                     _showTabs();
+                showSearchContext(selectedContext());
             }
             catch (IOException) {}
             catch (Newtonsoft.Json.JsonSerializationException) {}

@@ -72,10 +72,11 @@ namespace PelneLin.Tests
 
 		internal void search(string query)
 		{
+			waitFor(() => !get<bool>("_searching"));
 			form.clearResults();
 			form.searchBox.Text = query;
-			call(form, "searchButton_click", null, EventArgs.Empty);
-			waitFor(() => !field<bool>(form, "_searching") && field<ResultsListState>(form, "_resultsListState") != ResultsListState.BLANK);
+			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return));
+			waitFor(() => !get<bool>("_searching") && get<ResultsListState>("_resultsListState") != ResultsListState.BLANK && get<string>("_lastQuery") == query);
 		}
 
 		T get<T>(string name) { return field<T>(form, name); }
@@ -132,6 +133,118 @@ namespace PelneLin.Tests
 			waitFor(() => files().SequenceEqual(new[] { "util.py", "Program.cs", "notes.txt" }));
 			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FOLDER));
 			waitFor(() => Settings.sortOrder == SortOrder.FolderAscending);
+		}
+
+		// A new tab keeps its own query and results; Ctrl+0 locks a tab against Ctrl+F4, Ctrl+Enter searches in a new tab.
+		[Fact]
+		public void TabsKeepTheirOwnQuery()
+		{
+			TabControl tabs = get<TabControl>("tabControl");
+			search("greeting");
+			call(form, "newTabButton_Click", null, EventArgs.Empty);
+			search("hello");
+			tabs.SelectedIndex = 0;
+			Assert.Equal("greeting", form.searchBox.Text);
+			Assert.Equal(2, rows(form).Count);
+			tabs.SelectedIndex = 1;
+			Assert.Equal("hello", form.searchBox.Text);
+			Assert.Equal(3, rows(form).Count);
+
+			form.onSearchBoxKeyMessage(Keys.D0, (IntPtr)2);
+			Assert.StartsWith("\u25cf ", tabs.TabPages[1].Text);
+			form.onSearchBoxKeyMessage(Keys.F4, (IntPtr)2);
+			Assert.Equal(2, tabs.TabCount);
+			form.onSearchBoxKeyMessage(Keys.D0, (IntPtr)2);
+			form.onSearchBoxKeyMessage(Keys.F4, (IntPtr)2);
+			Assert.Equal(1, tabs.TabCount);
+			Assert.Equal("greeting", form.searchBox.Text);
+
+			form.searchBox.Text = "world";
+			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return | Keys.Control));
+			waitFor(() => !get<bool>("_searching") && rows(form).Count == 2 && tabs.TabCount == 2);
+			Assert.Equal("greeting", ((SearchContext)tabs.TabPages[0].Tag).query);
+		}
+
+		// Back and forward go through the queries searched; the tabs and their histories come back at the next setIndex.
+		[Fact]
+		public void HistoryGoesBackAndIsKeptPerIndex()
+		{
+			search("greeting");
+			search("hello");
+			call(form, "resultsActionButton_Click", null, EventArgs.Empty);
+			Assert.Equal("greeting", form.searchBox.Text);
+			call(form, "resultsSecondaryActionButton_Click", null, EventArgs.Empty);
+			Assert.Equal("hello", form.searchBox.Text);
+			call(form, "newTabButton_Click", null, EventArgs.Empty);
+			search("world");
+
+			form.closeAllIndexes();
+			form.searchBox.Text = "";
+			form.setIndex(new CompositeIndex(sources.open(false)));
+			TabControl tabs = get<TabControl>("tabControl");
+			Assert.Equal(new[] { "hello", "world" }, tabs.TabPages.Cast<TabPage>().Select(t => ((SearchContext)t.Tag).query).ToArray());
+			Assert.Equal(1, tabs.SelectedIndex);
+			Assert.Equal("world", form.searchBox.Text);
+			tabs.SelectedIndex = 0;
+			call(form, "resultsActionButton_Click", null, EventArgs.Empty);
+			Assert.Equal("greeting", form.searchBox.Text);
+		}
+
+		// Ctrl+C copies the selected hit and Ctrl+Alt+C all hits, in the export format; Del removes a hit.
+		[Fact]
+		public void CopyAndRemoveHits()
+		{
+			search("greeting");
+			ListView list = get<ListView>("resultsList");
+			call(form, "_resultsListView_KeyDown", list, new KeyEventArgs(Keys.C | Keys.Control | Keys.Alt));
+			var hits = rows(form);
+			string line(int row, string text) => Settings.exportFormat.Replace("<folder>", hits[row][0]).Replace("<file>", hits[row][1]).Replace("<line>", hits[row][2]).Replace("<hit>", text);
+			Assert.Equal(line(0, "\t// Prints the greeting") + Environment.NewLine + line(1, "def greeting():"), Clipboard.GetText());
+			list.SelectedIndices.Add(1);
+			call(form, "_resultsListView_KeyDown", list, new KeyEventArgs(Keys.C | Keys.Control));
+			Assert.Equal(line(1, "def greeting():"), Clipboard.GetText());
+			call(form, "_resultsListView_KeyDown", list, new KeyEventArgs(Keys.Delete));
+			Assert.Equal(new[] { "Program.cs" }, files());
+		}
+
+		// Typing offers the index's words; Down and Enter take one and search.
+		[Fact]
+		public void SuggestionsCompleteTheQuery()
+		{
+			form.searchBox.Text = "gree";
+			form.searchBox.Select(4, 0);
+			ListView suggestions = null;
+			waitFor(() => (suggestions = get<SuggestListView>("_suggestionList")) != null && suggestions.Items.Count > 0);
+			Assert.Equal("greeting", suggestions.Items[0].Text);
+			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Down));
+			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return));
+			Assert.Equal("greeting", form.searchBox.Text);
+			waitFor(() => rows(form).Count == 2);
+		}
+
+		// The insert-syntax menu appends its term with the part to type over selected; the hint goes for good.
+		[Fact]
+		public void InsertSyntaxAndDismissTheHint()
+		{
+			form.searchBox.Text = "greeting";
+			call(form, "insertSyntax18_Click", null, EventArgs.Empty);
+			Assert.Equal("greeting -ext:cpp", form.searchBox.Text);
+			Assert.Equal("cpp", form.searchBox.SelectedText);
+
+			Settings.Load();
+			Settings.seenDockHint = false;
+			Settings.Save();
+			Settings.firstRun = true;
+			using (SearchForm first = new SearchForm { Dock = DockStyle.Fill })
+			{
+				host.Controls.Add(first);
+				first.BringToFront();
+				Assert.True(field<Panel>(first, "panel1").Visible);
+				call(first, "dismissHintButton_Click", null, EventArgs.Empty);
+				Assert.False(field<Panel>(first, "panel1").Visible);
+			}
+			Settings.Load();
+			Assert.True(Settings.seenDockHint);
 		}
 
 		[Fact]
