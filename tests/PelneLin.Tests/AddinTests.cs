@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -243,6 +244,68 @@ namespace PelneLin.Tests
 			SearchFormTests.call(form, "_resultsListView_KeyDown", list, new KeyEventArgs(Keys.Return));
 			Assert.Equal("util.py:2:Hello", shown());
 			Assert.Empty(dialogs.seen);
+		}
+
+		// Disable deletes the solution's index and keeps it off; Enable, with it on, says so, and with it off, asks again.
+		[Fact]
+		public void DisableAndEnableSearchForTheSolution()
+		{
+			SearchForm form = openIndexedSolution();
+			var messages = new List<string>();
+			dialogs.answers[typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic)] = box =>
+			{
+				messages.Add(SearchFormTests.field<string>(box, "msgbox_text").Substring(0, 30));
+				box.DialogResult = DialogResult.OK;
+			};
+			SearchFormTests.call(form, "indexSolutionButton_Click", null, EventArgs.Empty);
+			SearchFormTests.call(form, "resetIndexButton_Click", null, EventArgs.Empty);
+			Assert.Equal(new[] { "Source Search is already enabl", "This will delete this solution" }, messages);
+
+			Assert.False(Directory.Exists(sources.indexPath));
+			Assert.False(form.hasIndex());
+			Settings.Load();
+			Assert.Equal("Don't index", Settings.solutions[addin.currentSolutionPathname].indexPathname);
+			bool asked = false;
+			dialogs.answers[typeof(UserType)] = prompt => { asked = true; SearchFormTests.call(prompt, "firstTimeUserButtonClicked", null, EventArgs.Empty); };
+			SearchFormTests.call(form, "indexSolutionButton_Click", null, EventArgs.Empty);
+			Assert.True(asked);
+			Directory.CreateDirectory(sources.indexPath);
+		}
+
+		// Add secondary index: an index chosen in the open-index list is searched with the solution's; Remove takes it away.
+		[Fact]
+		public void SecondaryIndexIsAddedAndRemoved()
+		{
+			SearchForm form = openIndexedSolution();
+			using (EngineTests other = new EngineTests())
+			{
+				Settings.Load();
+				Settings.AddIndex(other.indexPath);
+				Settings.Save();
+				OpenIndex chosen = null;
+				dialogs.answers[typeof(OpenIndex)] = dialog =>
+				{
+					chosen = (OpenIndex)dialog;
+					select(dialog, other.indexPath);
+					dialog.DialogResult = DialogResult.OK;
+				};
+				SearchFormTests.call(form, "indexMenuItem1_Click", null, EventArgs.Empty);
+				chosen.Dispose();
+				Assert.Equal(other.indexPath, Settings.GetSecondaryIndexes(addin.currentSolutionPathname).Single().properties.indexPathname);
+				form.searchBox.Text = "greeting";
+				SearchFormTests.waitFor(() =>
+				{
+					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
+					return SearchFormTests.rows(form).Count == 4;
+				});
+
+				SearchFormTests.call(form, "indexMenuItem2_Click", new ToolStripMenuItem { Tag = 1 }, EventArgs.Empty);
+				SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+				SearchFormTests.waitFor(() => SearchFormTests.rows(form).Count == 2);
+				Assert.Empty(Settings.GetSecondaryIndexes(addin.currentSolutionPathname));
+				addin.CloseAnyOpenStuff();
+			}
 		}
 
 		// Index properties: a one-sided prefix mapping is refused; a whole one is saved and maps the hits' folders.

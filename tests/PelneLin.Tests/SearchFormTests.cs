@@ -247,6 +247,74 @@ namespace PelneLin.Tests
 			Assert.True(Settings.seenDockHint);
 		}
 
+		// Options: no inclusions is refused; new inclusions re-index, so hits in files no longer included go.
+		[Fact]
+		public void OptionsChangeWhatIsIndexed()
+		{
+			Settings.Load();
+			string[] inclusions = Settings.inclusions;
+			Form options = null;
+			dialogs.answers[typeof(IndexingOptions)] = dialog =>
+			{
+				options = dialog;
+				((IndexingOptions)dialog).tbIndexPaths.Text = " ";
+				call(dialog, "OnOk", null, EventArgs.Empty);
+				Assert.Equal(DialogResult.None, dialog.DialogResult);
+				((IndexingOptions)dialog).tbIndexPaths.Text = "*.py";
+				call(dialog, "OnOk", null, EventArgs.Empty);
+				dialog.DialogResult = DialogResult.OK;
+			};
+			try
+			{
+				call(form, "optionsButton_Click", null, EventArgs.Empty);
+				options.Dispose();
+				Assert.Equal(new[] { "MessageBoxForm: You have no inclusions, so nothing would be indexed." }, dialogs.seen);
+				waitFor(() => { search("greeting"); return files().SequenceEqual(new[] { "util.py" }); });
+			}
+			finally
+			{
+				Settings.inclusions = inclusions;
+				Settings.Save();
+			}
+		}
+
+		// Refresh picks up inclusions changed elsewhere, refresh all re-reads every file; a read-only index is not refreshed.
+		[Fact]
+		public void RefreshReindexes()
+		{
+			Settings.Load();
+			string[] inclusions = Settings.inclusions;
+			try
+			{
+				Settings.inclusions = new[] { "*.cs" };
+				call(form, "refreshIndexMenuItem_Click", new ToolStripMenuItem { Tag = -1 }, EventArgs.Empty);
+				waitFor(() => { search("greeting"); return files().SequenceEqual(new[] { "Program.cs" }); });
+			}
+			finally
+			{
+				Settings.inclusions = inclusions;
+			}
+			call(form, "refreshIndexAllMenuItem_Click", new ToolStripMenuItem { Tag = -1 }, EventArgs.Empty);
+			waitFor(() => { search("greeting"); return rows(form).Count == 2; });
+
+			form.closeAllIndexes();
+			form.setIndex(new CompositeIndex(sources.open(true)));
+			call(form, "refreshIndexMenuItem_Click", new ToolStripMenuItem { Tag = -1 }, EventArgs.Empty);
+			Assert.Equal(new[] { "MessageBoxForm: This index is open read-only.  To refresh it, please use a Visual Studio instance that has it open for writing." }, dialogs.seen);
+		}
+
+		// About and Register open their dialogs.
+		[Fact]
+		public void AboutAndRegisterOpen()
+		{
+			var shown = new List<Form>();
+			dialogs.answers[typeof(About)] = dialogs.answers[typeof(CachePathDialog)] = dialog => { shown.Add(dialog); dialog.Close(); };
+			call(form, "aboutButton_Click", null, EventArgs.Empty);
+			call(form, "registerButton_Click", null, EventArgs.Empty);
+			Assert.Equal(new[] { "About", "License key" }, shown.Select(f => f.Text).ToArray());
+			shown.ForEach(f => f.Dispose());
+		}
+
 		[Fact]
 		public void QueryListsHitRows()
 		{
