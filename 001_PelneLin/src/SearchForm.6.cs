@@ -838,7 +838,7 @@ namespace PelneLin
             try
             {
                 string solutionPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                string path = solutionPath + zz558z.zz1af4zz("VV 5sbCZm WmduWmUnYW1mZQ..");
+                string path = Path.Combine(solutionPath, "ess-manual.html");
                 System.Diagnostics.Process.Start(path);
             }
             catch (Exception ex1)

@@ -123,8 +123,10 @@ namespace PelneLin.Tests
 		}
 
 		[Fact]
-		public void HeaderShowsTheHitSummaryAndSorts()
+		public void HeaderShowsTheSummaryAndWarningAndSorts()
 		{
+			search("greeting age:soon");
+			Assert.Equal("Couldn't parse age expression", get<string>("_lastSearchText"));
 			search("hello");
 			Assert.StartsWith("(3 hits in 3 files", get<string>("_terms"));
 			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FILE));
