@@ -209,7 +209,7 @@ namespace PelneLin.Tests
 			Assert.Equal(new[] { "Program.cs" }, files());
 		}
 
-		// Typing offers the index's words; Down and Enter take one and search.
+		// Typing offers the index's words; Down and Enter, or a click, take one and search.
 		[Fact]
 		public void SuggestionsCompleteTheQuery()
 		{
@@ -222,6 +222,15 @@ namespace PelneLin.Tests
 			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return));
 			Assert.Equal("greeting", form.searchBox.Text);
 			waitFor(() => rows(form).Count == 2);
+
+			form.searchBox.Text = "hel";
+			form.searchBox.Select(3, 0);
+			waitFor(() => (suggestions = get<SuggestListView>("_suggestionList")) != null && suggestions.Items.Count > 0 && suggestions.Items[0].Text == "hello");
+			System.Drawing.Rectangle bounds = suggestions.Items[0].Bounds;
+			call(suggestions, "WndProc", Message.Create(suggestions.Handle, 512, IntPtr.Zero, (IntPtr)((bounds.Y + 2) << 16 | (bounds.X + 2))));
+			call(suggestions, "WndProc", Message.Create(suggestions.Handle, 33, IntPtr.Zero, IntPtr.Zero));
+			Assert.Equal("hello", form.searchBox.Text);
+			waitFor(() => rows(form).Count == 3);
 		}
 
 		// The insert-syntax menu appends its term with the part to type over selected; the hint goes for good.
