@@ -165,6 +165,33 @@ namespace PelneLin.Tests
 			}
 		}
 
+		// Manage indexes, Select > Missing solutions: an index is picked only when none of the solutions using it exists.
+		[Fact]
+		public void MissingSolutionsPicksIndexesWithNoSolutionLeft()
+		{
+			string solution = Path.Combine(sources.root, "app.sln"), gone = Path.Combine(sources.root, "gone");
+			File.WriteAllText(solution, "");
+			Settings.Load();
+			Settings.solutions[Misc.lpathname_x(solution)] = new SolutionIndex(sources.indexPath, false, "", "");
+			Settings.solutions[gone + "1.sln"] = new SolutionIndex(sources.indexPath, false, "", "");
+			Settings.solutions[gone + "2.sln"] = new SolutionIndex(gone + "-index", false, "", "");
+			Settings.Save();
+			try
+			{
+				using (ManageIndex manager = new ManageIndex(null, null))
+				{
+					manager.Show();
+					SearchFormTests.call(manager, "selectIndicesWithoutSolutions", null, EventArgs.Empty);
+					Assert.Equal(new[] { "gone-index" }, SearchFormTests.field<ListView>(manager, "indexListView").SelectedItems.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray());
+				}
+			}
+			finally
+			{
+				Settings.solutions.Clear();
+				Settings.Save();
+			}
+		}
+
 		// The solution with its index in the settings, opened in the search window.
 		SearchForm openIndexedSolution()
 		{
