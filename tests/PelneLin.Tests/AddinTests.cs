@@ -165,6 +165,49 @@ namespace PelneLin.Tests
 			}
 		}
 
+		// Manage indexes: Delete removes an index's folder and its place in the settings; Recreate rebuilds the open index.
+		[Fact]
+		public void ManageIndexesDeletesAndRecreates()
+		{
+			SearchForm form = openIndexedSolution();
+			using (EngineTests other = new EngineTests())
+			{
+				Settings.Load();
+				Settings.AddIndex(other.indexPath);
+				Settings.Save();
+				var asked = new List<string>();
+				dialogs.answers[typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic)] = box =>
+				{
+					asked.Add(SearchFormTests.field<string>(box, "msgbox_text").Substring(0, 37));
+					box.DialogResult = asked.Count == 1 ? DialogResult.Yes : DialogResult.OK;
+				};
+				dialogs.answers[typeof(ManageIndex)] = manager =>
+				{
+					select(manager, other.indexPath);
+					SearchFormTests.call(manager, "unloadButton_Click", null, EventArgs.Empty);
+					SearchFormTests.field<ListView>(manager, "indexListView").SelectedIndices.Clear();
+					select(manager, sources.indexPath);
+					SearchFormTests.call(manager, "resetButton_Click", null, EventArgs.Empty);
+					manager.Close();
+				};
+				SearchFormTests.call(form, "manageIndexesMenuItem_Click", null, EventArgs.Empty);
+
+				Assert.Equal(new[] { "Are you sure you want to delete these", "Are you sure you want to recreate thi" }, asked);
+				Assert.False(Directory.Exists(other.indexPath));
+				Settings.Load();
+				Assert.DoesNotContain(other.indexPath, Settings.allIndexes);
+				Directory.CreateDirectory(other.indexPath);
+				form.searchBox.Text = "greeting";
+				SearchFormTests.waitFor(() =>
+				{
+					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
+					return SearchFormTests.rows(form).Count == 2;
+				});
+				addin.CloseAnyOpenStuff();
+			}
+		}
+
 		// Manage indexes, Select > Missing solutions: an index is picked only when none of the solutions using it exists.
 		[Fact]
 		public void MissingSolutionsPicksIndexesWithNoSolutionLeft()
