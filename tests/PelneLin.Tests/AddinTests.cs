@@ -215,6 +215,9 @@ namespace PelneLin.Tests
 			string solution = Path.Combine(sources.root, "app.sln"), gone = Path.Combine(sources.root, "gone");
 			File.WriteAllText(solution, "");
 			Settings.Load();
+			Settings.allIndexes.Clear();
+			Settings.secondaryIndexes.Clear();
+			Settings.solutions.Clear();
 			Settings.solutions[Misc.lpathname_x(solution)] = new SolutionIndex(sources.indexPath, false, "", "");
 			Settings.solutions[gone + "1.sln"] = new SolutionIndex(sources.indexPath, false, "", "");
 			Settings.solutions[gone + "2.sln"] = new SolutionIndex(gone + "-index", false, "", "");
