@@ -68,13 +68,7 @@ namespace PelneLin.Tests
 				Assert.True(Directory.Exists(Path.Combine(parent, "app", "_index")));
 				Settings.Load();
 				Assert.Equal(Path.Combine(parent, "app"), Settings.solutions[Misc.lpathname_x(sources.root)].indexPathname);
-				form.searchBox.Text = "greeting";
-				SearchFormTests.waitFor(() =>
-				{
-					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
-					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
-					return SearchFormTests.rows(form).Count == 2;
-				});
+				searchUntil(form, "greeting", 2);
 			}
 			finally
 			{
@@ -111,13 +105,7 @@ namespace PelneLin.Tests
 
 			Settings.Load();
 			Assert.Equal(sources.indexPath, Settings.solutions[addin.currentSolutionPathname].indexPathname);
-			window.searchBox.Text = "greeting";
-			SearchFormTests.waitFor(() =>
-			{
-				SearchFormTests.call(window, "searchButton_click", null, EventArgs.Empty);
-				SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(window, "_searching"));
-				return SearchFormTests.rows(window).Count == 2;
-			});
+			searchUntil(window, "greeting", 2);
 			addin.CloseAnyOpenStuff();
 		}
 
@@ -150,13 +138,7 @@ namespace PelneLin.Tests
 				Assert.False(Directory.Exists(sources.indexPath));
 				Settings.Load();
 				Assert.Equal(renamed, Settings.solutions[addin.currentSolutionPathname].indexPathname);
-				form.searchBox.Text = "greeting";
-				SearchFormTests.waitFor(() =>
-				{
-					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
-					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
-					return SearchFormTests.rows(form).Count == 2;
-				});
+				searchUntil(form, "greeting", 2);
 			}
 			finally
 			{
@@ -197,13 +179,7 @@ namespace PelneLin.Tests
 				Settings.Load();
 				Assert.DoesNotContain(other.indexPath, Settings.allIndexes);
 				Directory.CreateDirectory(other.indexPath);
-				form.searchBox.Text = "greeting";
-				SearchFormTests.waitFor(() =>
-				{
-					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
-					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
-					return SearchFormTests.rows(form).Count == 2;
-				});
+				searchUntil(form, "greeting", 2);
 				addin.CloseAnyOpenStuff();
 			}
 		}
@@ -236,6 +212,18 @@ namespace PelneLin.Tests
 				Settings.solutions.Clear();
 				Settings.Save();
 			}
+		}
+
+		// Searches until the index, built in the background, gives the rows.
+		static void searchUntil(SearchForm form, string query, int rows)
+		{
+			form.searchBox.Text = query;
+			SearchFormTests.waitFor(() =>
+			{
+				SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
+				SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
+				return SearchFormTests.rows(form).Count == rows;
+			});
 		}
 
 		// The solution with its index in the settings, opened in the search window.
@@ -365,13 +353,7 @@ namespace PelneLin.Tests
 				SearchFormTests.call(form, "indexMenuItem1_Click", null, EventArgs.Empty);
 				chosen.Dispose();
 				Assert.Equal(other.indexPath, Settings.GetSecondaryIndexes(addin.currentSolutionPathname).Single().properties.indexPathname);
-				form.searchBox.Text = "greeting";
-				SearchFormTests.waitFor(() =>
-				{
-					SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
-					SearchFormTests.waitFor(() => !SearchFormTests.field<bool>(form, "_searching"));
-					return SearchFormTests.rows(form).Count == 4;
-				});
+				searchUntil(form, "greeting", 4);
 
 				SearchFormTests.call(form, "indexMenuItem2_Click", new ToolStripMenuItem { Tag = 1 }, EventArgs.Empty);
 				SearchFormTests.call(form, "searchButton_click", null, EventArgs.Empty);
