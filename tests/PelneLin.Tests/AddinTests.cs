@@ -79,8 +79,9 @@ namespace PelneLin.Tests
 
 		static void select(Form dialog, string indexPathname)
 		{
-			SearchFormTests.field<ListView>(dialog, "indexListView").Items.Cast<ListViewItem>()
-				.Single(item => item.SubItems[1].Text == Path.GetFileName(indexPathname)).Selected = true;
+			ListView list = SearchFormTests.field<ListView>(dialog, "indexListView");
+			list.SelectedIndices.Clear();
+			list.Items.Cast<ListViewItem>().Single(item => item.SubItems[1].Text == Path.GetFileName(indexPathname)).Selected = true;
 		}
 
 		// An unindexed solution, "Use an existing index": the index chosen in the open dialog becomes the solution's.
@@ -147,9 +148,9 @@ namespace PelneLin.Tests
 			}
 		}
 
-		// Manage indexes: Delete removes an index's folder and its place in the settings; Recreate rebuilds the open index.
+		// Manage indexes: Move takes an index folder elsewhere, Delete removes it and its place in the settings, Recreate rebuilds the open index.
 		[Fact]
-		public void ManageIndexesDeletesAndRecreates()
+		public void ManageIndexesMovesDeletesAndRecreates()
 		{
 			SearchForm form = openIndexedSolution();
 			using (EngineTests other = new EngineTests())
@@ -163,11 +164,20 @@ namespace PelneLin.Tests
 					asked.Add(SearchFormTests.field<string>(box, "msgbox_text").Substring(0, 37));
 					box.DialogResult = asked.Count == 1 ? DialogResult.Yes : DialogResult.OK;
 				};
+				string moved = Path.Combine(sources.root, Path.GetFileName(other.indexPath));
+				dialogs.answers[typeof(CommonDialog).GetNestedType("DialogForm", System.Reflection.BindingFlags.NonPublic)] = folders =>
+				{
+					SearchFormTests.field<FolderBrowserDialog>(folders, "owner").SelectedPath = sources.root;
+					folders.DialogResult = DialogResult.OK;
+				};
 				dialogs.answers[typeof(ManageIndex)] = manager =>
 				{
 					select(manager, other.indexPath);
+					SearchFormTests.call(manager, "moveButton_Click", null, EventArgs.Empty);
+					Assert.True(Directory.Exists(Path.Combine(moved, "_index")));
+					Assert.Contains(moved, Settings.allIndexes);
+					select(manager, moved);
 					SearchFormTests.call(manager, "unloadButton_Click", null, EventArgs.Empty);
-					SearchFormTests.field<ListView>(manager, "indexListView").SelectedIndices.Clear();
 					select(manager, sources.indexPath);
 					SearchFormTests.call(manager, "resetButton_Click", null, EventArgs.Empty);
 					manager.Close();
@@ -175,10 +185,10 @@ namespace PelneLin.Tests
 				SearchFormTests.call(form, "manageIndexesMenuItem_Click", null, EventArgs.Empty);
 
 				Assert.Equal(new[] { "Are you sure you want to delete these", "Are you sure you want to recreate thi" }, asked);
-				Assert.False(Directory.Exists(other.indexPath));
-				Settings.Load();
-				Assert.DoesNotContain(other.indexPath, Settings.allIndexes);
+				Assert.False(Directory.Exists(other.indexPath) || Directory.Exists(moved));
 				Directory.CreateDirectory(other.indexPath);
+				Settings.Load();
+				Assert.DoesNotContain(moved, Settings.allIndexes);
 				searchUntil(form, "greeting", 2);
 				addin.CloseAnyOpenStuff();
 			}
