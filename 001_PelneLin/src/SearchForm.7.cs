@@ -210,9 +210,10 @@ namespace PelneLin
 			_manualSearchContextChange = true;
 		}
 
+		// 0 while the tabs are hidden: the window's one search context.
 		private int getActiveTabId()
 		{
-			if (tabControl.SelectedTab == null)
+			if (!tabControl.Visible || tabControl.SelectedTab == null)
 				return 0;
 			return ((SearchContext)tabControl.SelectedTab.Tag).id;
 		}

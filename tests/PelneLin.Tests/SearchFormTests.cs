@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -90,7 +91,20 @@ namespace PelneLin.Tests
 			waitFor(() => rows(form).Count == 2);
 		}
 
-		// Case and Phrase toggles re-run the search with their rule; they are kept in the settings.
+		// Hits found while the index is still being built are marked as partial results.
+		[Fact]
+		public void ResultsFromAnUnbuiltIndexArePartial()
+		{
+			for (int i = 0; i < 3000; i++)
+				File.WriteAllText(Path.Combine(sources.root, "lib", "file" + i + ".txt"), "hello " + i + "\n");
+			form.closeAllIndexes();
+			Index.createIndex(sources.indexPath, sources.root + "\r\n", "");
+			form.setIndex(new CompositeIndex(new Index(form, new SolutionIndex(sources.indexPath, false, "", ""))));
+			search("hello");
+			Assert.True(get<bool>("_partialResults"));
+		}
+
+		// Case, Phrase, Loose and Fuzzy toggles re-run the search with their rule; they are kept in the settings.
 		[Fact]
 		public void TogglesChangeWhichRowsComeBack()
 		{
@@ -107,6 +121,18 @@ namespace PelneLin.Tests
 			get<ToolStripButton>("optionButton1").Checked = false;
 			waitFor(() => files().Distinct().SequenceEqual(new[] { "notes.txt", "Program.cs" }));
 			get<ToolStripButton>("optionButton1").Checked = true;
+
+			search("hello notes");
+			Assert.Equal(ResultsListState.NO_HITS, get<ResultsListState>("_resultsListState"));
+			get<ToolStripButton>("optionButton2").Checked = true;
+			waitFor(() => files().SequenceEqual(new[] { "notes.txt" }));
+			get<ToolStripButton>("optionButton2").Checked = false;
+
+			search("greting");
+			Assert.Equal(ResultsListState.NO_HITS, get<ResultsListState>("_resultsListState"));
+			get<ToolStripButton>("optionButton4").Checked = true;
+			waitFor(() => rows(form).Count == 2);
+			get<ToolStripButton>("optionButton4").Checked = false;
 		}
 
 		// The context slider sets how much of the line before the hit each row shows.
@@ -129,6 +155,7 @@ namespace PelneLin.Tests
 			Assert.Equal("Couldn't parse age expression", get<string>("_lastSearchText"));
 			search("hello");
 			Assert.StartsWith("(3 hits in 3 files", get<string>("_terms"));
+			Assert.False(get<bool>("_partialResults"));
 			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FILE));
 			waitFor(() => files().SequenceEqual(new[] { "notes.txt", "Program.cs", "util.py" }) && Settings.sortOrder == SortOrder.FileAscending);
 			call(form, "resultsList_ColumnClick", null, new ColumnClickEventArgs((int)Cols.FILE));
