@@ -74,11 +74,13 @@ namespace VisualStudioStandIn
 		public readonly Dictionary<string, object[]> bindings = new Dictionary<string, object[]>();
 		public Editor activeEditor;
 
-		// Visual Studio is the global service provider of the SDK's shell helpers; this one offers no services.
+		// Visual Studio is the global service provider of the SDK's shell helpers (this one offers no services) and runs
+		// the message hooks.
 		public Dte()
 		{
 			typeof(Microsoft.VisualStudio.Shell.ServiceProvider).Assembly.GetType("Microsoft.VisualStudio.Shell.OleServiceProvider")
 				.GetProperty("GlobalProvider").SetValue(null, new NoServices());
+			MessageHooks.Install();
 		}
 
 		public EnvDTE80.DTE2 AsDTE2() { return StandIn.As<EnvDTE80.DTE2>(this); }

@@ -5,8 +5,10 @@
  *
  * gdi32 text calls draw for real through libgdiplus: under Mono, Graphics.GetHdc() hands
  * out the GpGraphics pointer and Font.ToHfont() the GpFont pointer, so a device context is
- * a GpGraphics and a selected font a GpFont.  user32 window hooks, subclassing and tooltip
- * messages are plain stand-ins (Mono's Windows Forms delivers keys and paints itself).
+ * a GpGraphics and a selected font a GpFont.  user32 subclassing and tooltip messages are
+ * plain stand-ins (Mono's Windows Forms delivers keys and paints itself); WH_GETMESSAGE hooks
+ * are kept and run on each key message by the message filter in stubs/VisualStudio, which also
+ * delivers what they post.
  * kernel32's console colours become ANSI escapes; shell32 opens links with xdg-open.
  */
 #include <stdint.h>
@@ -241,7 +243,43 @@ int FillRect(void *hdc, const RECT *rect, void *brush)
 }
 
 intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t w, intptr_t l) { (void)hwnd; (void)msg; (void)w; (void)l; return 0; }
-int PostMessage(void *hwnd, unsigned msg, intptr_t w, intptr_t l) { (void)hwnd; (void)msg; (void)w; (void)l; return 1; }
+
+/* Message hooks: WH_GETMESSAGE procedures see each key message before its window does. */
+typedef struct { void *hwnd; unsigned message; intptr_t wParam, lParam; uint32_t time; POINT pt; } MSG;
+typedef int (*GetMsgProc)(int code, intptr_t removed, MSG *msg);
+#define MAX_HOOKS 8
+#define MAX_POSTED 64
+static GetMsgProc hooks[MAX_HOOKS];
+static MSG posted[MAX_POSTED];
+static int postedCount;
+static int modifierKeys;	/* 1 Alt, 2 Control, 4 Shift, while the hooks run */
+
+int PostMessage(void *hwnd, unsigned msg, intptr_t w, intptr_t l)
+{
+	if (postedCount == MAX_POSTED) return 0;
+	MSG m = { hwnd, msg, w, l, 0, { 0, 0 } };
+	posted[postedCount++] = m;
+	return 1;
+}
+
+/* Runs the hooks on a key message (they may change it to WM_NULL); returns its message. */
+unsigned essnative_run_message_hooks(MSG *msg, int modifiers)
+{
+	modifierKeys = modifiers;
+	for (int i = 0; i < MAX_HOOKS; i++)
+		if (hooks[i]) hooks[i](0 /* HC_ACTION */, 1 /* PM_REMOVE */, msg);
+	modifierKeys = 0;
+	return msg->message;
+}
+
+/* The oldest posted message, taken off the queue; 0 when there is none. */
+int essnative_take_posted(MSG *msg)
+{
+	if (postedCount == 0) return 0;
+	*msg = posted[0];
+	memmove(posted, posted + 1, --postedCount * sizeof(MSG));
+	return 1;
+}
 
 unsigned RegisterWindowMessage(const WCHAR *name)
 {
@@ -253,10 +291,31 @@ unsigned RegisterWindowMessage(const WCHAR *name)
 intptr_t SetWindowLong(void *hwnd, int index, intptr_t value) { (void)hwnd; (void)index; (void)value; return 0; }
 intptr_t GetWindowLong(void *hwnd, int index) { (void)hwnd; (void)index; return 0; }
 intptr_t CallWindowProc(void *proc, void *hwnd, unsigned msg, intptr_t w, intptr_t l) { (void)proc; (void)hwnd; (void)msg; (void)w; (void)l; return 0; }
-int SetWindowsHookExW(int id, void *proc, void *module, int thread) { (void)id; (void)proc; (void)module; (void)thread; return 0; }
-int UnhookWindowsHookEx(int hook) { (void)hook; return 1; }
+
+int SetWindowsHookExW(int id, void *proc, void *module, int thread)
+{
+	(void)module; (void)thread;
+	if (id != 3 /* WH_GETMESSAGE */) return 0;
+	for (int i = 0; i < MAX_HOOKS; i++)
+		if (!hooks[i]) { hooks[i] = (GetMsgProc)proc; return i + 1; }
+	return 0;
+}
+
+int UnhookWindowsHookEx(int hook)
+{
+	if (hook < 1 || hook > MAX_HOOKS) return 0;
+	hooks[hook - 1] = 0;
+	return 1;
+}
+
 int CallNextHookEx(int hook, int code, intptr_t w, void *msg) { (void)hook; (void)code; (void)w; (void)msg; return 0; }
-short GetKeyState(int key) { (void)key; return 0; }
+
+/* Down (high bit) for Shift, Control and Alt as the message filter found them. */
+short GetKeyState(int key)
+{
+	int bit = key == 0x12 ? 1 : key == 0x11 ? 2 : key == 0x10 ? 4 : 0;
+	return (modifierKeys & bit) ? (short)0x8000 : 0;
+}
 int InvalidateRect(void *hwnd, const RECT *rect, int erase) { (void)hwnd; (void)rect; (void)erase; return 1; }
 int DestroyIcon(void *icon) { (void)icon; return 1; }
 
