@@ -159,7 +159,7 @@ namespace PelneLin.Tests
 				Settings.AddIndex(other.indexPath);
 				Settings.Save();
 				var asked = new List<string>();
-				dialogs.answers[typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic)] = box =>
+				dialogs.answers[ModalForms.messageBox] = box =>
 				{
 					asked.Add(SearchFormTests.field<string>(box, "msgbox_text").Substring(0, 37));
 					box.DialogResult = asked.Count == 1 ? DialogResult.Yes : DialogResult.OK;
@@ -323,7 +323,7 @@ namespace PelneLin.Tests
 		{
 			SearchForm form = openIndexedSolution();
 			var messages = new List<string>();
-			dialogs.answers[typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic)] = box =>
+			dialogs.answers[ModalForms.messageBox] = box =>
 			{
 				messages.Add(SearchFormTests.field<string>(box, "msgbox_text").Substring(0, 30));
 				box.DialogResult = DialogResult.OK;

@@ -14,6 +14,7 @@ namespace PelneLin.Tests
 		public readonly List<string> seen = new List<string>();
 		// Answers, on its own thread, the modal forms of the test's choosing (by type), instead of closing them.
 		public readonly Dictionary<Type, Action<Form>> answers = new Dictionary<Type, Action<Form>>();
+		public static readonly Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
 		readonly HashSet<Form> answered = new HashSet<Form>();
 		readonly System.Threading.Timer timer;
 
