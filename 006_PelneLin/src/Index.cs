@@ -432,9 +432,10 @@ namespace PelneLin
 			doc.Add(new StoredField("m", modified.Ticks.ToString()));
 			doc.Add(new TextField("Txt", text, Field.Store.NO));
 			doc.Add(new TextField("TxtCaseSensitive", text, Field.Store.NO));
-			doc.Add(new TextField("path", Path.GetDirectoryName(lower) ?? "", Field.Store.NO));
+			doc.Add(new TextField("path", (Path.GetDirectoryName(lower) ?? "").Replace('\\', '/') + "/", Field.Store.NO));	// folders end in "/", as the query syntax writes them
 			doc.Add(new TextField("file_modified", lower, Field.Store.NO));
-			doc.Add(new TextField("file_name", name, Field.Store.NO));
+			doc.Add(new TextField("file_name", name + "/", Field.Store.NO));	// "/" ends the name, with or without its extension
+			if (dot >= 0) doc.Add(new TextField("file_name", name.Substring(0, dot) + "/", Field.Store.NO));
 			doc.Add(new TextField("file_ext", dot < 0 ? "" : name.Substring(dot + 1), Field.Store.NO));
 			doc.Add(new TextField("txt", name + " _", Field.Store.NO));
 			doc.Add(new TextField("file_age", ((long)modified.ToLocalTime().Subtract(Const.unixEpoch).TotalMinutes).ToString("D10"), Field.Store.NO));
@@ -572,7 +573,9 @@ namespace PelneLin
 			foreach (Query query in queries)
 				if (((MultiPhraseQuery)query).GetTermArrays().Count > 0)
 					matches.Add(spanMatches(reader, (MultiPhraseQuery)query, hits));
-			if (matches.Count == 0) return;
+			bool filesOnly = matches.Count == 0;	// a query of filters alone lists the files that they match
+			if (filesOnly && positiveFilters.Count == 0) return;
+			if (filesOnly) matches.Add(spanMatches(reader, positiveFilters[0], hits));
 
 			Dictionary<string, bool> positive = positiveFilters.Count == 0 ? null : filterPaths(reader, positiveFilters, hits, true);
 			Dictionary<string, bool> negative = negativeFilters.Count == 0 ? null : filterPaths(reader, negativeFilters, hits, false);
@@ -581,7 +584,7 @@ namespace PelneLin
 			{
 				for (int queryNumber = 0; queryNumber < matches.Count; queryNumber++)
 				{
-					hits.setCurrentContext(this, reader, queryNumber, false, workLikeGrep, positive, negative);
+					hits.setCurrentContext(this, reader, queryNumber, filesOnly, workLikeGrep, positive, negative);
 					foreach (KeyValuePair<int, List<int[]>> match in matches[queryNumber])
 					{
 						bool inAll = true;

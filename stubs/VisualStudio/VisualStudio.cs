@@ -1,7 +1,7 @@
 // Stand-in for Visual Studio (not the real IDE): the DTE that the add-in is handed, with the members it
 // calls. Each EnvDTE interface is served by a RealProxy that hands a call to the method of the same name
 // on a plain class below; a member the add-in does not call throws NotImplementedException. A file opened
-// through ItemOperations.OpenFile shows in a plain editor window, whose caret and selection the text
+// through ItemOperations.OpenFile shows in a plain read-only editor window, whose caret and selection the text
 // selection and edit points move.
 using System;
 using System.Collections;
@@ -164,7 +164,7 @@ namespace VisualStudioStandIn
 	// A plain editor window for one file.
 	public class Editor : Form
 	{
-		public readonly TextBox text = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, HideSelection = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10) };
+		public readonly TextBox text = new TextBox { Multiline = true, ReadOnly = true, BackColor = SystemColors.Window, ScrollBars = ScrollBars.Both, WordWrap = false, HideSelection = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10) };
 		public readonly Document document;
 		public readonly Window window;
 

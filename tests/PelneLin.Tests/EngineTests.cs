@@ -113,6 +113,15 @@ namespace PelneLin.Tests
 			Assert.Equal(new[] { "notes.txt" }, search(index, "world -file:Program").Select(r => r[1]).ToArray());
 			Assert.Equal(new[] { "util.py" }, search(index, "hello ext:py").Select(r => r[1]).ToArray());
 			Assert.Equal(new[] { "Program.cs", "util.py" }, search(index, "greeting -ext:txt").Select(r => r[1]).ToArray());
+
+			// filters alone list the files they match, a row each with no hit
+			Assert.Equal(new[] { Path.Combine(root, "lib"), "util.py", "1", "" }, search(index, "ext:py").Single());
+			Func<string, string[]> files = q => search(index, q).Select(r => r[1]).ToArray();
+			Assert.Equal(new[] { "Program.cs" }, files("file:Program/"));
+			Assert.Equal(new[] { "Program.cs" }, files("file:program.cs/"));
+			Assert.Equal(new[] { "notes.txt", "Program.cs" }, files("file:/ -dir:lib/"));
+			Assert.Equal(new[] { "util.py" }, files("dir:lib/ age:2h"));
+			Assert.Empty(files("-ext:py"));
 		}
 
 		[Fact]
