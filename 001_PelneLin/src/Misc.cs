@@ -46,9 +46,17 @@ namespace PelneLin
 			return check.Join(timeoutMs) && exists;
 		}
 
+		// Off Windows a closed form left to Mono's finalizer ends the process, so the dialog and the forms it
+		// owned (its message boxes) are released here, on the UI thread; their fields stay readable.
 		public static DialogResult lShowDialog(Form form)
 		{
-			return form.ShowDialog();
+			DialogResult result = form.ShowDialog();
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				foreach (Form owned in form.OwnedForms) owned.Dispose();
+				form.Dispose();
+			}
+			return result;
 		}
 
 		public static void paintBackground(object sender, PaintEventArgs e)

@@ -114,5 +114,24 @@ namespace PelneLin.Tests
 				Assert.Contains("You have no inclusions, so nothing would be indexed.", string.Join("\n", forms.seen));
 			}
 		}
+
+		// Under Mono a closed dialog left to the collector, with the message box it owned, must not end the process.
+		[Fact]
+		public void ClosedDialogsSurviveTheCollector()
+		{
+			using (ModalForms forms = new ModalForms())
+			{
+				forms.answers[typeof(IndexingOptions)] = dialog =>
+				{
+					((IndexingOptions)dialog).tbIndexPaths.Text = "";
+					typeof(IndexingOptions).GetMethod("OnOk", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+					dialog.Close();
+				};
+				for (int i = 0; i < 6; i++) Assert.Equal(DialogResult.Cancel, Misc.lShowDialog(new IndexingOptions(false)));
+				Assert.Equal(6, forms.seen.Count);
+			}
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+		}
 	}
 }
