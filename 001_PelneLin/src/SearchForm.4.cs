@@ -722,6 +722,12 @@ namespace PelneLin
 				_log.Info( Strings.Decode( "TF5aa1xhP 2 hr Zhlca15ab WJ nYB lpaGluaSc." ) );
 				SuggestListView.parentHandle = this.Handle;
 				_suggestionList = new SuggestListView( this );
+				if( Environment.OSVersion.Platform == PlatformID.Unix )
+				{
+					_suggestionList.Visible = false;
+					Controls.Add( _suggestionList );
+					_suggestionList.BringToFront();
+				}
 				float scale = _getDpi() / 96f;
 				_suggestionList.Font = SystemInformation.FontSmoothingType == 2
 					? new Font( Strings.Decode( "TF5ga F4ZTkI." ), 9f * scale )
@@ -750,6 +756,8 @@ namespace PelneLin
 				_suggestionBoxDpi = _getDpi();
 			}
 			_suggestionList.Location = this.PointToScreen( new Point( this.Location.X + searchBoxHost.Bounds.Left, this.Location.Y + toolStrip.Top + searchBoxHost.Bounds.Bottom - 1 ) );
+			if( _suggestionList.Parent == this )
+				_suggestionList.Location = this.PointToClient( searchBoxHost.Control.PointToScreen( new Point( 0, searchBoxHost.Control.Height - 1 ) ) );
 		}
 
 		private void _suggestionBox_DrawSubItem( object sender, DrawListViewSubItemEventArgs ev )

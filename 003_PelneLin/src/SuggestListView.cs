@@ -6,7 +6,7 @@ using System.Security.Permissions;
 
 namespace PelneLin
 {
-    class SuggestListView : zz75z // This is a ListView that catches mouse clicks and sends them to the mother ship
+    class SuggestListView : zz75z, IMessageFilter // This is a ListView that catches mouse clicks and sends them to the mother ship
     {
         static public IntPtr parentHandle = (IntPtr)0;
         Point lastMousePosition;
@@ -15,6 +15,25 @@ namespace PelneLin
         public SuggestListView(SearchForm searchForm)
         {
             this.searchForm = searchForm;
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Application.AddMessageFilter(this);
+        }
+
+        // Off Windows, where the list is a child of the search window and gets no WM_MOUSEACTIVATE, a click on its
+        // items is taken and eaten here, before it can move the focus from the search box (which closes the list).
+        public bool PreFilterMessage(ref System.Windows.Forms.Message m)
+        {
+            Control clicked = Control.FromHandle(m.HWnd);
+            if (m.Msg != 0x201/*WM_LBUTTONDOWN*/ || clicked == null || (clicked != this && clicked.Parent != this)) return false;
+            lastMousePosition = PointToClient(clicked.PointToScreen(new Point((int)m.LParam & 0xFFFF, ((int)m.LParam >> 16) & 0xFFFF)));
+            System.Windows.Forms.Message activate = System.Windows.Forms.Message.Create(Handle, 33/*WM_MOUSEACTIVATE*/, IntPtr.Zero, IntPtr.Zero);
+            WndProc(ref activate);
+            return true;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Application.RemoveMessageFilter(this);
+            base.Dispose(disposing);
         }
 
         // A borderless list without headers, drawn double-buffered.
@@ -32,6 +51,7 @@ namespace PelneLin
             get
             {
                 System.Windows.Forms.CreateParams cp = base.CreateParams;
+                if (Environment.OSVersion.Platform == PlatformID.Unix) return cp; // off Windows the list is a child of the search window (Mono leaves this popup unmapped)
                 cp.Parent = parentHandle; // Attach our window to our Parent on creation.
                 cp.Style = unchecked((int)(0x80000000 | 0x4000 | 0x8 | 0x1));
                 cp.ExStyle = 512;

@@ -245,19 +245,23 @@ namespace PelneLin.Tests
 			ListView suggestions = null;
 			waitFor(() => (suggestions = get<SuggestListView>("_suggestionList")) != null && suggestions.Items.Count > 0);
 			Assert.Equal("greeting", suggestions.Items[0].Text);
+			Assert.True(suggestions.Visible);
+			Assert.Equal(0, form.Controls.GetChildIndex(suggestions));	// on the screen, in front of the results
 			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Down));
 			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return));
 			Assert.Equal("greeting", form.searchBox.Text);
 			waitFor(() => rows(form).Count == 2);
 
-			form.searchBox.Text = "hel";
-			form.searchBox.Select(3, 0);
-			waitFor(() => (suggestions = get<SuggestListView>("_suggestionList")) != null && suggestions.Items.Count > 0 && suggestions.Items[0].Text == "hello");
-			System.Drawing.Rectangle bounds = suggestions.Items[0].Bounds;
-			call(suggestions, "WndProc", Message.Create(suggestions.Handle, 512, IntPtr.Zero, (IntPtr)((bounds.Y + 2) << 16 | (bounds.X + 2))));
-			call(suggestions, "WndProc", Message.Create(suggestions.Handle, 33, IntPtr.Zero, IntPtr.Zero));
-			Assert.Equal("hello", form.searchBox.Text);
-			waitFor(() => rows(form).Count == 3);
+			form.searchBox.Text = "th";
+			form.searchBox.Select(2, 0);
+			waitFor(() => (suggestions = get<SuggestListView>("_suggestionList")) != null && suggestions.Items.Count > 0 && suggestions.Items[0].Text == "the");
+			Assert.Equal(new[] { "the", "there" }, suggestions.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+			Control items = (Control)typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(suggestions);	// what a click lands on under Mono
+			System.Drawing.Point at = items.PointToClient(suggestions.PointToScreen(suggestions.Items[1].Bounds.Location + new System.Drawing.Size(2, 2)));
+			Message click = Message.Create(items.Handle, 0x201, IntPtr.Zero, (IntPtr)(at.Y << 16 | at.X));
+			Assert.True(((IMessageFilter)suggestions).PreFilterMessage(ref click));
+			Assert.Equal("there", form.searchBox.Text);
+			waitFor(() => rows(form).Count == 1);
 		}
 
 		// The insert-syntax menu appends its term with the part to type over selected; the hint goes for good.
