@@ -575,7 +575,7 @@ namespace PelneLin
                         if (Settings.solutions.TryGetValue(solutionPathname, out entry) && entry.indexPathname != zz558z.zz1af4zz("P WhnIG0 Z YmddXnE."))
                         {
                             indexPath = entry.indexPathname;
-                            indexLucenePath = entry.indexPathname + zz558z.zz1af4zz("VVh iZ1 1ecQ..");
+                            indexLucenePath = Path.Combine(entry.indexPathname, Index.LUCENE_FOLDERNAME);
                         }
                     }
                     if (indexPath == null)

@@ -110,7 +110,7 @@ namespace PelneLin
 		public static string defaultNewIndexDir = string.Concat(
 			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
 			Path.DirectorySeparatorChar.ToString(),
-			Code_Decoder.Unscramble("Pmdta2 Ja Zx lMaG5r XF4ZTF5a a1xhV U JnXV5xXmw."));
+			Code_Decoder.Unscramble("Pmdta2 Ja Zx lMaG5r XF4ZTF5a a1xhV U JnXV5xXmw.").Replace('\\', Path.DirectorySeparatorChar));
 		public static string lastExportCD = Settings.defaultNewIndexDir; 
 
 		// trial
@@ -462,7 +462,7 @@ namespace PelneLin
 					{
 						if (Misc.lPathExists(indexPathname, 250))
 						{
-							StreamReader reader = File.OpenText(indexPathname + Code_Decoder.Unscramble("VW t o aG1 s J21xbQ.."));
+							StreamReader reader = File.OpenText(Path.Combine(indexPathname, Index.ROOTS_FILENAME));
 							string[] separators = new string[] { Code_Decoder.Unscramble("BgM.") };
 							List<string> lines = new List<string>(reader.ReadToEnd().Split(separators, StringSplitOptions.RemoveEmptyEntries));
 							reader.Close();

@@ -117,9 +117,11 @@ namespace PelneLin.Tests
 			SearchForm form = openIndexedSolution();
 			string renamed = sources.indexPath + "-renamed";
 			RenameIndexForm rename = null;
+			string roots = null;
 			dialogs.answers[typeof(ManageIndex)] = manager =>
 			{
 				select(manager, sources.indexPath);
+				roots = SearchFormTests.field<ListView>(manager, "indexListView").SelectedItems[0].SubItems[3].Text;
 				SearchFormTests.call(manager, "unloadButton_Click", null, EventArgs.Empty);
 				SearchFormTests.call(manager, "renameButton_Click", null, EventArgs.Empty);
 				manager.Close();
@@ -135,6 +137,7 @@ namespace PelneLin.Tests
 				SearchFormTests.call(form, "manageIndexesMenuItem_Click", null, EventArgs.Empty);
 				rename.Dispose();
 
+				Assert.Equal(sources.root, roots);
 				Assert.Equal(new[] { "MessageBoxForm: The index " + Path.GetFileName(sources.indexPath) + " is open in the search window as its main index. Close the solution before deleting it." }, dialogs.seen);
 				Assert.False(Directory.Exists(sources.indexPath));
 				Settings.Load();
