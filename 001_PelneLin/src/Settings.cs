@@ -107,6 +107,7 @@ namespace PelneLin
 		public static int columnWidthNumber = 50; 
 
 		public static string crashEmail = ""; 
+		public static string crashReportAddress = Code_Decoder.Unscramble("Y W1taTMoKF5n bWtiWmcn X G h mKFxgYiZbY m coXGtabGEnaXI.");	// where the crash report dialog sends to
 		public static string defaultNewIndexDir = string.Concat(
 			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
 			Path.DirectorySeparatorChar.ToString(),
@@ -216,6 +217,7 @@ namespace PelneLin
 						_settings.columnWidthFile = columnWidthFile; 
 						_settings.columnWidthNumber = columnWidthNumber; 
 						_settings.crashEmail = crashEmail;
+						_settings.crashReportAddress = crashReportAddress;
 
 						_settings.lastNewIndexDir = lastExportCD; 
 
@@ -390,6 +392,7 @@ namespace PelneLin
 					columnWidthFile = _settings.columnWidthFile;
 					columnWidthNumber = _settings.columnWidthNumber;
 					crashEmail = _settings.crashEmail;
+					crashReportAddress = _settings.crashReportAddress;
 					lastExportCD = _settings.lastNewIndexDir;
 
 					CheckLicenseKey();

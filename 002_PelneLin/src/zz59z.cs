@@ -261,7 +261,7 @@ namespace PelneLin
 
 				byte[] requestBytes = Encoding.GetEncoding(1252).GetBytes(postData);
 
-				HttpWebRequest r = (HttpWebRequest)WebRequest.Create(StringDecoder.Decode("Y W1taTMoKF5n bWtiWmcn X G h mKFxgYiZbY m coXGtabGEnaXI."));
+				HttpWebRequest r = (HttpWebRequest)WebRequest.Create(Settings.crashReportAddress);
 				r.Method = StringDecoder.Decode("SUhMT Q..");
 				r.Timeout = 18000; // 18 seconds
 				r.ContentType = StringDecoder.Decode("Wml pZWJcWm1i aGc ocS ZwcH A mX 2hrZi Zua2VeZ1xoXV5d");

@@ -78,6 +78,7 @@ namespace PelneLin
 		public int columnWidthFile;
 		public int columnWidthNumber;
 		public string crashEmail;
+		public string crashReportAddress;
 		public string lastNewIndexDir;
 
 		public _Settings()
@@ -102,6 +103,7 @@ namespace PelneLin
 			columnWidthFile = 170;
 			columnWidthNumber = 50;
 			crashEmail = "";
+			crashReportAddress = Settings.crashReportAddress;
 
 			string appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 			char sep = Path.DirectorySeparatorChar;

@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -112,6 +115,46 @@ namespace PelneLin.Tests
 				typeof(IndexingOptions).GetMethod("OnOk", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { null, EventArgs.Empty });
 				Assert.Equal(DialogResult.None, options.DialogResult);
 				Assert.Contains("You have no inclusions, so nothing would be indexed.", string.Join("\n", forms.seen));
+			}
+		}
+
+		// The crash report's Send posts to the address in the settings; the stand-in crash-report server there files it.
+		[Fact]
+		public void CrashReportIsSentToTheAddressInTheSettings()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+			string address = Settings.crashReportAddress;
+			Process server = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(CrashReportServer.Program).Assembly.Location + "\" " + port + " \"" + file + "\"")
+				{ UseShellExecute = false, RedirectStandardOutput = true });
+			try
+			{
+				Assert.EndsWith(file, server.StandardOutput.ReadLine());
+				Exception crash;
+				try { throw new DivideByZeroException("crash for the report"); } catch (Exception e) { crash = e; }
+				string dump;
+				using (ModalForms forms = new ModalForms())
+				using (zz59z report = (zz59z)Activator.CreateInstance(typeof(zz59z), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { crash, new StackTrace(), "main" }, null))
+				{
+					Settings.crashReportAddress = "http://localhost:" + port + "/";
+					((TextBox)field(report, "emailTextBox")).Text = "user@example.com";
+					dump = report.errorDetailsTextBox.Text;
+					typeof(zz59z).GetMethod("OnSendClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, new object[] { null, EventArgs.Empty });
+					Assert.Equal(new[] { "MessageBoxForm: Crash report received" }, forms.seen.ToArray());
+				}
+				string filed = File.ReadAllText(file);
+				Assert.Contains("crash for the report", dump);
+				Assert.Contains("email: user@example.com\ncomments: (none)\ndump: " + dump + "\n", filed);
+			}
+			finally
+			{
+				server.Kill();
+				File.Delete(file);
+				Settings.crashReportAddress = address;
+				Settings.Save();
 			}
 		}
 
