@@ -132,6 +132,9 @@ namespace PelneLin
 				try
 				{
 					Index.createIndex( indexPathname, SourceTextBox.Text, solutionPathname );
+					IndexFolders.beginUpdate();
+					IndexFolders.add( indexPathname );
+					IndexFolders.endUpdate();
 				}
 				catch( Exception ex )
 				{

@@ -346,26 +346,36 @@ namespace PelneLin.Tests
 			Directory.CreateDirectory(sources.indexPath);
 		}
 
-		// Add secondary index: an index chosen in the open-index list is searched with the solution's; Remove takes it away.
+		// Add secondary index: an index made with the open-index list's Create is listed, selected and, chosen, searched with the solution's; Remove takes it away.
 		[Fact]
 		public void SecondaryIndexIsAddedAndRemoved()
 		{
 			SearchForm form = openIndexedSolution();
 			using (EngineTests other = new EngineTests())
 			{
-				Settings.Load();
-				Settings.AddIndex(other.indexPath);
-				Settings.Save();
+				string created = Path.Combine(other.indexPath, "Other");
+				dialogs.answers[typeof(NewIndexDialog)] = dialog =>
+				{
+					var newIndex = (NewIndexDialog)dialog;
+					newIndex.ParentFolderTextBox.Text = other.indexPath;
+					newIndex.IndexNameTextBox.Text = "Other";
+					newIndex.SourceTextBox.Text = other.root;
+					SearchFormTests.call(newIndex, "OkButton_Click", null, EventArgs.Empty);
+				};
 				OpenIndex chosen = null;
+				string selected = null;
 				dialogs.answers[typeof(OpenIndex)] = dialog =>
 				{
 					chosen = (OpenIndex)dialog;
-					select(dialog, other.indexPath);
+					SearchFormTests.call(dialog, "onCreateClick", null, EventArgs.Empty);
+					selected = chosen.selectedIndexDirectory();
 					dialog.DialogResult = DialogResult.OK;
 				};
 				SearchFormTests.call(form, "indexMenuItem1_Click", null, EventArgs.Empty);
 				chosen.Dispose();
-				Assert.Equal(other.indexPath, Settings.GetSecondaryIndexes(addin.currentSolutionPathname).Single().properties.indexPathname);
+				Assert.Equal(created, selected);
+				Assert.Equal(other.indexPath, Settings.lastExportCD);
+				Assert.Equal(created, Settings.GetSecondaryIndexes(addin.currentSolutionPathname).Single().properties.indexPathname);
 				searchUntil(form, "greeting", 4);
 
 				SearchFormTests.call(form, "indexMenuItem2_Click", new ToolStripMenuItem { Tag = 1 }, EventArgs.Empty);
