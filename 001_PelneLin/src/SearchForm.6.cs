@@ -839,7 +839,10 @@ namespace PelneLin
             {
                 string solutionPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string path = Path.Combine(solutionPath, "ess-manual.html");
-                System.Diagnostics.Process.Start(path);
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    ShellExecuteA(IntPtr.Zero, "open", path, "", "", 4);   // Mono's Process.Start opens no document
+                else
+                    System.Diagnostics.Process.Start(path);
             }
             catch (Exception ex1)
             {

@@ -357,6 +357,21 @@ namespace PelneLin.Tests
 			shown.ForEach(f => f.Dispose());
 		}
 
+		// Help hands the manual beside the add-in to the system's opener (xdg-open, and so BROWSER).
+		[Fact]
+		public void HelpOpensTheManual()
+		{
+			string browser = Path.Combine(sources.root, "browser.sh"), opened = browser + ".out";
+			File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > \"" + opened + ".part\" && mv \"" + opened + ".part\" \"" + opened + "\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+			Environment.SetEnvironmentVariable("BROWSER", browser);
+			call(form, "helpButton_Click", null, EventArgs.Empty);
+			Environment.SetEnvironmentVariable("BROWSER", null);
+			waitFor(() => File.Exists(opened));
+			Assert.Equal(Path.Combine(Path.GetDirectoryName(typeof(SearchForm).Assembly.Location), "ess-manual.html"), File.ReadAllText(opened).Trim());
+			Assert.Empty(dialogs.seen);
+		}
+
 		[Fact]
 		public void QueryListsHitRows()
 		{
