@@ -6,6 +6,7 @@ using EnvDTE;
 using EnvDTE80;
 using Extensibility;
 using log4net;
+using log4net.Config;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace PelneLin
@@ -28,6 +29,11 @@ namespace PelneLin
 		private SearchForm searchForm;
 		private string solutionPathname = "";
 		private static readonly string dontIndex = Code_Decoder.Unscramble("PWhnIG0ZYmddXnE.");
+
+		static Addin()
+		{
+			BasicConfigurator.Configure(new ESSLogger());	// the log About shows
+		}
 
 		public Addin()
 		{

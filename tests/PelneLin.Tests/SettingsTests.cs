@@ -93,14 +93,21 @@ namespace PelneLin.Tests
 			}
 		}
 
+		// About shows the licence, the help and, once the add-in has started, its log.
 		[Fact]
 		public void AboutShowsLicenceHelpAndLog()
 		{
+			Array custom = new object[0];
+			Addin addin = new Addin();
+			addin.OnConnection(new VisualStudioStandIn.Dte().AsDTE2(), Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
+			using (Control window = addin.onToolWindowCreate1())	// logs "SearchForm being created."
 			using (About about = new About())
 			{
 				Assert.StartsWith("Entrian Source Search licence agreement", ((TextBox)field(about, "licenseTextBox")).Text);
 				Assert.Contains("ext:cpp", ((Label)field(about, "helpLabel")).Text);
 				Assert.NotNull(about.Icon);
+				Assert.Matches(@"\d\d:\d\d:\d\d SearchForm being created\.", ((TextBox)field(about, "logTextBox")).Text);
+				addin.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
 			}
 		}
 
