@@ -16,6 +16,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
+#include <sys/wait.h>
 
 typedef uint16_t WCHAR;
 typedef uint32_t COLORREF;
@@ -369,9 +370,11 @@ intptr_t ShellExecuteA(void *hwnd, const char *operation, const char *file, cons
 {
 	(void)hwnd; (void)operation; (void)parameters; (void)directory; (void)show;
 	if (!file || access("/usr/bin/xdg-open", X_OK) != 0) return 2;	/* ERROR_FILE_NOT_FOUND */
-	if (fork() == 0) {
-		execl("/usr/bin/xdg-open", "xdg-open", file, (char *)NULL);
+	pid_t pid = fork();
+	if (pid == 0) {	/* a grandchild runs xdg-open, so no finished child is left unreaped */
+		if (fork() == 0) execl("/usr/bin/xdg-open", "xdg-open", file, (char *)NULL);
 		_exit(127);
 	}
+	if (pid > 0) waitpid(pid, NULL, 0);
 	return 42;
 }
