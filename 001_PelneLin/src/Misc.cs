@@ -96,10 +96,11 @@ namespace PelneLin
 			return shown;
 		}
 
-		// Per-monitor DPI is a Windows feature; the system DPI applies elsewhere.
+		// Per-monitor DPI is a Windows feature. Mono does not scale windows by DPI, so off Windows each window
+		// lays itself out at its own DPI, as a per-monitor aware window does.
 		public static bool lIsPerMonitorDpiAware()
 		{
-			return false;
+			return Environment.OSVersion.Platform == PlatformID.Unix;
 		}
 
 		// The DPI of the window's monitor, where the system can tell it.

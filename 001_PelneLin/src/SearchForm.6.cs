@@ -327,6 +327,7 @@ namespace PelneLin
                     int newerVersionAvailableHeight = tabControl.Visible ? tabControl.Height + 2 : 0;
 
                     toolStrip.Size = new System.Drawing.Size(this.Width, controlBarHeight);
+                    tabControl.Width = this.Width - 2;
                     resultsList.Location = new System.Drawing.Point(0, controlBarHeight + newerVersionAvailableHeight);
                     resultsList.Size = new System.Drawing.Size(this.Width, this.Height - controlBarHeight - newerVersionAvailableHeight);
                 }

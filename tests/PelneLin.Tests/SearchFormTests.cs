@@ -169,9 +169,11 @@ namespace PelneLin.Tests
 		public void TabsKeepTheirOwnQuery()
 		{
 			TabControl tabs = get<TabControl>("tabControl");
+			Control list = get<Control>("resultsList"), bar = get<Control>("toolStrip");
 			search("greeting");
 			call(form, "newTabButton_Click", null, EventArgs.Empty);
 			search("hello");
+			Assert.True(tabs.Visible && list.Top >= tabs.Bottom && tabs.Width == form.Width - 2, tabs.Bounds + " " + list.Top);
 			tabs.SelectedIndex = 0;
 			Assert.Equal("greeting", form.searchBox.Text);
 			Assert.Equal(2, rows(form).Count);
@@ -186,6 +188,7 @@ namespace PelneLin.Tests
 			form.onSearchBoxKeyMessage(Keys.D0, (IntPtr)2);
 			form.onSearchBoxKeyMessage(Keys.F4, (IntPtr)2);
 			Assert.Equal(1, tabs.TabCount);
+			Assert.True(!tabs.Visible && list.Top == bar.Bottom, list.Top + " " + bar.Bottom);
 			Assert.Equal("greeting", form.searchBox.Text);
 
 			form.searchBox.Text = "world";
