@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using PelneLin;
@@ -174,6 +175,7 @@ namespace PelneLin.Tests
 			call(form, "newTabButton_Click", null, EventArgs.Empty);
 			search("hello");
 			Assert.True(tabs.Visible && list.Top >= tabs.Bottom && tabs.Width == form.Width - 2, tabs.Bounds + " " + list.Top);
+			Assert.True(insideWindow(tabs, form));
 			tabs.SelectedIndex = 0;
 			Assert.Equal("greeting", form.searchBox.Text);
 			Assert.Equal(2, rows(form).Count);
@@ -195,6 +197,20 @@ namespace PelneLin.Tests
 			call(form, "_searchBox_KeyDown", form.searchBox, new KeyEventArgs(Keys.Return | Keys.Control));
 			waitFor(() => !get<bool>("_searching") && rows(form).Count == 2 && tabs.TabCount == 2);
 			Assert.Equal("greeting", ((SearchContext)tabs.TabPages[0].Tag).query);
+		}
+
+		[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+		[DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+		// Whether a control's X window lies inside another's on the screen, and not under a hidden one.
+		static bool insideWindow(Control control, Control outer)
+		{
+			IntPtr display = XOpenDisplay(IntPtr.Zero), window = control.Handle, root = IntPtr.Zero, children;
+			int count;
+			while (window != outer.Handle && window != root && XQueryTree(display, window, out root, out window, out children, out count) != 0) { }
+			XCloseDisplay(display);
+			return window == outer.Handle;
 		}
 
 		// Back and forward go through the queries searched; the tabs and their histories come back at the next setIndex.
