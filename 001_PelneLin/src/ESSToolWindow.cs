@@ -51,7 +51,10 @@ namespace PelneLin
 		
 		public void SetVisible(bool IsVisible)
 		{
-			window.ShowNoActivate();
+			if (IsVisible)
+				window.ShowNoActivate();
+			else
+				window.Hide();
 		}
 		
 		public void FixSize()
