@@ -119,7 +119,7 @@ namespace PelneLin
                     if (stateToCheck._stType == newMaxType) {
                             newCount++;
 
-                            switch (whichText)
+                            switch (newMaxType)
                             {
                                 case SearchFormStatusText.AWAITING_DISK_SPACE:
                                     textArg1	= Math.Max(textArg1, stateToCheck._textArg1);
@@ -138,13 +138,13 @@ namespace PelneLin
                             }
                         }
 
-                if (whichText == SearchFormStatusText.INEXCLUDING)
+                if (newMaxType == SearchFormStatusText.INEXCLUDING)
                     textArg1	/= newCount;
                 break;
             }
 
             string	statusLeftText	= "", statusHitAreaText	= "";
-            SearchFormStatus.showStatus(whichText, textArg1, tipArg1, tip5Arg2,
+            SearchFormStatus.showStatus(newMaxType, textArg1, tipArg1, tip5Arg2,
                                         ref statusLeftText, ref statusHitAreaText);
             indexLabel.Text			= statusLeftText;
             indexLabel.ToolTipText	= statusHitAreaText;

@@ -105,6 +105,18 @@ namespace PelneLin.Tests
 			Assert.True(get<bool>("_partialResults"));
 		}
 
+		// The status label shows the busiest state among the indexes, summing their figures.
+		[Fact]
+		public void StatusShowsTheBusiestIndex()
+		{
+			call(form, "setStatusInternal", "a", SearchFormStatusText.INDEXING, 0, 3, 5);
+			call(form, "setStatusInternal", "b", SearchFormStatusText.INDEXING, 0, 1, 2);
+			call(form, "setStatusInternal", "c", SearchFormStatusText.READY, 0, -1, -1);
+			ToolStripItem label = get<ToolStripItem>("indexLabel");
+			Assert.Equal("Indexing...", label.Text);
+			Assert.Equal("Indexing changed files: 4 done, 7 to go.", label.ToolTipText);
+		}
+
 		// Case, Phrase, Loose and Fuzzy toggles re-run the search with their rule; they are kept in the settings.
 		[Fact]
 		public void TogglesChangeWhichRowsComeBack()
