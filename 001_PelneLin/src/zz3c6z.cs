@@ -17,6 +17,7 @@ namespace PelneLin
 		private int lineCount;
 		private bool atLineStart;
 		private Language scriptLanguage = Language.VBScript;
+		private Language pageLanguage = Language.VBScript;
 		private Stack<zz370z> states;
 		private Stack<Colour> colourStack;
 		private Stack<Language> languages;
@@ -1287,11 +1288,13 @@ namespace PelneLin
 											else if (langugage.StartsWith(zz558z.zz1af4zz("aWFp"))) scriptLanguage = Language.PHP;
 											else if (langugage.StartsWith(zz558z.zz1af4zz("Y1pvWmxca2 J pbQ..")) ||
 											         langugage.StartsWith(zz558z.zz1af4zz("Y2xca2Jpb Q.."))) scriptLanguage = Language.JScript;
+											if (preState == zz370z.HTMLASPDirectiveOpen) pageLanguage = scriptLanguage;
 										}
 										else
 										{
 											//Perhaps its the default language for something?
 											if (preState == zz370z.HTMLPHPScriptOpen) scriptLanguage = Language.PHP;
+											else if (preState == zz370z.HTMLASPScriptOpen) scriptLanguage = pageLanguage;
 										}
 
 										//Change language - directives don't change it
