@@ -82,7 +82,7 @@ namespace PelneLin
           if (indexStatus.whichText==active)
           {
             count++;
-            switch (whichText)
+            switch (active)
             {
             case SearchFormStatusText.AWAITING_DISK_SPACE:
               textArg1 = Math.Max(textArg1, indexStatus.textArg1);
@@ -97,12 +97,12 @@ namespace PelneLin
               break;
             }
           }
-        if (whichText == SearchFormStatusText.INEXCLUDING)
+        if (active == SearchFormStatusText.INEXCLUDING)
           textArg1 = textArg1 / count;
       }
       text = "";
       tip = "";
-      SearchResults.getStatusText(whichText, textArg1, tipArg1, tipArg2, ref text, ref tip);
+      SearchResults.getStatusText(active, textArg1, tipArg1, tipArg2, ref text, ref tip);
       statusText.Text = text;
       statusText.ToolTipText = tip;
     }
