@@ -130,8 +130,13 @@ namespace PelneLin
                         NativeMethods.SetWindowLong(WndProcReplacementTargetHandle, GWL_WNDPROC, origProc);
                     }
 
-                    if (g_hhookMsg != 0)
+                    if (g_hhookMsg != 0 && actualHWND == this.Handle)
+                    {
                         NativeMethods.UnhookWindowsHookEx(g_hhookMsg);
+                        g_hhookMsg = 0;
+                        messageFilterDelegate = null;
+                        actualHWND = IntPtr.Zero;
+                    }
 
                     base.WndProc(ref m);
                 }
