@@ -84,10 +84,13 @@ namespace PelneLin
 
         public List<T> GetRange(int start, int length)
         {
-            // ensure the end of the range is accessible
+            // read the range element by element so its start stays accessible
             if (length > 0)
             {
-                T dummy = this[start + length - 1];
+                List<T> range = new List<T>(length);
+                for (int i = start; i < start + length; i++)
+                    range.Add(this[i]);
+                return range;
             }
             return cache.GetRange(start - offset, length);
         }
