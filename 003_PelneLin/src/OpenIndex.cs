@@ -73,7 +73,8 @@ namespace PelneLin
 
         private void onListDoubleClick(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
+            if (okButton.Enabled)
+                DialogResult = DialogResult.OK;
         }
 
         private void onRefreshClick(object sender, EventArgs e)

@@ -367,6 +367,9 @@ namespace PelneLin.Tests
 				dialogs.answers[typeof(OpenIndex)] = dialog =>
 				{
 					chosen = (OpenIndex)dialog;
+					SearchFormTests.field<ListView>(dialog, "indexListView").Items.Cast<ListViewItem>().Single(item => item.SubItems[2].Text != "").Selected = true;
+					SearchFormTests.call(dialog, "onListDoubleClick", null, EventArgs.Empty);
+					Assert.Equal(DialogResult.None, dialog.DialogResult);	// an index already open is not chosen again
 					SearchFormTests.call(dialog, "onCreateClick", null, EventArgs.Empty);
 					selected = chosen.selectedIndexDirectory();
 					dialog.DialogResult = DialogResult.OK;
