@@ -81,8 +81,11 @@ namespace PelneLin
         {
             if (length > 0)
             {
-                // cause caching to happen
-                var dummy = this[start + length - 1];
+                // cause caching to happen, one element at a time so none is purged before it is read
+                var range = new List<T>(length);
+                for (int i = start; i < start + length; i++)
+                    range.Add(this[i]);
+                return range;
             }
    
             return cache.GetRange(start - offset, length);
