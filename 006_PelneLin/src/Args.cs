@@ -90,7 +90,7 @@ foreach (SwitchDefinition pd in c0.Switches) if (pd.LongName == null ) pd0 = pd;
 Dictionary<string, int> switchCount = new Dictionary<string, int>();
 			for (ic0 = 1; ic0 < args.Length && args[ic0].StartsWith("-"); ic0++) {
 				string a1 = args[ic0];
-				string[] a2 = a1.Split(new char[]{'='}, 2);
+				string[] a2 = a1.Split(new char[]{'=', ':'}, 2);
 				if (a2.Length == 2 && a2[1].Length == 0) 
 					{error = "Cannot have empty string following = sign: " + a1 ; return false;}
 				string a3 = a2[0].Substring(1);
