@@ -19,5 +19,8 @@ class FilteredConsoleWriter
 	public override void Write(string message) {
 		inner.Write(message);
 	}
+	public override void Write(char value) {
+		inner.Write(value);
+	}
 } // End of FilteredConsoleWriter
 } // End of namespace
