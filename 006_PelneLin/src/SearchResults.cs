@@ -369,8 +369,8 @@ namespace PelneLin
                     }
                     else
                     {
-                        outputFile.WriteLine();
                         NativeMethods.SetConsoleTextAttribute(std_out_handle, (ushort)startAttributes);
+                        outputFile.WriteLine(output.Substring(folder.Length + 1 + file.Length));
                     }
 
                 }
