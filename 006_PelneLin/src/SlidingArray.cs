@@ -16,6 +16,7 @@ namespace PelneLin
             this.source = source;
             this.windowSize = windowSize;
             if (source != null) ensureElements(0);
+            else isSourceExhausted = true;
         }
 
         public int Count
