@@ -100,6 +100,7 @@ namespace PelneLin {
                         int[] chunkStarts = null;
                         int nextForByte = -1;
                         int nextForChunk = -1;
+                        int chunkCount = 0;
                         if (hitRecord.bytesHack != null) {
                             haveSeenFileSize = true;
                             chunkStarts = new int[hitRecord.bytesHack.Length / 2 + 1];
@@ -120,12 +121,13 @@ namespace PelneLin {
                                         chunkStarts[chunkI++] = n;
                                 }
                             }
+                            chunkCount = chunkI;
                             hitRecord.bytesHack = null;
                         }
                         FileRecord fileRecord = null;
                         for (int i = 0; i < hitRecord.positions.Length; i++) {
                             int[] position = hitRecord.positions[i];
-                            if (haveSeenFileSize && nextForChunk >= 0 && position[0] < chunkStarts[nextForChunk]) {
+                            if (haveSeenFileSize && nextForChunk >= 0 && (nextForChunk >= chunkCount || position[0] < chunkStarts[nextForChunk])) {
                                 // Just another find in the same chunk.
                                 fileRecord.chunkNumberOffsets.Add(hitRecord.chunkNumberOffset);
                                 fileRecord.positions.Add(position[0]);
@@ -149,7 +151,7 @@ namespace PelneLin {
                                 fileHitCount++;
                                 if (haveSeenFileSize && i < hitRecord.positions.Length - 1) {
                                     nextForChunk++;
-                                    while (position[0] >= chunkStarts[nextForChunk])
+                                    while (nextForChunk < chunkCount && position[0] >= chunkStarts[nextForChunk])
                                         nextForChunk++;
                                 }
                             }
