@@ -1482,12 +1482,16 @@ namespace PelneLin
                                 else if (sRight.StartsWith(zz558z.zz1af4zz("Y 1pvWmxc a2JpbQ..")) ||
                                          sRight.StartsWith(zz558z.zz1af4zz("Y2xca2Jp bQ..")))
                                     nestedLanguage = Language.JScript;
+                                if (oldState == zz370z.HTMLASPDirectiveOpen)
+                                    pageLanguage = nestedLanguage;
                             }
                             else
                             {
                                 // No language specified, so use default 
                                 if (oldState == zz370z.HTMLPHPScriptOpen)
                                     nestedLanguage = Language.PHP;
+                                else if (oldState == zz370z.HTMLASPScriptOpen)
+                                    nestedLanguage = pageLanguage;
                             }
 
                             // Now paserse it
@@ -1749,6 +1753,7 @@ namespace PelneLin
         
         // The actual languages for a nested HTML nodes
         private Language nestedLanguage = Language.VBScript;
+        private Language pageLanguage = Language.VBScript;
 
         // If we're processing HTML markup, keep track of the current element
         // name so we know when we have to stop the embedded script

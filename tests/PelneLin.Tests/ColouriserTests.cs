@@ -38,6 +38,9 @@ namespace PelneLin.Tests
 			Assert.Equal(Colour.HTMLAttributeName, c["type"]);
 			Assert.Equal(Colour.Keyword, c["var"]);
 			Assert.Equal(Colour.String, c["word"]);
+
+			c = colour("<%@ Page Language=\"C#\" %>\n<script type=\"text/javascript\">\nvar x = 1;\n</script>\n<% foreach (int n in list) { } %>\n", ".aspx");
+			Assert.Equal(Colour.Keyword, c["foreach"]);
 		}
 
 		[Fact]
