@@ -15,6 +15,7 @@ namespace PelneLin
         private readonly static Dictionary<string, Language> LanguagesByExtension = new Dictionary<string, Language>();
         private static bool Initialised = false;
         private Language scriptLanguage = Language.VBScript;
+        private Language pageLanguage = Language.VBScript;
         private string elementName = "";
 
         private int sectionStart;
@@ -815,9 +816,13 @@ namespace PelneLin
                                             scriptLanguage = Language.PHP;
                                         else if (language.StartsWith(zz556z.zz1af4zz("Y1pvW mx c a 2JpbQ..")) || language.StartsWith(zz556z.zz1af4zz("Y2xca2JpbQ..")))
                                             scriptLanguage = Language.JScript;
+                                        if (context == zz36ez.HTMLASPDirectiveOpen)
+                                            pageLanguage = scriptLanguage;
                                     }
                                     else if (context == zz36ez.HTMLPHPScriptOpen)
                                         scriptLanguage = Language.PHP;
+                                    else if (context == zz36ez.HTMLASPScriptOpen)
+                                        scriptLanguage = pageLanguage;
 
                                     if (context != zz36ez.HTMLASPDirectiveOpen)
                                         SetLanguage(scriptLanguage);

@@ -21,6 +21,7 @@ namespace PelneLin
 		private static Dictionary<string, Language> languages = new Dictionary<string, Language>();
 		private static bool initialized = false;
 		private Language currentScriptLanguage = Language.VBScript;
+		private Language pageLanguage = Language.VBScript;
 		private int pos,
 			preprocessed,
 			lineStartSum;
@@ -878,9 +879,13 @@ namespace PelneLin
 										currentScriptLanguage = Language.PHP;
 									else if (tagName.StartsWith("anNjcmlwdA==") || tagName.StartsWith("amF2YXNjcmlwdA=="))
 										currentScriptLanguage = Language.JScript;
+									if (prevState == LexState.HTMLASPDirectiveOpen)
+										pageLanguage = currentScriptLanguage;
 								}
 								else if (prevState == LexState.HTMLPHPScriptOpen)
 									currentScriptLanguage = Language.PHP;
+								else if (prevState == LexState.HTMLASPScriptOpen)
+									currentScriptLanguage = pageLanguage;
 
 								if (prevState != LexState.HTMLASPDirectiveOpen)
 									InternalReset(currentScriptLanguage);

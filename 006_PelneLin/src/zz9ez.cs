@@ -21,6 +21,7 @@ namespace PelneLin
 		private SlidingArray<string> codeTokens;
 		private Dictionary<zz48z, zz7az[]> currentRules;
 		private Language scriptLanguage = Language.VBScript;
+		private Language pageLanguage = Language.VBScript;
 		private string elementName = "";
 
 		public zz9ez(string code, string extension)
@@ -753,8 +754,10 @@ namespace PelneLin
 								else if (lang.StartsWith(zz237z.zz1af4zz("aXJtYWhn"))) scriptLanguage = Language.Python;
 								else if (lang.StartsWith(zz237z.zz1af4zz("aWFp"))) scriptLanguage = Language.PHP;
 								else if (lang.StartsWith(zz237z.zz1af4zz("Y1pvWmxca2JpbQ..")) || lang.StartsWith(zz237z.zz1af4zz("Y2xca2JpbQ.."))) scriptLanguage = Language.JScript;
+							if (outerState == zz48z.HTMLASPDirectiveOpen) pageLanguage = scriptLanguage;
 						}
 						else if (outerState == zz48z.HTMLPHPScriptOpen) scriptLanguage = Language.PHP;
+						else if (outerState == zz48z.HTMLASPScriptOpen) scriptLanguage = pageLanguage;
 
 						if (outerState != zz48z.HTMLASPDirectiveOpen) PushLanguage(scriptLanguage);
 					}
