@@ -18,6 +18,8 @@ namespace PelneLin
             this.windowSize = windowSize;
             if (source != null)
                 ensureElements(0);
+            else
+                isSourceExhausted = true;
         }
 
         public int Count

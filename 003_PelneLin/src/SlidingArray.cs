@@ -19,6 +19,8 @@ namespace PelneLin
 
             if (source != null)
                 ensureElements(0);
+            else
+                isSourceExhausted = true;
         }
 
         public int Count => isSourceExhausted ? offset + cache.Count : Int32.MaxValue;

@@ -78,7 +78,10 @@ namespace PelneLin
         {
             if (length > 0)
             {
-                T last = this[start + length - 1];
+                List<T> range = new List<T>(length);
+                for (int i = start; i < start + length; i++)
+                    range.Add(this[i]);
+                return range;
             }
             return cache.GetRange(start - offset, length);
         }
