@@ -443,7 +443,7 @@ namespace PelneLin
 			// Chunks of the coloured tokens (each token carries the whitespace before it).
 			SlidingArray<string> tokens;
 			SlidingArray<Colour> colours;
-			new zz3c6z(text, Path.GetExtension(pathname)).zz3d8z(out tokens, out colours);
+			new Parser(text, Path.GetExtension(pathname)).ExtractSymbols(out tokens, out colours);
 			List<Document> chunks = new List<Document>();
 			StringBuilder lineStarts = new StringBuilder(text.Length.ToString("x"));
 			StringBuilder chunkText = new StringBuilder();

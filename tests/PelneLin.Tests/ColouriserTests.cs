@@ -10,7 +10,7 @@ namespace PelneLin.Tests
 		{
 			SlidingArray<string> tokens;
 			SlidingArray<Colour> colours;
-			new zz3c6z(code, extension).zz3d8z(out tokens, out colours);
+			new Parser(code, extension).ExtractSymbols(out tokens, out colours);
 			var result = new Dictionary<string, Colour>();
 			int i = 0;
 			foreach (string token in tokens)

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace PelneLin
 {
-	internal class zz3c6z
+	internal class Parser
 	{
 		private static int slidingArraySize = Index.CHUNK_SIZE * 4;
 		private static char[] whitespaceChars = new char[] { ' ', '\t', '\r', '\n' };
@@ -31,7 +31,7 @@ namespace PelneLin
 		/// </summary>
 		/// <param name="code"></param>
 		/// <param name="extension"></param>
-		public zz3c6z(string code, string extension)
+		public Parser(string code, string extension)
 		{
 			Language lang;
 			if (!initialised)
@@ -1047,14 +1047,14 @@ namespace PelneLin
 			SetLanguage(lang);
 
 			//Colour the code itself
-			zz3d7z(code);
+			Show(code);
 		}
 
         /// <summary>
-        /// Colourises code. Mostly designed for internal use. Identified sections can be retrieved using a call to <see cref="zz3d8z"/>
+        /// Colourises code. Mostly designed for internal use. Identified sections can be retrieved using a call to <see cref="ExtractSymbols"/>
         /// </summary>
         /// <param name="code"></param>
-        public void zz3d7z(string code)
+        public void Show(string code)
 		{
 			//Add an eol if necessary
 			if (!code.EndsWith(zz558z.zz1af4zz("Aw..")))
@@ -1073,13 +1073,13 @@ namespace PelneLin
         /// <summary>
         /// Parses the colouring information
         /// </summary>
-        public void zz3d8z(out SlidingArray<string> tokens, out SlidingArray<Colour> colours)
+        public void ExtractSymbols(out SlidingArray<string> tokens, out SlidingArray<Colour> colours)
 		{
 			colours = new SlidingArray<Colour>(null, slidingArraySize);
-			tokens = new SlidingArray<string>(zz3d9z(colours), slidingArraySize);
+			tokens = new SlidingArray<string>(ExtractSymbolsEnumerator(colours), slidingArraySize);
 		}
 
-		protected IEnumerator<string> zz3d9z(SlidingArray<Colour> colours)
+		protected IEnumerator<string> ExtractSymbolsEnumerator(SlidingArray<Colour> colours)
 		{
 			//Add while there are still sections to add
 			while (true)
@@ -1114,7 +1114,7 @@ namespace PelneLin
 					string eol;
 					string eolQueue = "";
 
-					while (zz3dcz(out sections, out c, out lineStartPosition, out eol))
+					while (ExtractSymbols(out sections, out c, out lineStartPosition, out eol))
 					{
 						for (int i = 0; i < sections.Count; i++)
 							foreach (string line in sections[i])
@@ -1167,7 +1167,7 @@ namespace PelneLin
 		/// Gets whether or not we've reached the end of the sections
 		/// </summary>
 		/// <returns></returns>
-		public bool zz3dbz()
+		public bool AtEnd()
 		{
 			return position == tokenStream.Count;
 		}
@@ -1176,7 +1176,7 @@ namespace PelneLin
 		/// Gets the next section, or returns false if we're at the end
 		/// </summary>
 		/// <returns></returns>
-		public bool zz3dcz(out List<List<string>> sections, out List<Colour> colours, out int lineStartPosition, out string eol)
+		public bool ExtractSymbols(out List<List<string>> sections, out List<Colour> colours, out int lineStartPosition, out string eol)
 		{
 			sections = new List<List<string>>();
 			colours = new List<Colour>();
@@ -1184,7 +1184,7 @@ namespace PelneLin
 			lineStartPosition = position - lineCount;
 
 			//Get the next section
-			if (zz3dbz())
+			if (AtEnd())
 				return false;
 
 			atLineStart = true;

@@ -20,7 +20,7 @@ namespace PelneLin
     /// <summary>
     /// Tokeniser class
     /// </summary>
-    class zz3c6z
+    class Parser
     {
         //------------------------------------------------------------
         // Constructor
@@ -31,7 +31,7 @@ namespace PelneLin
         /// </summary>
         /// <param name="code"></param>
         /// <param name="extension"></param>
-        public zz3c6z(string code, string extension)
+        public Parser(string code, string extension)
         {
             // First, do the static initialisation, but only once.
             if (!staticsInitialised)
@@ -1154,7 +1154,7 @@ namespace PelneLin
             PushLanguage(lang);
 
             // Can't forget to call the tokenise function.
-            zz3d7z(code);
+            Show(code);
         }
         //------------------------------------------------------------
         // Public methods
@@ -1165,7 +1165,7 @@ namespace PelneLin
         /// Set the code to be tokenised
         /// </summary>
         /// <param name="code">Code to be tokenised</param>
-        public void zz3d7z(string code)
+        public void Show(string code)
         {
             // Ensure it ends in an eol-type character
             if (!code.EndsWith(zz558z.zz1af4zz("Aw..")))
@@ -1187,14 +1187,14 @@ namespace PelneLin
         /// <summary>
         /// Sometimes we need to know the tokens as a single pass.
         /// </summary>
-        public void zz3d8z(
+        public void ExtractSymbols(
             out SlidingArray<string> tokens,
             out SlidingArray<Colour> colours)
         {
             // Build up the coloured tokens
             colours = new SlidingArray<Colour>(null, maxTokens);
             tokens = new SlidingArray<string>(
-                zz3d9z(colours),
+                ExtractSymbolsEnumerator(colours),
                 maxTokens);
         }
 
@@ -1203,7 +1203,7 @@ namespace PelneLin
         /// coloured tokens.
         /// </summary>
         /// <returns></returns>
-        protected IEnumerator<string> zz3d9z(SlidingArray<Colour> colours)
+        protected IEnumerator<string> ExtractSymbolsEnumerator(SlidingArray<Colour> colours)
         {
             if (languages.Count == 1 && languages.Peek() == Language.None)
             {
@@ -1246,7 +1246,7 @@ namespace PelneLin
                 List<Colour> sectionColours;
                 int lineStart;
                 string eol;
-                while (zz3dcz(out sections, out sectionColours, out lineStart, out eol))
+                while (ExtractSymbols(out sections, out sectionColours, out lineStart, out eol))
                 {
                     for (int i = 0; i < sections.Count; i++)
                     {
@@ -1303,7 +1303,7 @@ namespace PelneLin
         /// Check to see whether there are any more sections left to parse
         /// </summary>
         /// <returns></returns>
-        public bool zz3dbz()
+        public bool AtEnd()
         {
             return (tokenIndex == tokenList.Count);
         }
@@ -1320,7 +1320,7 @@ namespace PelneLin
         /// <param name="lineStartPosition"></param>
         /// <param name="eol"></param>
         /// <returns></returns>
-        public bool zz3dcz(
+        public bool ExtractSymbols(
             out List<List<string>> sections,
             out List<Colour> colours,
             out int lineStartPosition,
@@ -1333,7 +1333,7 @@ namespace PelneLin
             lineStartPosition = tokenIndex - lineOffset;
 
             // No more tokens to parse
-            if (zz3dbz())
+            if (AtEnd())
                 return false;
 
             // Reset on the new line
