@@ -62,7 +62,7 @@ namespace PelneLin
 			if (searchForm == null)
 			{
 				searchForm = new SearchForm();
-				zz59z.SetSearchForm(searchForm);
+				CrashDialog.SetSearchForm(searchForm);
 				searchForm.setParents(dte, this);
 				searchForm.setUpColours(dte);
 				searchForm.postCreate();

@@ -64,7 +64,7 @@ namespace PelneLin
 
 		public void CreateIndex( TextBox filterTextBox, ListView indexesListView )
 		{
-			if( !zz59z.WarnIfDisabled( ReEnableChoice.StayDisabled ) )
+			if( !CrashDialog.WarnIfDisabled( ReEnableChoice.StayDisabled ) )
 			{
 				try
 				{
@@ -82,7 +82,7 @@ namespace PelneLin
 				}
 				catch( Exception ex )
 				{
-					zz59z.ReportNonFatal( ex );
+					CrashDialog.ReportNonFatal( ex );
 				}
 			}
 		}

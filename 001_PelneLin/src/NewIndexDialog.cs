@@ -30,7 +30,7 @@ namespace PelneLin
 			}
 			catch( Exception ex )
 			{
-				zz59z.ReportNonFatal( ex );
+				CrashDialog.ReportNonFatal( ex );
 			}
 		}
 

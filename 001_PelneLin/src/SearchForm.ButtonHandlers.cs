@@ -15,7 +15,7 @@ namespace PelneLin
     {
         private void optionsButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -32,7 +32,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
@@ -51,7 +51,7 @@ namespace PelneLin
 
         private void refreshIndexMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -64,13 +64,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
         private void refreshIndexAllMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -83,13 +83,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }        
 
         private void indexPropertiesMenuItem_Click(object sender, EventArgs e)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -160,13 +160,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
         
         private void previousResultShortcut_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -175,13 +175,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void quoteButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -210,13 +210,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void matchCaseButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -244,13 +244,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void approxButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -276,13 +276,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void fuzzyButton_CheckedChanged(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -309,13 +309,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void searchForm_Resize(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -335,13 +335,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
         private void resultsList_ColumnWidthChanged(object sender, ColumnWidthChangedEventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -368,7 +368,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
@@ -384,7 +384,7 @@ namespace PelneLin
 
         private void searchForm_FontChanged(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -394,7 +394,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
@@ -432,7 +432,7 @@ namespace PelneLin
 
         private void nextResultButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -442,13 +442,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void previousResultButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -458,13 +458,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void nextFileButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -474,13 +474,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void previousFileButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -490,13 +490,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void searchBox_TextChanged(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -507,13 +507,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void cancelTooltip_Event(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -522,13 +522,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void indexSolutionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -545,7 +545,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
@@ -644,13 +644,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void searchBox_GotFocus(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -659,7 +659,7 @@ namespace PelneLin
             } // try
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             } // catch
         } // searchBox_GotFocus()
 
@@ -682,7 +682,7 @@ namespace PelneLin
 
         private void activityTimer_Tick(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -695,7 +695,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
@@ -706,7 +706,7 @@ namespace PelneLin
 
         private void appendSearchTerm(string text, int leading, int trailing)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -727,7 +727,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
@@ -833,7 +833,7 @@ namespace PelneLin
 
         private void helpButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -847,13 +847,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
         private void aboutButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -862,13 +862,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void registerButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -878,13 +878,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportFatal(ex1);
+                CrashDialog.ReportFatal(ex1);
             }
         }
 
         private void resultsActionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -894,13 +894,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
         private void resultsSecondaryActionButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
                 return;
 
             try
@@ -910,13 +910,13 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 
         private void dismissHintButton_Click(object sender, EventArgs ev)
         {
-            if (zz59z.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
+            if (CrashDialog.WarnIfDisabled(ReEnableChoice.ReEnableAndContinue))
                 return;
 
             try
@@ -927,7 +927,7 @@ namespace PelneLin
             }
             catch (Exception ex1)
             {
-                zz59z.ReportNonFatal(ex1);
+                CrashDialog.ReportNonFatal(ex1);
             }
         }
 

@@ -15,7 +15,7 @@ namespace PelneLin
 		#region Private stuff
 		private void _resultsListView_KeyDown( object sender, KeyEventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 			try
 			{
@@ -84,13 +84,13 @@ namespace PelneLin
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 		}
 
 		private void _resultsListView_DoubleClick( object sender, EventArgs ev )
 		{
-			if( zz59z.WarnIfDisabled( ReEnableChoice.JustReEnable ) )
+			if( CrashDialog.WarnIfDisabled( ReEnableChoice.JustReEnable ) )
 				return;
 
 			try
@@ -103,7 +103,7 @@ namespace PelneLin
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 
 		}
@@ -317,7 +317,7 @@ namespace PelneLin
 
 		private void _searchBox_TextChanged( object sender, EventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -338,7 +338,7 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 		}
 
@@ -400,7 +400,7 @@ namespace PelneLin
 
 		public void onSearchBoxKeyMessage( Keys key, IntPtr lParam )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -526,7 +526,7 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				zz59z.ReportNonFatal( e );
+				CrashDialog.ReportNonFatal( e );
 			}
 		}
 
@@ -539,7 +539,7 @@ namespace PelneLin
 
 		private void _searchBox_KeyDown( object sender, KeyEventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -594,13 +594,13 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 		}
 
 		private void _searchBox_PreviewKeyDown( object sender, PreviewKeyDownEventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -610,7 +610,7 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 		}
 
@@ -762,7 +762,7 @@ namespace PelneLin
 
 		private void _suggestionBox_DrawSubItem( object sender, DrawListViewSubItemEventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -790,13 +790,13 @@ namespace PelneLin
 			}
 			catch( Exception e )
 			{
-				zz59z.ReportNonFatal( e );
+				CrashDialog.ReportNonFatal( e );
 			}
 		}
 
 		private void _suggestionSearchBox_GotFocus( object sender_might_be_null, EventArgs ev_might_be_null )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -808,14 +808,14 @@ namespace PelneLin
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 
 		}
 
 		private void SearchForm_VisibleChanged( object sender, EventArgs ev )
 		{
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 				return;
 
 			try
@@ -826,7 +826,7 @@ namespace PelneLin
 			catch( Exception e )
 			{
 				Debug.Assert( false );
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 
 		}
@@ -868,7 +868,7 @@ namespace PelneLin
 		private void _resultsListView_RetrieveVirtualItem( object sender, RetrieveVirtualItemEventArgs ev )
 		{
 
-			if( zz59z.Disabled )
+			if( CrashDialog.Disabled )
 			{
 				ev.Item = itemWithoutHits( Strings.Decode( "TGh ua1xeG Ux eWmtcY RlhWmwZX G tabGFeXRo." ), Strings.Decode( "S15s bVprbRlPYmxuWmUZT G1 uXWJ oGW1oGV t r YmdgGWJtGVtaXGQn" ), _messageRowImageIndex );
 				return;
@@ -917,7 +917,7 @@ namespace PelneLin
 			}
 			catch( System.Exception e )
 			{
-				zz59z.ReportFatal( e );
+				CrashDialog.ReportFatal( e );
 			}
 			#endregion
 		}

@@ -119,10 +119,10 @@ namespace PelneLin
 
         void indexTimer_Tick(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled) return;
+            if (CrashDialog.Disabled) return;
             try {
                 if (_index != null) _index.onIndexTimer();
-            } catch (Exception ex) { zz59z.ReportFatal(ex); }
+            } catch (Exception ex) { CrashDialog.ReportFatal(ex); }
         }
 
         void drawTextGdi(string s, Graphics g, IntPtr hFont, Color fg, Color? bg, int x, int y, int TA_Flags)
@@ -227,7 +227,7 @@ namespace PelneLin
 
         void items_DrawSubItem(object sender, DrawListViewSubItemEventArgs ev)
         {
-            if (zz59z.Disabled) return;
+            if (CrashDialog.Disabled) return;
             var b = ev.Bounds;
             try
             {
@@ -572,7 +572,7 @@ namespace PelneLin
             }
             catch (Exception ex)
             {
-                zz59z.ReportNonFatal(ex);
+                CrashDialog.ReportNonFatal(ex);
             }
         }
 
@@ -603,7 +603,7 @@ namespace PelneLin
 
         void items_DrawItem(object sender, DrawListViewItemEventArgs ev)
         {
-            if (zz59z.Disabled) return;
+            if (CrashDialog.Disabled) return;
             try
             {
                 if (_resultsListState != ResultsListState.RESULTS)
@@ -618,20 +618,20 @@ namespace PelneLin
             }
             catch (Exception ex)
             {
-                zz59z.ReportNonFatal(ex);
+                CrashDialog.ReportNonFatal(ex);
             }
         }
 
         void onLocationOrSizeChanged(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled) return;
+            if (CrashDialog.Disabled) return;
             try
             {
                 if (!searchBox.Focused || this.PointToScreen(this.Location) != _lastMousePosition) _closeSuggestionBox();
             }
             catch (Exception ex)
             {
-                zz59z.ReportNonFatal(ex);
+                CrashDialog.ReportNonFatal(ex);
             }
         }
 

@@ -261,7 +261,7 @@ namespace PelneLin {
 		}
 		
 		private void searchBoxColourTimer_tick(object sender, System.EventArgs e) {
-			if (!zz59z.Disabled) {
+			if (!CrashDialog.Disabled) {
 				try {
 					bool justStarted = (_searchBoxColourBlueStart == 0);
 					_searchBoxColourBlueStart += 40;
@@ -276,7 +276,7 @@ namespace PelneLin {
 						if (searchBox.Text == "file:/") searchBox.Select(5, 0);
 					}
 				} catch (System.Exception x) {
-					zz59z.ReportNonFatal(x);
+					CrashDialog.ReportNonFatal(x);
 				}
 			}
 		}
@@ -393,7 +393,7 @@ namespace PelneLin {
 		}
 		
 		private void suggestThread() {
-			if (!zz59z.Disabled) {
+			if (!CrashDialog.Disabled) {
 				try {
 					while (true) {
 						_log.Info("suggest thread, waiting..");
@@ -435,7 +435,7 @@ namespace PelneLin {
 						}
 					}
 				} catch (System.Exception ex) {
-					zz59z.ReportFatal(ex);
+					CrashDialog.ReportFatal(ex);
 				}
 			}
 			_index.closeSuggestThreadReader();
@@ -646,22 +646,22 @@ namespace PelneLin {
 		}
 		
 		private void searchTimer_tick(object sender, System.EventArgs ev) {
-			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
+			if (!CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					cancelTooltip();
 					performSearch(searchBox.Text, Settings.sortOrder, true);
 				} catch (System.Exception x) {
-					zz59z.ReportFatal(x);
+					CrashDialog.ReportFatal(x);
 				}
 			}
 		}
 		
 		private void searchButton_click(object sender, System.EventArgs ev) {
-			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
+			if (!CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					doSearchNowInNewTab(true);
 				} catch (System.Exception x) {
-					zz59z.ReportFatal(x);
+					CrashDialog.ReportFatal(x);
 				}
 			}
 		}
@@ -669,14 +669,14 @@ namespace PelneLin {
 		private void clearButton_click(object sender, System.EventArgs ev) {
 			_log.Debug("entered cancel button action\n");
 			
-			if (!zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
+			if (!CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable)) {
 				try {
 					onActivity();
 					
 					if (_searching) _index.cancelSearch(getActiveTabId());
 					else clearResults();
 				} catch (System.Exception x) {
-					zz59z.ReportFatal(x);
+					CrashDialog.ReportFatal(x);
 				}
 			}
 		}

@@ -308,7 +308,7 @@ namespace PelneLin
         void
         _mainMenu_MouseMove(object sender, EventArgs ev)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
             {
                 try
                 {
@@ -353,7 +353,7 @@ namespace PelneLin
 				}
                 catch (Exception e)
                 {
-                    zz59z.ReportFatal(e);
+                    CrashDialog.ReportFatal(e);
                 }
             }
         }
@@ -388,7 +388,7 @@ namespace PelneLin
         public void
 		toolStripItem_MouseLeave(object sender, EventArgs ev)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
             {
                 try
                 {
@@ -396,7 +396,7 @@ namespace PelneLin
                 }
                 catch (Exception e)
                 {
-                    zz59z.ReportFatal(e);
+                    CrashDialog.ReportFatal(e);
                 }
             }            
         }

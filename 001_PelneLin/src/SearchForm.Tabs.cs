@@ -163,7 +163,7 @@ namespace PelneLin
 			catch (Exception e)
 			{
 				cancelled = true;
-				zz59z.ReportNonFatal(e);
+				CrashDialog.ReportNonFatal(e);
 			}
 			try
 			{
@@ -263,7 +263,7 @@ namespace PelneLin
 
 		private void tabControl_SelectedIndexChanged(object sender, EventArgs ev)
 		{
-			if (_openingTab || zz59z.Disabled)
+			if (_openingTab || CrashDialog.Disabled)
 				return;
 			try
 			{
@@ -276,7 +276,7 @@ namespace PelneLin
 			}
 			catch (Exception e)
 			{
-				zz59z.ReportFatal(e);
+				CrashDialog.ReportFatal(e);
 			}
 		}
 
@@ -306,7 +306,7 @@ namespace PelneLin
 
 		private void newTabButton_Click(object sender, EventArgs ev)
 		{
-			if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+			if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
 				return;
 			try
 			{
@@ -314,7 +314,7 @@ namespace PelneLin
 			}
 			catch (Exception e)
 			{
-				zz59z.ReportFatal(e);
+				CrashDialog.ReportFatal(e);
 			}
 		}
 
@@ -466,7 +466,7 @@ namespace PelneLin
 		private void _deferredTimer_Tick(object sender, EventArgs ev)
 		{
 			_deferredTimer.Stop();
-			if (zz59z.Disabled)
+			if (CrashDialog.Disabled)
 				return;
 			try
 			{
@@ -475,7 +475,7 @@ namespace PelneLin
 			}
 			catch (Exception e)
 			{
-				zz59z.ReportNonFatal(e);
+				CrashDialog.ReportNonFatal(e);
 			}
 		}
 
@@ -490,7 +490,7 @@ namespace PelneLin
 		// A secondary index, chosen from its menu, is closed for this solution.
 		private void indexMenuItem2_Click(object sender, EventArgs ev)
 		{
-			if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable))
+			if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable))
 				return;
 			try
 			{
@@ -507,14 +507,14 @@ namespace PelneLin
 			}
 			catch (Exception e)
 			{
-				zz59z.ReportFatal(e);
+				CrashDialog.ReportFatal(e);
 			}
 		}
 
 		// Add secondary index: an index chosen from the list opens beside the solution's own, and is kept in the settings.
 		private void indexMenuItem1_Click(object sender, EventArgs ev)
 		{
-			if (zz59z.WarnIfDisabled(ReEnableChoice.JustReEnable) || _index == null)
+			if (CrashDialog.WarnIfDisabled(ReEnableChoice.JustReEnable) || _index == null)
 				return;
 			try
 			{
@@ -540,7 +540,7 @@ namespace PelneLin
 			}
 			catch (Exception e)
 			{
-				zz59z.ReportFatal(e);
+				CrashDialog.ReportFatal(e);
 			}
 		}
 

@@ -302,7 +302,7 @@ namespace PelneLin
 
         public SearchForm()
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -427,7 +427,7 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                zz59z.ReportFatal(e);
+                CrashDialog.ReportFatal(e);
             }
         }
 
@@ -501,7 +501,7 @@ namespace PelneLin
 
         private void toolStrip_GotFocus(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -511,13 +511,13 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                zz59z.ReportFatal(e);
+                CrashDialog.ReportFatal(e);
             }
         }
 
         private void resultsList_GotFocus(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -527,13 +527,13 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                zz59z.ReportFatal(e);
+                CrashDialog.ReportFatal(e);
             }
         }
 
         private void zoomTrackBar_GotFocus(object sender, EventArgs ev)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
                 return;
 
             try
@@ -545,7 +545,7 @@ namespace PelneLin
             }
             catch (System.Exception e)
             {
-                zz59z.ReportFatal(e);
+                CrashDialog.ReportFatal(e);
             }
         }
 

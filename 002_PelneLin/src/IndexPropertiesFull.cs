@@ -70,7 +70,7 @@ namespace PelneLin
 
 		public IndexPropertiesFull(Index index, string solutionPathname)
 		{
-			if (!zz59z.Disabled)
+			if (!CrashDialog.Disabled)
 			{
 				try
 				{
@@ -114,7 +114,7 @@ namespace PelneLin
 				}
 				catch (Exception ex)
 				{
-					zz59z.ReportFatal(ex);
+					CrashDialog.ReportFatal(ex);
 				}
 			}
 		}

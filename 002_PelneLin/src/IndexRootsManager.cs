@@ -13,7 +13,7 @@ namespace PelneLin
         /// </summary>
         public IndexRootsManager(string solutionPathname, TextBox rootsEdit)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
                 try
                 {
                     if (!string.IsNullOrEmpty(solutionPathname))
@@ -24,7 +24,7 @@ namespace PelneLin
                 }
                 catch (Exception ex)
                 {
-                    zz59z.ReportFatal(ex);
+                    CrashDialog.ReportFatal(ex);
                 }
             return;
         }
@@ -34,7 +34,7 @@ namespace PelneLin
         /// </summary>
         public IndexRootsManager(Index index, TextBox rootsEdit)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
                 try
                 {
                     string text = "";
@@ -46,7 +46,7 @@ namespace PelneLin
                 }
                 catch (Exception ex)
                 {
-                    zz59z.ReportFatal(ex);
+                    CrashDialog.ReportFatal(ex);
                 }
             return;
         }
@@ -57,7 +57,7 @@ namespace PelneLin
         /// </summary>
         public void AddRoot(Form form, TextBox rootsEdit)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
                 try
                 {
                     FolderBrowser2 FolderBrowserDialog = new FolderBrowser2();
@@ -72,7 +72,7 @@ namespace PelneLin
                 }
                 catch (Exception ex)
                 {
-                    zz59z.ReportNonFatal(ex);
+                    CrashDialog.ReportNonFatal(ex);
                 }
             return;
         }
@@ -111,7 +111,7 @@ namespace PelneLin
         /// </summary>
         public void RemoveCurrentLine(TextBox rootsEdit)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
                 try
                 {
                     int start = 0;
@@ -126,7 +126,7 @@ namespace PelneLin
                 }
                 catch (Exception ex)
                 {
-                    zz59z.ReportNonFatal(ex);
+                    CrashDialog.ReportNonFatal(ex);
                 }
             return;
         }
@@ -137,7 +137,7 @@ namespace PelneLin
         /// </summary>
         public DialogResult ValidateRoots(TextBox rootsEdit)
         {
-            if (!zz59z.Disabled)
+            if (!CrashDialog.Disabled)
                 try
                 {
                     string[] separators = new string[] { "\r", "\n" };
@@ -167,7 +167,7 @@ namespace PelneLin
                 }
                 catch (Exception ex)
                 {
-                    zz59z.ReportFatal(ex);
+                    CrashDialog.ReportFatal(ex);
                 }
             return DialogResult.OK;
         }

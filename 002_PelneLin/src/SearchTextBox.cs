@@ -88,7 +88,7 @@ namespace PelneLin
 
         protected override void WndProc(ref Message m)
         {
-            if (zz59z.Disabled)
+            if (CrashDialog.Disabled)
             {
                 base.WndProc(ref m);
                 return;
@@ -211,7 +211,7 @@ namespace PelneLin
             }
             catch (Exception exception)
             {
-                zz59z.ReportNonFatal(exception);
+                CrashDialog.ReportNonFatal(exception);
             }
         }
 

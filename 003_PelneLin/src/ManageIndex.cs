@@ -126,7 +126,7 @@ namespace PelneLin {
 			indexListView.Focus();
 		}
 		private void renameButton_Click(object sender, System.EventArgs e) {
-			if (zz59z.WarnIfDisabled(ReEnableChoice.StayDisabled)) return;
+			if (CrashDialog.WarnIfDisabled(ReEnableChoice.StayDisabled)) return;
 			try {
 				if (indexListView.SelectedItems.Count == 1) {
 					ListViewItem iitem = indexListView.SelectedItems[0];
@@ -177,7 +177,7 @@ namespace PelneLin {
 					#endregion
 				}
 			} catch (Exception ex) {
-				zz59z.ReportNonFatal(ex);
+				CrashDialog.ReportNonFatal(ex);
 			}
 		}
 		private void moveButton_Click(object sender, System.EventArgs e) {

@@ -61,7 +61,7 @@ namespace PelneLin
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            if (zz59z.Disabled) return;
+            if (CrashDialog.Disabled) return;
             try
             {
                 if (m.Msg == 33/*WM_MOUSEACTIVATE*/)
@@ -84,7 +84,7 @@ namespace PelneLin
             }
             catch (Exception ee)
             {
-                zz59z.ReportFatal(ee);
+                CrashDialog.ReportFatal(ee);
             }
         }
     }

@@ -144,12 +144,12 @@ namespace PelneLin.Tests
 				try { throw new DivideByZeroException("crash for the report"); } catch (Exception e) { crash = e; }
 				string dump;
 				using (ModalForms forms = new ModalForms())
-				using (zz59z report = (zz59z)Activator.CreateInstance(typeof(zz59z), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { crash, new StackTrace(), "main" }, null))
+				using (CrashDialog report = (CrashDialog)Activator.CreateInstance(typeof(CrashDialog), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { crash, new StackTrace(), "main" }, null))
 				{
 					Settings.crashReportAddress = "http://localhost:" + port + "/";
 					((TextBox)field(report, "emailTextBox")).Text = "user@example.com";
 					dump = report.errorDetailsTextBox.Text;
-					typeof(zz59z).GetMethod("OnSendClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, new object[] { null, EventArgs.Empty });
+					typeof(CrashDialog).GetMethod("OnSendClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, new object[] { null, EventArgs.Empty });
 					Assert.Equal(new[] { "MessageBoxForm: Crash report received" }, forms.seen.ToArray());
 				}
 				string filed = File.ReadAllText(file);

@@ -12,7 +12,7 @@ using Lucene.Net.Store;
 
 namespace PelneLin
 {
-	internal class zz59z : FormWithSensibleFont
+	internal class CrashDialog : FormWithSensibleFont
 	{
 		public static bool Disabled = false;
 
@@ -174,7 +174,7 @@ namespace PelneLin
 				}
 			}
 
-			zz59z form = new zz59z(e, parentStack, crashingThreadName);
+			CrashDialog form = new CrashDialog(e, parentStack, crashingThreadName);
 
 			if (isFatal)
 			{
@@ -224,7 +224,7 @@ namespace PelneLin
 			}
 		}
 
-		protected zz59z(Exception e, System.Diagnostics.StackTrace parentStack, string crashingThreadName)
+		protected CrashDialog(Exception e, System.Diagnostics.StackTrace parentStack, string crashingThreadName)
 		{
 			InitializeComponent();
 
@@ -354,7 +354,7 @@ namespace PelneLin
 
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager r = new System.ComponentModel.ComponentResourceManager(typeof(zz59z));
+			System.ComponentModel.ComponentResourceManager r = new System.ComponentModel.ComponentResourceManager(typeof(CrashDialog));
 
 			this.introLabel = new System.Windows.Forms.Label();
 			this.explanationLabel = new System.Windows.Forms.Label();
