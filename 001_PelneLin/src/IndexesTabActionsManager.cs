@@ -1,5 +1,3 @@
-global using zzc9z = PelneLin.IndexesTabActionsManager;
-global using IndexListCommands = PelneLin.IndexesTabActionsManager;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -1,10 +1,3 @@
-global using CompositeIndexResultsForm = PelneLin.SearchTextBox;
-global using SuggestionList = PelneLin.SuggestListView;
-global using AggregatedSearchResult = PelneLin.SearchFormResultItem;
-global using ResultsViewSettings = PelneLin.ESSIndexResultItem;
-global using CachedSearch = PelneLin.IndexStateForSearchPanel;
-global using CollectionTracker = PelneLin.SizeTracker;
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -25,7 +18,7 @@ namespace PelneLin
 	public partial class SearchForm
 	{
 		private static ILog _log;
-		private static int zz1d8z;	// number of search windows made
+		private static int _instanceCount;	// number of search windows made
 		private const string TAB_TOOLTIP = "Ctrl+T: new tab   Ctrl+0: lock or unlock this tab   Ctrl+F4: close it";
 		private const int suggestReaderIdleSeconds = 30;
 		private static readonly Regex re_getFileDef = new Regex("[^\\s()'\"`;]+");

@@ -40,7 +40,7 @@ namespace PelneLin
 
         private bool _loadingSettings;
 
-        private SuggestionList _suggestionList;
+        private SuggestListView _suggestionList;
 
         private int _minCharsBeforeSearchingAsYouType;
 
@@ -129,7 +129,7 @@ namespace PelneLin
         private System.Windows.Forms.ColumnHeader fileNameHdr;
         private System.Windows.Forms.ImageList imageList;
         private System.Windows.Forms.Timer timer1;
-        internal CompositeIndexResultsForm resultsList;
+        internal SearchTextBox resultsList;
         private System.Windows.Forms.Timer timer2;
         private System.Windows.Forms.Timer timer3;
         private System.Windows.Forms.ToolStrip toolStrip;
@@ -275,7 +275,7 @@ namespace PelneLin
         [DllImport("shell32.dll", EntryPoint = "ShellExecuteA")]
         public static extern IntPtr ShellExecuteA(IntPtr hwnd, string operation, string file, string paramaters, string directory, int showCmd);
 
-        private int _instanceId = zz1d8z++;
+        private int _instanceId = _instanceCount++;
         private bool _firstLayout = true;
         private int _lastDpi = 96;
         private Point _lastMousePosition = new Point(0, 0);
@@ -283,14 +283,14 @@ namespace PelneLin
         private System.Threading.ManualResetEvent _resultsReady = new System.Threading.ManualResetEvent(false);
         private System.Threading.ManualResetEvent _shutDownThread = new System.Threading.ManualResetEvent(false);
         private System.Threading.ManualResetEvent _searchThreadFinished = new System.Threading.ManualResetEvent(false);
-        private Dictionary<string, CachedSearch> _searchCache = new Dictionary<string, CachedSearch>();
+        private Dictionary<string, IndexStateForSearchPanel> _searchCache = new Dictionary<string, IndexStateForSearchPanel>();
         private string _terms = "";
-        private Dictionary<int, AggregatedSearchResult> _searchResultByDocNum = new Dictionary<int, AggregatedSearchResult>();
+        private Dictionary<int, SearchFormResultItem> _searchResultByDocNum = new Dictionary<int, SearchFormResultItem>();
         private Dictionary<int, int> _searchResultIndexByDocNum = new Dictionary<int, int>();
         private string _lastSearchText = "";
         private string _suggestionPrefix = "";
         private Dictionary<string, Icon> _iconForExt = new Dictionary<string, Icon>();
-        private Dictionary<string, ResultsViewSettings> _pathnameToResultsSettings = new Dictionary<string, ResultsViewSettings>();
+        private Dictionary<string, ESSIndexResultItem> _pathnameToResultsSettings = new Dictionary<string, ESSIndexResultItem>();
 
         public System.Threading.ManualResetEvent activityEvent = new System.Threading.ManualResetEvent(false);
         public DateTime activityRestartTime = DateTime.Now;
@@ -418,12 +418,12 @@ namespace PelneLin
                 _deferredTimer.Interval = 100;
                 _deferredTimer.Tick += new EventHandler(_deferredTimer_Tick);
 
-                trackerPrefix = StringCipher.decode("TF5a a1xhP2hrZhk.") + zz1d8z.ToString();
-                CollectionTracker.tracker.track(trackerPrefix + StringCipher.decode("G Wxt Wm1ubF5s"), (ICollection)_searchCache);
-                CollectionTracker.tracker.track(trackerPrefix + StringCipher.decode("GWte b G5lb WwZXFpcYV4."), (ICollection)_searchResultByDocNum);
-                CollectionTracker.tracker.track(trackerPrefix + StringCipher.decode("GWxuW2 tebG5 lbWw."), (ICollection)_searchResultIndexByDocNum);
-                CollectionTracker.tracker.track(trackerPrefix + StringCipher.decode("GVx h bmdkGVxaXGFe"), (ICollection)_pathnameToResultsSettings);
-                CollectionTracker.tracker.track(trackerPrefix + StringCipher.decode("G WFib G 1oa3I."), (ICollection)_openFilePathnames);
+                trackerPrefix = StringCipher.decode("TF5a a1xhP2hrZhk.") + _instanceCount.ToString();
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G Wxt Wm1ubF5s"), (ICollection)_searchCache);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWte b G5lb WwZXFpcYV4."), (ICollection)_searchResultByDocNum);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWxuW2 tebG5 lbWw."), (ICollection)_searchResultIndexByDocNum);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GVx h bmdkGVxaXGFe"), (ICollection)_pathnameToResultsSettings);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G WFib G 1oa3I."), (ICollection)_openFilePathnames);
             }
             catch (System.Exception e)
             {

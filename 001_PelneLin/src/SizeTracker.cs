@@ -1,4 +1,3 @@
-global using Redarmed = PelneLin.SizeTracker;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
 global using ListViewEx = PelneLin.DoubleBufferedListView;
-global using zz75z = PelneLin.DoubleBufferedListView;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;

@@ -14,7 +14,7 @@ namespace PelneLin
 		public List<List<string>> mappings;
 		private string solutionPath;
 
-		private zzecz rootsHelper;
+		private IndexRootsManager rootsHelper;
 
 		private System.ComponentModel.IContainer components;
 
@@ -79,7 +79,7 @@ namespace PelneLin
 					rootsEdit.Height = Math.Min(rootsEdit.Height, inclusionsLabel.Top - rootsEdit.Top - 10);
 					inclusionsEdit.Height = Math.Min(inclusionsEdit.Height, ignoreGlobalInclusionsCheckbox.Top - inclusionsEdit.Top - 1);
 					exclusionsEdit.Height = Math.Min(exclusionsEdit.Height, ignoreGlobalExclusionsCheckbox.Top - exclusionsEdit.Top - 1);
-					rootsHelper = new zzecz(index, rootsEdit);
+					rootsHelper = new IndexRootsManager(index, rootsEdit);
 					SolutionIndex properties = index.getProperties();
 					if (properties.isReadOnly)
 					{

@@ -1,4 +1,3 @@
-global using zzecz = PelneLin.IndexRootsManager;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -234,7 +234,7 @@ namespace PelneLin
         try
         {
           Point newLocation;
-          Win32.GetCursorPos(out newLocation);
+          NativeMethods.GetCursorPos(out newLocation);
           if (newLocation != mouseLocation)
             mouseLocation = newLocation;
           else
@@ -275,7 +275,7 @@ namespace PelneLin
       currentToolTipItem = item;
       statusTipTimer.Enabled = true;
       statusTipTimer.Interval = (currentToolTipItem==statusText)?100:400;
-      Win32.GetCursorPos(out mouseLocation);
+      NativeMethods.GetCursorPos(out mouseLocation);
     }
     public void toolStripItem_MouseLeave(object sender, EventArgs ev) 
     {

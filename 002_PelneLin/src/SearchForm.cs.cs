@@ -182,7 +182,7 @@ namespace PelneLin
                 tabTimer.Interval = 100;
                 tabTimer.Tick += new System.EventHandler(this.tabTimer_Tick);
 
-                string sss = StringDecoder.Decode("T F 5aa 1x hP2hrZhk.") + zz1d8z.ToString();
+                string sss = StringDecoder.Decode("T F 5aa 1x hP2hrZhk.") + _instanceCount.ToString();
 
                 DevStudio.tracker.track(sss + StringDecoder.Decode("GWxtWm 1ubF5s"), (System.Collections.ICollection)specs);
                 DevStudio.tracker.track(sss + StringDecoder.Decode("GWt ebG5lbWwZXF p cYV4."), (System.Collections.ICollection)docLines);
@@ -512,14 +512,14 @@ namespace PelneLin
         public static extern IntPtr ShellExecuteA(IntPtr hwnd, string operation, string file, string paramaters, string directory, int showCmd);
 
         public ESSTextBox searchBox;
-        private int instanceNumber = zz1d8z++;
+        private int instanceNumber = _instanceCount++;
         private bool visibilityInitialised = true;
         private int currentDpi = 96;
         private Addin addin;
         private EnvDTE80.DTE2 dte = null;
         private CompositeIndex index = null;
         private bool updatingOptionButtons = false;
-        SuggestionList suggestionList;
+        SuggestListView suggestionList;
         private int suggestionIndex = 0;
         private bool suggestionPending = false;
         private Point lastMousePosition = new Point(0, 0);

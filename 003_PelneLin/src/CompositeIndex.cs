@@ -199,7 +199,7 @@ namespace PelneLin
                             }
                         }
                     }
-                    catch (zz5caz)
+                    catch (CancelSearchPlease)
                     {
                         outOfMemoryCount=1000000;
                     }

@@ -9,7 +9,7 @@ namespace PelneLin {
 	public class ManageIndex : FormWithSensibleFont, IListPopulator {
 		private SearchForm searchForm;
 		private CompositeIndex currentIndex;
-		private IndexListCommands indexListCommands;
+		private IndexesTabActionsManager indexListCommands;
 		private IContainer components = null;
 		private ListView indexListView;
 		private ColumnHeader columnHeader1;
@@ -38,7 +38,7 @@ namespace PelneLin {
 		public ManageIndex(SearchForm searchForm, CompositeIndex currentIndex) {
 			this.searchForm = searchForm;
 			this.currentIndex = currentIndex;
-			this.indexListCommands = new IndexListCommands(this);
+			this.indexListCommands = new IndexesTabActionsManager(this);
 			this.InitializeComponent();
 			this.populateList(null);
 		}

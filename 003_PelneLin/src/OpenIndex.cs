@@ -7,7 +7,7 @@ namespace PelneLin
 {
     public class OpenIndex : FormWithSensibleFont, IListPopulator
 	{
-        private zzc9z listHelper;
+        private IndexesTabActionsManager listHelper;
         private CompositeIndex compositeIndex;
         private System.ComponentModel.IContainer 
             components;
@@ -33,7 +33,7 @@ namespace PelneLin
         public OpenIndex(CompositeIndex index, bool showCreateButton)
         {
             compositeIndex = index;
-            listHelper = new zzc9z(this);
+            listHelper = new IndexesTabActionsManager(this);
 
             // Required for Windows Form Designer support
             InitializeComponent();

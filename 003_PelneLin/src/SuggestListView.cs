@@ -6,7 +6,7 @@ using System.Security.Permissions;
 
 namespace PelneLin
 {
-    class SuggestListView : zz75z, IMessageFilter // This is a ListView that catches mouse clicks and sends them to the mother ship
+    class SuggestListView : DoubleBufferedListView, IMessageFilter // This is a ListView that catches mouse clicks and sends them to the mother ship
     {
         static public IntPtr parentHandle = (IntPtr)0;
         Point lastMousePosition;

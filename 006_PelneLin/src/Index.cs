@@ -1,5 +1,4 @@
 global using ESSIndex = PelneLin.Index;
-global using zz5caz = PelneLin.CancelSearchPlease;
 global using CancelSearchException = PelneLin.CancelSearchPlease;
 
 using System;

@@ -39,8 +39,8 @@ namespace PelneLin {
             this.order = sortOrder;
             comparer = new FileRecordComparer(this.order);
             string s = "ESSHitCollector(" + id;
-            Redarmed.tracker.track(s + ").hits", hits);
-            Redarmed.tracker.track(s + ").files", files);
+            SizeTracker.tracker.track(s + ").hits", hits);
+            SizeTracker.tracker.track(s + ").files", files);
         }
 
         public void setCurrentContext(Index index, IndexReader reader, int queryNumber, bool ignorePositions, bool workLikeGrep, Dictionary<string, bool> positiveTextFilterResults, Dictionary<string, bool> negativeTextFilterResults) {
