@@ -419,11 +419,11 @@ namespace PelneLin
                 _deferredTimer.Tick += new EventHandler(_deferredTimer_Tick);
 
                 trackerPrefix = StringCipher.decode("TF5a a1xhP2hrZhk.") + _instanceCount.ToString();
-                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G Wxt Wm1ubF5s"), (ICollection)_searchCache);
-                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWte b G5lb WwZXFpcYV4."), (ICollection)_searchResultByDocNum);
-                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWxuW2 tebG5 lbWw."), (ICollection)_searchResultIndexByDocNum);
-                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GVx h bmdkGVxaXGFe"), (ICollection)_pathnameToResultsSettings);
-                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G WFib G 1oa3I."), (ICollection)_openFilePathnames);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G Wxt Wm1ubF5s"), _searchCache);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWte b G5lb WwZXFpcYV4."), _searchResultByDocNum);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GWxuW2 tebG5 lbWw."), _searchResultIndexByDocNum);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("GVx h bmdkGVxaXGFe"), _pathnameToResultsSettings);
+                SizeTracker.tracker.track(trackerPrefix + StringCipher.decode("G WFib G 1oa3I."), _openFilePathnames);
             }
             catch (System.Exception e)
             {

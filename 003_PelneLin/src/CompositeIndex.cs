@@ -97,7 +97,7 @@ namespace PelneLin
             theIndex.stopIndexing();
             theIndex.closeSearcher();
             indexes.RemoveAt(i);
-            if ((object)theIndex == (object)primary) primary = null;
+            if (theIndex == primary) primary = null;
         }
 
         public string primaryIndexLucenePathame()
