@@ -376,7 +376,7 @@ namespace PelneLin
         {
             _resizingHitColumn = true;
             int pad = 3;
-            if ((((int)NativeMethods.GetWindowLong(resultsList.Handle, -16)) & 0x200000) != 0)
+            if ((((int)NativeMethods.GetWindowLong(resultsList.Handle, -16)) & (int)WindowStyles.WS_VSCROLL) != 0)
                 pad += SystemInformation.VerticalScrollBarWidth;
             resultsList.Columns[(int)Cols.HIT].Width = Math.Max(0, this.Width - resultsList.Columns[(int)Cols.FOLDER].Width - resultsList.Columns[(int)Cols.FILE].Width - resultsList.Columns[(int)Cols.LINE].Width - pad);
             _resizingHitColumn = false;

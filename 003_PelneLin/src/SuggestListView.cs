@@ -53,7 +53,7 @@ namespace PelneLin
                 System.Windows.Forms.CreateParams cp = base.CreateParams;
                 if (Environment.OSVersion.Platform == PlatformID.Unix) return cp; // off Windows the list is a child of the search window (Mono leaves this popup unmapped)
                 cp.Parent = parentHandle; // Attach our window to our Parent on creation.
-                cp.Style = unchecked((int)(0x80000000 | 0x4000 | 0x8 | 0x1));
+                cp.Style = unchecked((int)(WindowStyles.WS_POPUP | WindowStyles.LVS_NOCOLUMNHEADER | WindowStyles.LVS_SHOWSELALWAYS | WindowStyles.LVS_REPORT));
                 cp.ExStyle = 512;
                 return cp;
             }
