@@ -3,18 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-using zz370z = PelneLin.LexerState;
-using zz3a2z = PelneLin.Token;
-using zz3adz = PelneLin.StringStateRule;
-using zz3aez = PelneLin.PopStringRule;
-using zz3afz = PelneLin.SpecialStringStateRule;
-using zz3b0z = PelneLin.IdentifierParserStateRule;
-using zz3b2z = PelneLin.ModuleRule;
-using zz3b3z = PelneLin.PropertyRule;
-using zz3b4z = PelneLin.SingleParamEnd;
-using zz3b6z = PelneLin.ValidTokenRule;
-using zz3b7z = PelneLin.KeywordMatcher;
-
 namespace PelneLin
 {
     /// <summary>
@@ -37,7 +25,7 @@ namespace PelneLin
             if (!staticsInitialised)
             {
                 // C language style
-                Dictionary<zz370z, zz3a2z[]> styleLanguageC = new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageC = new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.C] = styleLanguageC;
                 languageStyles[Language.CPlusPlus] = styleLanguageC;
                 languageStyles[Language.CSharp] = styleLanguageC;
@@ -47,1031 +35,1031 @@ namespace PelneLin
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageC.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.Character),
-                        new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("K CM."), zz370z.BlockComment),
-                        new zz3adz(
+                        new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.Character),
+                        new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("K CM."), LexerState.BlockComment),
+                        new StringStateRule(
                             zz558z.zz1af4zz("H GteYGJoZw.."), 
-                            zz370z.RegionKeyword, 2),
-                        new zz3adz(
+                            LexerState.RegionKeyword, 2),
+                        new StringStateRule(
                             zz558z.zz1af4zz("HA.."), 
-                            zz370z.PreprocessorKeyword),
-                        new zz3b7z(
+                            LexerState.PreprocessorKeyword),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."),      // Keyword char set
-                            zz370z.Keyword), 
-                        new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-                        new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose)
+                            LexerState.Keyword), 
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose)
                     });
 
                 // This style is used in the keyword state
                 styleLanguageC.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.Character),
-                        new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-                        new zz3adz(
+                        new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.Character),
+                        new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+                        new StringStateRule(
                             zz558z.zz1af4zz("HGteY GJoZw.."), 
-                            zz370z.RegionKeyword, 2),
-                        new zz3adz(
+                            LexerState.RegionKeyword, 2),
+                        new StringStateRule(
                             zz558z.zz1af4zz("HA.."), 
-                            zz370z.PreprocessorKeyword),
-                        new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-                        new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
-                        new zz3a2z(
+                            LexerState.PreprocessorKeyword),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
+                        new Token(
                             zz558z.zz1af4zz("GQ.."), 
-                            zz370z.Keyword),
-                        new zz3b7z(
+                            LexerState.Keyword),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("J w.."), 
-                            zz370z.Keyword),
-                        new zz3aez("")      // No-op
+                            LexerState.Keyword),
+                        new PopStringRule("")      // No-op
                     });
 
                 // This style is used in the string state
                 styleLanguageC.Add(
-                    zz370z.String,
-                    new zz3a2z[]
+                    LexerState.String,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String), 
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.String),
-                        new zz3aez(zz558z.zz1af4zz("Aw..")),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.String), 
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.String),
+                        new PopStringRule(zz558z.zz1af4zz("Aw..")),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the raw-string state
                 styleLanguageC.Add(
-                    zz370z.RawString,
-                    new zz3a2z[]
+                    LexerState.RawString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.RawString),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("Gxs."), LexerState.RawString),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the character state
                 styleLanguageC.Add(
-                    zz370z.Character,
-                    new zz3a2z[]
+                    LexerState.Character,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.Character),
-                        new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.Character),
-                        new zz3aez(zz558z.zz1af4zz("Aw..")),
-                        new zz3aez(zz558z.zz1af4zz("IA.."))
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.Character),
+                        new Token(zz558z.zz1af4zz("VSA."), LexerState.Character),
+                        new PopStringRule(zz558z.zz1af4zz("Aw..")),
+                        new PopStringRule(zz558z.zz1af4zz("IA.."))
                     });
 
                 // This style is used in the preprocessor-keyword state
                 styleLanguageC.Add(
-                    zz370z.PreprocessorKeyword,
-                    new zz3a2z[]
+                    LexerState.PreprocessorKeyword,
+                    new Token[]
                     {
-                        new zz3aez(zz558z.zz1af4zz("G Q..")),
-                        new zz3aez(zz558z.zz1af4zz("Ag..")),
-                        new zz3aez(zz558z.zz1af4zz("Aw.."))
+                        new PopStringRule(zz558z.zz1af4zz("G Q..")),
+                        new PopStringRule(zz558z.zz1af4zz("Ag..")),
+                        new PopStringRule(zz558z.zz1af4zz("Aw.."))
                     });
 
                 // This style is used in the region-keyword state
                 styleLanguageC.Add(
-                    zz370z.RegionKeyword,
-                    new zz3a2z[]
+                    LexerState.RegionKeyword,
+                    new Token[]
                     {
-                        new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.PlainTextLine),
-                        new zz3afz(zz558z.zz1af4zz("Ag.."), zz370z.PlainTextLine),
-                        new zz3aez(zz558z.zz1af4zz("A w.."))
+                        new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.PlainTextLine),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Ag.."), LexerState.PlainTextLine),
+                        new PopStringRule(zz558z.zz1af4zz("A w.."))
                     });
 
                 // This style is used in the inline-comment state
                 styleLanguageC.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[]
+                    LexerState.InlineComment,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("V QM."), zz370z.InlineComment),
-                        new zz3aez(zz558z.zz1af4zz("Aw.."))
+                        new Token(zz558z.zz1af4zz("V QM."), LexerState.InlineComment),
+                        new PopStringRule(zz558z.zz1af4zz("Aw.."))
                     });
 
                 // This style is used in the plain-text-line state
                 styleLanguageC.Add(
-                    zz370z.PlainTextLine,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Aw.."))});
+                    LexerState.PlainTextLine,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Aw.."))});
 
                 // This style is used in the block-comment state
                 styleLanguageC.Add(
-                    zz370z.BlockComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Iyg."))});
+                    LexerState.BlockComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Iyg."))});
 
                 // VB language style
-                Dictionary<zz370z, zz3a2z[]> styleLanguageVB = 
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageVB = 
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.VB] = styleLanguageVB;
                 languageStyles[Language.VBScript] = styleLanguageVB;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageVB.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.InlineComment),          // Really!
-                        new zz3b7z(zz558z.zz1af4zz("a15m"), 
-                            zz370z.InlineComment, 
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.InlineComment),          // Really!
+                        new KeywordMatcher(zz558z.zz1af4zz("a15m"), 
+                            LexerState.InlineComment, 
                             1),
-                        new zz3b7z(
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-                        new zz3afz(zz558z.zz1af4zz("O Dc."), zz370z.HTMLPHPScriptClose)
+                            LexerState.Keyword),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("O Dc."), LexerState.HTMLPHPScriptClose)
                     });
 
                 // This style is used in the keyword state
                 styleLanguageVB.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("G w.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("I A.."), zz370z.InlineComment),          // Really!
-                        new zz3b7z(zz558z.zz1af4zz("a15m"), 
-                            zz370z.InlineComment, 
+                        new Token(zz558z.zz1af4zz("G w.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("I A.."), LexerState.InlineComment),          // Really!
+                        new KeywordMatcher(zz558z.zz1af4zz("a15m"), 
+                            LexerState.InlineComment, 
                             1),
-                        new zz3a2z(
+                        new Token(
                             zz558z.zz1af4zz("GQ.."), 
-                            zz370z.Keyword),
-                        new zz3b7z(
+                            LexerState.Keyword),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-                        new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
-                        new zz3aez("")      // No-op
+                            LexerState.Keyword),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
+                        new PopStringRule("")      // No-op
                     });
 
                 // This style is used in the string state
                 styleLanguageVB.Add(
-                    zz370z.String,
-                    new zz3a2z[]
+                    LexerState.String,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.String),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("Gxs."), LexerState.String),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the inline comment.
                 styleLanguageVB.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Aw.."))});
+                    LexerState.InlineComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Aw.."))});
 
                 // SQL language style
-                Dictionary<zz370z, zz3a2z[]> styleLanguageSQL =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageSQL =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.SQL] = styleLanguageSQL;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageSQL.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("JiY."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-                        new zz3b7z(
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("JiY."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword)
+                            LexerState.Keyword)
                     });
 
                 // This style is used in the keyword state
                 styleLanguageSQL.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("JiY."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("JiY."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+                        new Token(
                             zz558z.zz1af4zz("GQ.."), 
-                            zz370z.Keyword), 
-                        new zz3b7z(
+                            LexerState.Keyword), 
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3aez("")      // No-op
+                            LexerState.Keyword),
+                        new PopStringRule("")      // No-op
                     });
 
                 // This style is used in the single-quoted-string state
                 styleLanguageSQL.Add(
-                    zz370z.SingleQuotedString,
-                    new zz3a2z[]
+                    LexerState.SingleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ICA."), zz370z.SingleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("IA.."))
+                        new Token(zz558z.zz1af4zz("ICA."), LexerState.SingleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("IA.."))
                     });
 
                 // This style is used in the double-quoted-string state
                 styleLanguageSQL.Add(
-                    zz370z.DoubleQuotedString,
-                    new zz3a2z[]
+                    LexerState.DoubleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.DoubleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("Gxs."), LexerState.DoubleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // These styles are used for comments
                 styleLanguageSQL.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Aw.."))});
+                    LexerState.InlineComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Aw.."))});
                 styleLanguageSQL.Add(
-                    zz370z.BlockComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Iyg."))});
+                    LexerState.BlockComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Iyg."))});
 
                 // HTML language style, also used for XML
-                Dictionary<zz370z, zz3a2z[]> stylesLanguageHTML =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> stylesLanguageHTML =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.HTML] = stylesLanguageHTML;
                 languageStyles[Language.XML] = stylesLanguageHTML;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 stylesLanguageHTML.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("NRk."), zz370z.PlainText),
-                        new zz3a2z(zz558z.zz1af4zz("Hxk."), zz370z.PlainText),
-                        new zz3a2z(zz558z.zz1af4zz("N Rom Jg.."), zz370z.HTMLComment),
-                        new zz3a2z(zz558z.zz1af4zz("Hw.."), zz370z.HTMLEntity),
-                        new zz3a2z(zz558z.zz1af4zz("NR45"), zz370z.HTMLASPDirectiveOpen),
-                        new zz3a2z(zz558z.zz1af4zz("NR4."), zz370z.HTMLASPScriptOpen),
-                        new zz3a2z(zz558z.zz1af4zz("NTg."), zz370z.HTMLPHPScriptOpen),
-                        new zz3a2z(zz558z.zz1af4zz("NSg."), zz370z.HTMLTagDelimiterOpen),
-                        new zz3a2z(zz558z.zz1af4zz("NQ.."), zz370z.HTMLTagDelimiterOpen)
+                        new Token(zz558z.zz1af4zz("NRk."), LexerState.PlainText),
+                        new Token(zz558z.zz1af4zz("Hxk."), LexerState.PlainText),
+                        new Token(zz558z.zz1af4zz("N Rom Jg.."), LexerState.HTMLComment),
+                        new Token(zz558z.zz1af4zz("Hw.."), LexerState.HTMLEntity),
+                        new Token(zz558z.zz1af4zz("NR45"), LexerState.HTMLASPDirectiveOpen),
+                        new Token(zz558z.zz1af4zz("NR4."), LexerState.HTMLASPScriptOpen),
+                        new Token(zz558z.zz1af4zz("NTg."), LexerState.HTMLPHPScriptOpen),
+                        new Token(zz558z.zz1af4zz("NSg."), LexerState.HTMLTagDelimiterOpen),
+                        new Token(zz558z.zz1af4zz("NQ.."), LexerState.HTMLTagDelimiterOpen)
                     });
 
                 // This style is used in the html-comment state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("JiY3"))});
+                    LexerState.HTMLComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("JiY3"))});
 
                 // This style is used in the html-entity state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLEntity,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("NA..")), new zz3aez(zz558z.zz1af4zz("GQ.."))});
+                    LexerState.HTMLEntity,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("NA..")), new PopStringRule(zz558z.zz1af4zz("GQ.."))});
 
                 // This style is used in the html-asp-script-open state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLASPScriptOpen,
-                    new zz3a2z[]
+                    LexerState.HTMLASPScriptOpen,
+                    new Token[]
                     {
-                        new zz3aez(zz558z.zz1af4zz("Hjc.")),
-                        new zz3a2z("", zz370z.PlainText)
+                        new PopStringRule(zz558z.zz1af4zz("Hjc.")),
+                        new Token("", LexerState.PlainText)
                     });
 
                 // This style is used in the html-asp-script-close state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLASPScriptClose,
-                    new zz3a2z[] {new zz3afz("", zz370z.PlainText)});
+                    LexerState.HTMLASPScriptClose,
+                    new Token[] {new SpecialStringStateRule("", LexerState.PlainText)});
 
                 // This style is used in the html-asp-directive-open state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLASPDirectiveOpen,
-                    new zz3a2z[]
+                    LexerState.HTMLASPDirectiveOpen,
+                    new Token[]
                     {
-                        new zz3aez(zz558z.zz1af4zz("Hjc.")),
-                        new zz3afz("", zz370z.HTMLAttributeName)
+                        new PopStringRule(zz558z.zz1af4zz("Hjc.")),
+                        new SpecialStringStateRule("", LexerState.HTMLAttributeName)
                     });
 
                 // This style is used in the html-asp-directive-close state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLASPDirectiveClose,
-                    new zz3a2z[] {new zz3aez("")});   // No-op
+                    LexerState.HTMLASPDirectiveClose,
+                    new Token[] {new PopStringRule("")});   // No-op
 
                 // This style is used in the html-php-script-open state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLPHPScriptOpen,
-                    new zz3a2z[]
+                    LexerState.HTMLPHPScriptOpen,
+                    new Token[]
                     {
-                        new zz3aez(zz558z.zz1af4zz("ODc.")),
-                        new zz3a2z("", zz370z.PlainText)
+                        new PopStringRule(zz558z.zz1af4zz("ODc.")),
+                        new Token("", LexerState.PlainText)
                     });
 
                 // This style is used in the html-php-script-close state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLPHPScriptClose,
-                    new zz3a2z[] {new zz3afz("", zz370z.PlainText)});
+                    LexerState.HTMLPHPScriptClose,
+                    new Token[] {new SpecialStringStateRule("", LexerState.PlainText)});
 
                 // This style is used in the html-tag-delimiter-open state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLTagDelimiterOpen,
-                    new zz3a2z[] {new zz3afz("", zz370z.HTMLElementName)});
+                    LexerState.HTMLTagDelimiterOpen,
+                    new Token[] {new SpecialStringStateRule("", LexerState.HTMLElementName)});
 
                 // This style is used in the html-tag-delimiter-close state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLTagDelimiterClose,
-                    new zz3a2z[] {new zz3aez("")});   // No-op
+                    LexerState.HTMLTagDelimiterClose,
+                    new Token[] {new PopStringRule("")});   // No-op
 
                 // This style is used in the html-element-name state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLElementName,
-                    new zz3a2z[]
+                    LexerState.HTMLElementName,
+                    new Token[]
                     {
-                        new zz3afz(zz558z.zz1af4zz("K Dc."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.HTMLAttributeName)
+                        new SpecialStringStateRule(zz558z.zz1af4zz("K Dc."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.HTMLAttributeName)
                     });
 
                 // This style is used in the html-attribute-name state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeName,
-                    new zz3a2z[]
+                    LexerState.HTMLAttributeName,
+                    new Token[]
                     {
-                        new zz3afz(zz558z.zz1af4zz("H jc."), zz370z.HTMLASPDirectiveClose),
-                        new zz3afz(zz558z.zz1af4zz("KDc."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Ng.."), zz370z.HTMLAttributeEquals)
+                        new SpecialStringStateRule(zz558z.zz1af4zz("H jc."), LexerState.HTMLASPDirectiveClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("KDc."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Ng.."), LexerState.HTMLAttributeEquals)
                     });
 
                 // This style is used in the html-attribute-equals state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeEquals,
-                    new zz3a2z[]
+                    LexerState.HTMLAttributeEquals,
+                    new Token[]
                     {
-                        new zz3afz(zz558z.zz1af4zz("K Dc."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPDirectiveClose),
-                        new zz3afz(zz558z.zz1af4zz("IA.."), zz370z.HTMLAttributeValueSingle),
-                        new zz3afz(zz558z.zz1af4zz("G w.."), zz370z.HTMLAttributeValueDouble),
-                        new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.HTMLAttributeEquals),
-                        new zz3afz("", zz370z.HTMLAttributeValueNone)
+                        new SpecialStringStateRule(zz558z.zz1af4zz("K Dc."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPDirectiveClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("IA.."), LexerState.HTMLAttributeValueSingle),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("G w.."), LexerState.HTMLAttributeValueDouble),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.HTMLAttributeEquals),
+                        new SpecialStringStateRule("", LexerState.HTMLAttributeValueNone)
                     });
 
                 // This style is used in the html-attribute-value-single state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeValueSingle,
-                    new zz3a2z[] {new zz3afz(zz558z.zz1af4zz("IA.."), zz370z.HTMLAttributeValueCloseQuote)});
+                    LexerState.HTMLAttributeValueSingle,
+                    new Token[] {new SpecialStringStateRule(zz558z.zz1af4zz("IA.."), LexerState.HTMLAttributeValueCloseQuote)});
 
                 // This style is used in the html-attribute-value-double state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeValueDouble,
-                    new zz3a2z[] {new zz3afz(zz558z.zz1af4zz("Gw.."), zz370z.HTMLAttributeValueCloseQuote)});
+                    LexerState.HTMLAttributeValueDouble,
+                    new Token[] {new SpecialStringStateRule(zz558z.zz1af4zz("Gw.."), LexerState.HTMLAttributeValueCloseQuote)});
 
                 // This style is used in the html-attribute-value-close-quote state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeValueCloseQuote,
-                    new zz3a2z[] {new zz3afz("", zz370z.HTMLAttributeName)});
+                    LexerState.HTMLAttributeValueCloseQuote,
+                    new Token[] {new SpecialStringStateRule("", LexerState.HTMLAttributeName)});
 
                 // This style is used in the html-attribute-value-none state
                 stylesLanguageHTML.Add(
-                    zz370z.HTMLAttributeValueNone,
-                    new zz3a2z[]
+                    LexerState.HTMLAttributeValueNone,
+                    new Token[]
                     {
-                        new zz3afz(zz558z.zz1af4zz("KDc."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-                        new zz3afz(zz558z.zz1af4zz("H jc."), zz370z.HTMLASPDirectiveClose),
-                        new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.HTMLAttributeName)
+                        new SpecialStringStateRule(zz558z.zz1af4zz("KDc."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("H jc."), LexerState.HTMLASPDirectiveClose),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.HTMLAttributeName)
                     });
 
                 // CSS language style
-                Dictionary<zz370z, zz3a2z[]> stylesLanguageCSS =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> stylesLanguageCSS =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.CSS] = stylesLanguageCSS;
 
                 // This style is used in the css-selector state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSSelector,
-                    new zz3a2z[]
+                    LexerState.CSSSelector,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-                        new zz3a2z(zz558z.zz1af4zz("dA.."), zz370z.CSSRuleBody)
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+                        new Token(zz558z.zz1af4zz("dA.."), LexerState.CSSRuleBody)
                     });
 
                 // This style is used in the css-comment state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Iyg."))});
+                    LexerState.CSSComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Iyg."))});
 
                 // This style is used in the css-rule-body state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSRuleBody,
-                    new zz3a2z[]
+                    LexerState.CSSRuleBody,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-                        new zz3aez(zz558z.zz1af4zz("dg..")),
-                        new zz3afz("", zz370z.CSSPropertyName)
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+                        new PopStringRule(zz558z.zz1af4zz("dg..")),
+                        new SpecialStringStateRule("", LexerState.CSSPropertyName)
                     });
 
                 // This style is used in the css-property-name state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSPropertyName,
-                    new zz3a2z[]
+                    LexerState.CSSPropertyName,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-                        new zz3afz(zz558z.zz1af4zz("Mw.."), zz370z.CSSColon),
-                        new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace)
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("Mw.."), LexerState.CSSColon),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace)
                     });
 
                 // This style is used in the css-colon state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSColon,
-                    new zz3a2z[]
+                    LexerState.CSSColon,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-                        new zz3afz("", zz370z.CSSPropertyValue),
-                        new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace)
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+                        new SpecialStringStateRule("", LexerState.CSSPropertyValue),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace)
                     });
 
                 // This style is used in the css-property-value state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSPropertyValue,
-                    new zz3a2z[]
+                    LexerState.CSSPropertyValue,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.CSSStringValueSingle),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.CSSStringValueDouble),
-                        new zz3afz(zz558z.zz1af4zz("NA.."), zz370z.CSSRuleBody),
-                        new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace)
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.CSSStringValueSingle),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.CSSStringValueDouble),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("NA.."), LexerState.CSSRuleBody),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace)
                     });
 
                 // This style is used in the css-closing-brace state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSClosingBrace,
-                    new zz3a2z[] {new zz3aez("")}); // No-op
+                    LexerState.CSSClosingBrace,
+                    new Token[] {new PopStringRule("")}); // No-op
 
                 // This style is used in the css-string-value-single state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSStringValueSingle,
-                    new zz3a2z[]
+                    LexerState.CSSStringValueSingle,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.CSSStringValueSingle),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.CSSStringValueSingle),
-                        new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.CSSStringValueSingle),
-                        new zz3aez(zz558z.zz1af4zz("IA.."))
+                        new Token(zz558z.zz1af4zz("VQM."), LexerState.CSSStringValueSingle),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.CSSStringValueSingle),
+                        new Token(zz558z.zz1af4zz("VSA."), LexerState.CSSStringValueSingle),
+                        new PopStringRule(zz558z.zz1af4zz("IA.."))
                     });
 
                 // This style is used in the css-string-value-double state
                 stylesLanguageCSS.Add(
-                    zz370z.CSSStringValueDouble,
-                    new zz3a2z[]
+                    LexerState.CSSStringValueDouble,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("V QM."), zz370z.CSSStringValueDouble),
-                        new zz3a2z(zz558z.zz1af4zz("V VU."), zz370z.CSSStringValueDouble),
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.CSSStringValueDouble),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("V QM."), LexerState.CSSStringValueDouble),
+                        new Token(zz558z.zz1af4zz("V VU."), LexerState.CSSStringValueDouble),
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.CSSStringValueDouble),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // Naughty language style!
-                Dictionary<zz370z, zz3a2z[]> styleLanguageNaughty =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageNaughty =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.Naughty] = styleLanguageNaughty;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageNaughty.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("NA.."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("HHU."), zz370z.BlockComment),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.NaughtySymbol), 
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("NA.."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("HHU."), LexerState.BlockComment),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.NaughtySymbol), 
+                        new Token(
                             zz558z.zz1af4zz("XV5fYmde Jmx yZ21acQ.."), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                              zz558z.zz1af4zz("bHJnbVpxJlxabF4."), 
-                             zz370z.Keyword, 3), 
-                        new zz3a2z(
+                             LexerState.Keyword, 3), 
+                        new Token(
                              zz558z.zz1af4zz("b HJnbVp xJmtuZV5s"), 
-                             zz370z.Keyword, 3), 
-                        new zz3a2z(
+                             LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("ZV5tIw.."), 
-                            zz370z.Keyword, 2), 
-                        new zz3a2z(
+                            LexerState.Keyword, 2), 
+                        new Token(
                             zz558z.zz1af4zz("X2 VuYl0 mZV5t"), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("bF 5tGg.."), 
-                            zz370z.Keyword, 2), 
-                        new zz3a2z(
+                            LexerState.Keyword, 2), 
+                        new Token(
                             zz558z.zz1af4zz("XV5f Ymde JmteX GhrXSZtcmle"), 
-                            zz370z.Keyword, 5), 
-                        new zz3a2z(
+                            LexerState.Keyword, 5), 
+                        new Token(
                             zz558z.zz1af4zz("XV5 fYmdeJl5xa WhrbQ.."), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("XV5fYmdeJlwmX2 5nXG1iaGc."), 
-                            zz370z.Keyword, 5), 
-                        new zz3a2z(
+                            LexerState.Keyword, 5), 
+                        new Token(
                             zz558z.zz1af4zz("XV5 fY m d eJlwmX 25nXG1iaGcj"), 
-                            zz370z.Keyword, 5),
-                        new zz3a2z(
+                            LexerState.Keyword, 5),
+                        new Token(
                             zz558z.zz1af4zz("M1plYmBn"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M1 to cQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M 2laa 1 5nbQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M2ZubVpbZV4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M 2JnZWJnXg.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M11eX1puZW0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M2 doZ yZcaGdsbQ.."), 
-                            zz370z.Keyword, 4),
-                        new zz3a2z(
+                            LexerState.Keyword, 4),
+                        new Token(
                             zz558z.zz1af4zz("M21yaV4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("H G0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HF8."), 
-                            zz370z.Keyword, 2),
-                        new zz3b7z(
+                            LexerState.Keyword, 2),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword)
+                            LexerState.Keyword)
                     });
 
                 // This style is used in the keyword state
                 styleLanguageNaughty.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("G w.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("NA.."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("HHU."), zz370z.BlockComment),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.NaughtySymbol),
-                        new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("G w.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("NA.."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("HHU."), LexerState.BlockComment),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.NaughtySymbol),
+                        new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+                        new Token(
                             zz558z.zz1af4zz("XV5fYmdeJm xyZ 21acQ.."), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                              zz558z.zz1af4zz("bHJnbVpxJ lxa bF4."), 
-                             zz370z.Keyword, 3), 
-                        new zz3a2z(
+                             LexerState.Keyword, 3), 
+                        new Token(
                              zz558z.zz1af4zz("b HJn bVp xJmtuZV5s"), 
-                             zz370z.Keyword, 3), 
-                        new zz3a2z(
+                             LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("ZV5tIw.."), 
-                            zz370z.Keyword, 2), 
-                        new zz3a2z(
+                            LexerState.Keyword, 2), 
+                        new Token(
                             zz558z.zz1af4zz("X2V u Yl0mZV5t"), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("b F5t Gg.."), 
-                            zz370z.Keyword, 2), 
-                        new zz3a2z(
+                            LexerState.Keyword, 2), 
+                        new Token(
                             zz558z.zz1af4zz("XV5fY m d eJ mt e X G hrXSZtcmle"), 
-                            zz370z.Keyword, 5), 
-                        new zz3a2z(
+                            LexerState.Keyword, 5), 
+                        new Token(
                             zz558z.zz1af4zz("XV5fYm deJl5xaWh rbQ.."), 
-                            zz370z.Keyword, 3), 
-                        new zz3a2z(
+                            LexerState.Keyword, 3), 
+                        new Token(
                             zz558z.zz1af4zz("X V5fYmdeJlwmX25nXG1iaGc."), 
-                            zz370z.Keyword, 5), 
-                        new zz3a2z(
+                            LexerState.Keyword, 5), 
+                        new Token(
                             zz558z.zz1af4zz("XV 5fY m d eJlwmX 25nXG1iaGcj"), 
-                            zz370z.Keyword, 5),
-                        new zz3a2z(
+                            LexerState.Keyword, 5),
+                        new Token(
                             zz558z.zz1af4zz("M1plYmBn"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M1to cQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M2 laa 15nbQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M2ZubV pbZV4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M2 JnZWJnXg.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M11eX1 puZW0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("M 2doZyZc aGdsbQ.."), 
-                            zz370z.Keyword, 4),
-                        new zz3a2z(
+                            LexerState.Keyword, 4),
+                        new Token(
                             zz558z.zz1af4zz("M21yaV4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HG0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("H F8."), 
-                            zz370z.Keyword, 2),
-                        new zz3b7z(
-                            zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-                        new zz3aez("")                                  // No-op
+                            LexerState.Keyword, 2),
+                        new KeywordMatcher(
+                            zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+                        new PopStringRule("")                                  // No-op
                     });
 
                 // This style is used in the naughty-symbol state
                 styleLanguageNaughty.Add(
-                    zz370z.NaughtySymbol,
-                    new zz3a2z[]
+                    LexerState.NaughtySymbol,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Jg.."), zz370z.NaughtySymbol),
-                        new zz3b6z(zz370z.NaughtySymbol),
-                        new zz3aez("")      // No-op
+                        new Token(zz558z.zz1af4zz("Jg.."), LexerState.NaughtySymbol),
+                        new ValidTokenRule(LexerState.NaughtySymbol),
+                        new PopStringRule("")      // No-op
                     });
 
                 // This style is used in the string state
                 styleLanguageNaughty.Add(
-                    zz370z.String,
-                    new zz3a2z[]
+                    LexerState.String,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.String),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.String),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the inline comment state
                 styleLanguageNaughty.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Aw.."))}
+                    LexerState.InlineComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Aw.."))}
                 );
 
                 // This style is used in the block-comment state
                 styleLanguageNaughty.Add(
-                    zz370z.BlockComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("dRw."))}
+                    LexerState.BlockComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("dRw."))}
                 );
 
                 // F# language style
-                Dictionary<zz370z, zz3a2z[]> styleLanguageFSharp =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageFSharp =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.FSharp] = styleLanguageFSharp;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageFSharp.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("I SM."), zz370z.BlockComment),
-                        new zz3a2z(zz558z.zz1af4zz("WVk."), zz370z.BackprimeIdentifier),   // F# like.
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("I SM."), LexerState.BlockComment),
+                        new Token(zz558z.zz1af4zz("WVk."), LexerState.BackprimeIdentifier),   // F# like.
+                        new Token(
                             zz558z.zz1af4zz("HGViYGFt"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGJ nX V5nbQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HG ViZ14."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGdocF prZw.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGJf"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("H F 5 lbF4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HF5nXWJf"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGFeZWk."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HEI."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HG Vo Wl0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGp uYm0."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGs."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("H G1i Zl4."), 
-                            zz370z.Keyword, 2),
-                        new zz3b7z(
+                            LexerState.Keyword, 2),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword)
+                            LexerState.Keyword)
                     });
 
                 // This style is used in the keyword state
                 styleLanguageFSharp.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("O Rs."), zz370z.RawString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("ISM."), zz370z.BlockComment),
-                        new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("O Rs."), LexerState.RawString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("ISM."), LexerState.BlockComment),
+                        new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+                        new Token(
                             zz558z.zz1af4zz("H GViYGFt"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGJnXV5nbQ.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGViZ 14."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGdocFprZw.."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HGJf"), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HF 5lbF4."), 
-                            zz370z.Keyword, 2),
-                        new zz3a2z(
+                            LexerState.Keyword, 2),
+                        new Token(
                             zz558z.zz1af4zz("HF5nXWJf"), 
-                            zz370z.Keyword, 2),
-                        new zz3b7z(
+                            LexerState.Keyword, 2),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3aez("")                  // No-op
+                            LexerState.Keyword),
+                        new PopStringRule("")                  // No-op
                     });
 
                 // This style is used in the raw-string state
                 styleLanguageFSharp.Add(
-                    zz370z.RawString,
-                    new zz3a2z[]
+                    LexerState.RawString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.RawString),
-                        new zz3aez(zz558z.zz1af4zz("G w.."))
+                        new Token(zz558z.zz1af4zz("Gxs."), LexerState.RawString),
+                        new PopStringRule(zz558z.zz1af4zz("G w.."))
                     });
 
                 // This style is used in the string state
                 styleLanguageFSharp.Add(
-                    zz370z.String,
-                    new zz3a2z[]
+                    LexerState.String,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String),
-                        new zz3a2z(zz558z.zz1af4zz("V VU."), zz370z.String),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.String),
+                        new Token(zz558z.zz1af4zz("V VU."), LexerState.String),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the backprime identifier
                 styleLanguageFSharp.Add(
-                    zz370z.BackprimeIdentifier,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("WVk."))}
+                    LexerState.BackprimeIdentifier,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("WVk."))}
                 );
 
                 // This style is used in the inline comment state
                 styleLanguageFSharp.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Aw.."))}
+                    LexerState.InlineComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Aw.."))}
                 );
 
                 // This style is used in the block-comment state
                 styleLanguageFSharp.Add(
-                    zz370z.BlockComment,
-                    new zz3a2z[]
+                    LexerState.BlockComment,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ISM."), zz370z.BlockComment),
-                        new zz3aez(zz558z.zz1af4zz("IyI."))
+                        new Token(zz558z.zz1af4zz("ISM."), LexerState.BlockComment),
+                        new PopStringRule(zz558z.zz1af4zz("IyI."))
                     });
 
                 // Python!
-                Dictionary<zz370z, zz3a2z[]> styleLanguagePython =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguagePython =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.Python] = styleLanguagePython;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguagePython.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("I CAg"), zz370z.TripleSingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gxsb"), zz370z.TripleDoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("I A.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("I CAg"), LexerState.TripleSingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gxsb"), LexerState.TripleDoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("I A.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+                        new Token(
                             zz558z.zz1af4zz("XGVabGw."), 
-                            zz370z.DefinitionKeyword, 1), 
-                        new zz3a2z(
+                            LexerState.DefinitionKeyword, 1), 
+                        new Token(
                             zz558z.zz1af4zz("XV5f"), 
-                            zz370z.DefinitionKeyword, 1), 
-                        new zz3b7z(
+                            LexerState.DefinitionKeyword, 1), 
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword)
+                            LexerState.Keyword)
                     });
 
                 // This style is used in the keyword state
                 styleLanguagePython.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("ICAg"), zz370z.TripleSingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gxsb"), zz370z.TripleDoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("ICAg"), LexerState.TripleSingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gxsb"), LexerState.TripleDoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+                        new Token(
                             zz558z.zz1af4zz("XG VabGw."), 
-                            zz370z.DefinitionKeyword, 1), 
-                        new zz3a2z(
+                            LexerState.DefinitionKeyword, 1), 
+                        new Token(
                             zz558z.zz1af4zz("XV5f"), 
-                            zz370z.DefinitionKeyword, 1), 
-                        new zz3a2z(
+                            LexerState.DefinitionKeyword, 1), 
+                        new Token(
                             zz558z.zz1af4zz("GQ.."), 
-                            zz370z.Keyword),
-                        new zz3b7z(
+                            LexerState.Keyword),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3aez("")                  // No-op
+                            LexerState.Keyword),
+                        new PopStringRule("")                  // No-op
                     });
 
                 // This style is used in the definition-keyword state
                 styleLanguagePython.Add(
-                    zz370z.DefinitionKeyword,
-                    new zz3a2z[]
+                    LexerState.DefinitionKeyword,
+                    new Token[]
                     {
-                        new zz3a2z(
+                        new Token(
                             zz558z.zz1af4zz("G Q.."), 
-                            zz370z.DefinitionKeyword),
-                        new zz3afz("", zz370z.Definition, 1)
+                            LexerState.DefinitionKeyword),
+                        new SpecialStringStateRule("", LexerState.Definition, 1)
                     });
 
                 // This style is used in the definition state
                 styleLanguagePython.Add(
-                    zz370z.Definition,
-                    new zz3a2z[] {new zz3aez("")} // No-op
+                    LexerState.Definition,
+                    new Token[] {new PopStringRule("")} // No-op
                 );
 
                 // This style is used in the triple-single-quoted state
                 styleLanguagePython.Add(
-                    zz370z.TripleSingleQuotedString,
-                    new zz3a2z[]
+                    LexerState.TripleSingleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.TripleSingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("V VU."), zz370z.TripleSingleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("I CAg"))
+                        new Token(zz558z.zz1af4zz("VSA."), LexerState.TripleSingleQuotedString),
+                        new Token(zz558z.zz1af4zz("V VU."), LexerState.TripleSingleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("I CAg"))
                     });
 
                 // This style is used in the triple-double-quoted state
                 styleLanguagePython.Add(
-                    zz370z.TripleDoubleQuotedString,
-                    new zz3a2z[]
+                    LexerState.TripleDoubleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("V Rs."), zz370z.TripleDoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("V VU."), zz370z.TripleDoubleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("G xsb"))
+                        new Token(zz558z.zz1af4zz("V Rs."), LexerState.TripleDoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("V VU."), LexerState.TripleDoubleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("G xsb"))
                     });
 
                 // This style is used in the single-quoted state
                 styleLanguagePython.Add(
-                    zz370z.SingleQuotedString,
-                    new zz3a2z[]
+                    LexerState.SingleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.SingleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("IA.."))
+                        new Token(zz558z.zz1af4zz("VSA."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.SingleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("IA.."))
                     });
 
                 // This style is used in the double-quoted state
                 styleLanguagePython.Add(
-                    zz370z.DoubleQuotedString,
-                    new zz3a2z[]
+                    LexerState.DoubleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.DoubleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("Gw.."))
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.DoubleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("Gw.."))
                     });
 
                 // This style is used in the inline-comment state
                 styleLanguagePython.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[]
+                    LexerState.InlineComment,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.InlineComment),
-                        new zz3aez(zz558z.zz1af4zz("Aw.."))
+                        new Token(zz558z.zz1af4zz("VQM."), LexerState.InlineComment),
+                        new PopStringRule(zz558z.zz1af4zz("Aw.."))
                     });
 
                 // PHP language style
-                Dictionary<zz370z, zz3a2z[]> styleLanguagePHP =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguagePHP =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.PHP] = styleLanguagePHP;
 
                 // Heredoc doesn't fit nicely into a static structure, so we'll
                 // have to do a bit more fancy stuff...
-                zz3b2z heredocText = new zz3b2z(zz370z.Heredoc);
-                zz3b3z heredocEnd = new zz3b3z(zz370z.Heredoc);
+                ModuleRule heredocText = new ModuleRule(LexerState.Heredoc);
+                PropertyRule heredocEnd = new PropertyRule(LexerState.Heredoc);
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguagePHP.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[]
+                    LexerState.PlainText,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
                         heredocText,
                         heredocEnd,
-                        new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("K Cg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-                        new zz3b7z(
+                        new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("K Cg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("J w.."), 
-                            zz370z.Keyword),
-                        new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose)
+                            LexerState.Keyword),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose)
                     });
 
                 // Another one for the keyword state...
-                zz3b2z heredocText2 = new zz3b2z(zz370z.Heredoc);
-                zz3b3z heredocEnd2 = new zz3b3z(zz370z.Heredoc);
+                ModuleRule heredocText2 = new ModuleRule(LexerState.Heredoc);
+                PropertyRule heredocEnd2 = new PropertyRule(LexerState.Heredoc);
 
                 // This style is used in the keyword state
                 styleLanguagePHP.Add(
-                    zz370z.Keyword,
-                    new zz3a2z[]
+                    LexerState.Keyword,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
                         heredocText2,
                         heredocEnd2,
-                        new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-                        new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-                        new zz3afz(zz558z.zz1af4zz("O Dc."), zz370z.HTMLPHPScriptClose),
-                        new zz3a2z(
+                        new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+                        new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+                        new SpecialStringStateRule(zz558z.zz1af4zz("O Dc."), LexerState.HTMLPHPScriptClose),
+                        new Token(
                             zz558z.zz1af4zz("GQ.."), 
-                            zz370z.Keyword),
-                        new zz3b7z(
+                            LexerState.Keyword),
+                        new KeywordMatcher(
                             zz558z.zz1af4zz("Jw.."), 
-                            zz370z.Keyword),
-                        new zz3aez("")      // No-op
+                            LexerState.Keyword),
+                        new PopStringRule("")      // No-op
                     });
 
                 // This style is used in the single-quoted-string state
                 styleLanguagePHP.Add(
-                    zz370z.SingleQuotedString,
-                    new zz3a2z[]
+                    LexerState.SingleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.SingleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.SingleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("IA.."))
+                        new Token(zz558z.zz1af4zz("VSA."), LexerState.SingleQuotedString),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.SingleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("IA.."))
                     });
 
                 // This style is used in the double-quoted-string state
                 styleLanguagePHP.Add(
-                    zz370z.DoubleQuotedString,
-                    new zz3a2z[]
+                    LexerState.DoubleQuotedString,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.DoubleQuotedString),
-                        new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.DoubleQuotedString),
-                        new zz3aez(zz558z.zz1af4zz("G w.."))
+                        new Token(zz558z.zz1af4zz("VRs."), LexerState.DoubleQuotedString),
+                        new Token(zz558z.zz1af4zz("VVU."), LexerState.DoubleQuotedString),
+                        new PopStringRule(zz558z.zz1af4zz("G w.."))
                     });
 
                 // This style is used in the heredoc state
                 styleLanguagePHP.Add(
-                    zz370z.Heredoc,
-                    new zz3a2z[]
+                    LexerState.Heredoc,
+                    new Token[]
                     {
-                        new zz3b4z(new zz3b0z[] {heredocText, heredocText2, heredocEnd, heredocEnd2})
+                        new SingleParamEnd(new IdentifierParserStateRule[] {heredocText, heredocText2, heredocEnd, heredocEnd2})
                     });
 
                 // This style is used in the inline-comment state
                 styleLanguagePHP.Add(
-                    zz370z.InlineComment,
-                    new zz3a2z[]
+                    LexerState.InlineComment,
+                    new Token[]
                     {
-                        new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.InlineComment),
-                        new zz3aez(zz558z.zz1af4zz("Aw.."))
+                        new Token(zz558z.zz1af4zz("VQM."), LexerState.InlineComment),
+                        new PopStringRule(zz558z.zz1af4zz("Aw.."))
                     });
 
                 // This style is used in the block-comment state
                 styleLanguagePHP.Add(
-                    zz370z.BlockComment,
-                    new zz3a2z[] {new zz3aez(zz558z.zz1af4zz("Iyg."))}
+                    LexerState.BlockComment,
+                    new Token[] {new PopStringRule(zz558z.zz1af4zz("Iyg."))}
                 );
 
                 // None (?!)
-                Dictionary<zz370z, zz3a2z[]> styleLanguageNone =
-                    new Dictionary<zz370z, zz3a2z[]>();
+                Dictionary<LexerState, Token[]> styleLanguageNone =
+                    new Dictionary<LexerState, Token[]>();
                 languageStyles[Language.None] = styleLanguageNone;
 
                 // This style is used in the plain-text state (which is also the
                 // initial state)
                 styleLanguageNone.Add(
-                    zz370z.PlainText,
-                    new zz3a2z[0]
+                    LexerState.PlainText,
+                    new Token[0]
                 );
 
                 //-------------------------------------------------------------
@@ -1149,7 +1137,7 @@ namespace PelneLin
                 lang = Language.None;
 
             // Initialise our states
-            states = new Stack<zz370z>();
+            states = new Stack<LexerState>();
             stateColours = new Stack<Colour>();
             PushLanguage(lang);
 
@@ -1289,12 +1277,12 @@ namespace PelneLin
             // Set initial state
             if (language == Language.CSS)
             {
-                states.Push(zz370z.CSSSelector);
+                states.Push(LexerState.CSSSelector);
                 stateColours.Push(Colour.CSSSelector);
             }
             else
             {
-                states.Push(zz370z.PlainText);
+                states.Push(LexerState.PlainText);
                 stateColours.Push(Colour.PlainText);
             }
         }
@@ -1349,10 +1337,10 @@ namespace PelneLin
 
                 // Also remember the state we're currently in, in case we have to
                 // get the next state and repeat the loop.
-                zz3a2z current = null;
+                Token current = null;
 
                 // Loop over all our states
-                foreach (zz3a2z state in currentStyles[states.Peek()])
+                foreach (Token state in currentStyles[states.Peek()])
                 {
                     // Check there's enough tokens left
                     if (tokenIndex > (tokenList.Count - state.getStateChangeTokenCount()))
@@ -1367,7 +1355,7 @@ namespace PelneLin
                     {
                         // Keep track of which state performed the match.
                         current = state;
-                        zz370z oldState = states.Peek();
+                        LexerState oldState = states.Peek();
 
                         // Check there _is_ a state change
                         if (state.state != states.Peek() ||
@@ -1380,7 +1368,7 @@ namespace PelneLin
 
                             // Only pop _after_ the test for the end of the token
                             // has been performed.
-                            if (state.state == zz370z.Pop)
+                            if (state.state == LexerState.Pop)
                                 extractSize += state.getStateChangeTokenCount();
 
                             // Add the section of text from the last state change until
@@ -1407,7 +1395,7 @@ namespace PelneLin
                                 states.Push(state.state);
                                 stateColours.Push(state.defaultColour);
                             }
-                            else if (state.state == zz370z.Pop)
+                            else if (state.state == LexerState.Pop)
                             {
                                 states.Pop();
                                 stateColours.Pop();
@@ -1424,7 +1412,7 @@ namespace PelneLin
                         }
 
                         // Grab the element name if we're looking at one
-                        if (state.state == zz370z.HTMLElementName &&
+                        if (state.state == LexerState.HTMLElementName &&
                             tokenList[tokenIndex - 1] != zz558z.zz1af4zz("K A.."))
                         {
                             elementName = tokenList[tokenIndex].ToLower();
@@ -1437,9 +1425,9 @@ namespace PelneLin
 
                         // Now we've done the state change and update our positions, we have to tweak
                         // the language if we've got a nested language.
-                        if (oldState == zz370z.HTMLASPScriptOpen ||
-                            oldState == zz370z.HTMLPHPScriptOpen ||
-                            oldState == zz370z.HTMLASPDirectiveOpen)
+                        if (oldState == LexerState.HTMLASPScriptOpen ||
+                            oldState == LexerState.HTMLPHPScriptOpen ||
+                            oldState == LexerState.HTMLASPDirectiveOpen)
                         {
                             // Get the text of the chunk
                             // Grab the next 30 tokens to parse
@@ -1482,25 +1470,25 @@ namespace PelneLin
                                 else if (sRight.StartsWith(zz558z.zz1af4zz("Y 1pvWmxc a2JpbQ..")) ||
                                          sRight.StartsWith(zz558z.zz1af4zz("Y2xca2Jp bQ..")))
                                     nestedLanguage = Language.JScript;
-                                if (oldState == zz370z.HTMLASPDirectiveOpen)
+                                if (oldState == LexerState.HTMLASPDirectiveOpen)
                                     pageLanguage = nestedLanguage;
                             }
                             else
                             {
                                 // No language specified, so use default 
-                                if (oldState == zz370z.HTMLPHPScriptOpen)
+                                if (oldState == LexerState.HTMLPHPScriptOpen)
                                     nestedLanguage = Language.PHP;
-                                else if (oldState == zz370z.HTMLASPScriptOpen)
+                                else if (oldState == LexerState.HTMLASPScriptOpen)
                                     nestedLanguage = pageLanguage;
                             }
 
                             // Now paserse it
-                            if (oldState != zz370z.HTMLASPDirectiveOpen)
+                            if (oldState != LexerState.HTMLASPDirectiveOpen)
                                 PushLanguage(nestedLanguage);
                         }
 
                         // Tag name...
-                        if (state.state == zz370z.HTMLTagDelimiterClose)
+                        if (state.state == LexerState.HTMLTagDelimiterClose)
                         {
                             // Get the text of the node.
                             Language tagLang = Language.None;
@@ -1561,7 +1549,7 @@ namespace PelneLin
                                 // Start up the language
                                 states.Pop();
                                 stateColours.Pop();
-                                states.Push(zz370z.HTMLClientSideScript);
+                                states.Push(LexerState.HTMLClientSideScript);
                                 stateColours.Push(Colour.PlainText);
                                 PushLanguage(tagLang);
                             }
@@ -1578,18 +1566,18 @@ namespace PelneLin
                         // If we've ended any component language then wind it back.  We don't
                         // care about the unmatched < % or < ? cases.  Or the unmatched script tags
                         // because they'll be popped by the other closing tags anyway.
-                        if (states.Contains(zz370z.HTMLASPScriptOpen) ||
-                            states.Contains(zz370z.HTMLPHPScriptOpen))
+                        if (states.Contains(LexerState.HTMLASPScriptOpen) ||
+                            states.Contains(LexerState.HTMLPHPScriptOpen))
                         {
                             // Unstack from the closing state to the opening state
-                            zz370z newState;
+                            LexerState newState;
                             do
                             {
                                 stateColours.Pop();
                                 newState = states.Pop();
                             }
-                            while (newState != zz370z.HTMLASPScriptOpen &&
-                                   newState != zz370z.HTMLPHPScriptOpen);
+                            while (newState != LexerState.HTMLASPScriptOpen &&
+                                   newState != LexerState.HTMLPHPScriptOpen);
 
                             // Now push back again to restore to the end of the HTML stuff
                             states.Push(state.state);
@@ -1604,7 +1592,7 @@ namespace PelneLin
                             // Unnecessary close tags get ignored so we don't end up in a bad state
                             states.Pop();
                             stateColours.Pop();
-                            states.Push(zz370z.PlainText);
+                            states.Push(LexerState.PlainText);
                             stateColours.Push(Colour.PlainText);
                         }
 
@@ -1631,16 +1619,16 @@ namespace PelneLin
                         && ((languages.Peek() == Language.CSS && tokenList[tokenIndex + 2].ToLower() == zz558z.zz1af4zz("bG1y ZV4.")) ||
                             (languages.Peek() != Language.CSS && tokenList[tokenIndex + 2].ToLower() == zz558z.zz1af4zz("bFxrYmlt")))
                         && tokenList[tokenIndex + 3] == zz558z.zz1af4zz("Nw..")
-                        && states.Contains(zz370z.HTMLClientSideScript))
+                        && states.Contains(LexerState.HTMLClientSideScript))
                     {
                         // Unstack from the closing state to the opening state
-                        zz370z newClosing;
+                        LexerState newClosing;
                         do
                         {
                             stateColours.Pop();
                             newClosing = states.Pop();
                         }
-                        while (newClosing != zz370z.HTMLClientSideScript);
+                        while (newClosing != LexerState.HTMLClientSideScript);
 
                         // Pop back the language as well
                         languages.Pop();
@@ -1720,8 +1708,8 @@ namespace PelneLin
         static private char[] whitespaceChars = new char[]{' ', '\t', '\r', '\n'};
 
         // Token matching lookup table for each language
-        static Dictionary<Language, Dictionary<zz370z, zz3a2z[]>> languageStyles =
-            new Dictionary<Language, Dictionary<zz370z, zz3a2z[]>>();
+        static Dictionary<Language, Dictionary<LexerState, Token[]>> languageStyles =
+            new Dictionary<Language, Dictionary<LexerState, Token[]>>();
 
         // Language translation for extensions
         static Dictionary<string, Language> extensionLanguages =
@@ -1743,7 +1731,7 @@ namespace PelneLin
         private bool atLineStart = false;
 
         // All the current states for the tokens
-        private Stack<zz370z> states;
+        private Stack<LexerState> states;
 
         // Colours associated with each state
         private Stack<Colour> stateColours;
@@ -1766,7 +1754,7 @@ namespace PelneLin
         private SlidingArray<string> tokenList;
 
         // General state lookup table
-        private Dictionary<zz370z, zz3a2z[]> currentStyles;
+        private Dictionary<LexerState, Token[]> currentStyles;
         #endregion
     }
 }

@@ -9,7 +9,7 @@ namespace PelneLin
 	{
 		private static int slidingArraySize = Index.CHUNK_SIZE * 4;
 		private static char[] whitespaceChars = new char[] { ' ', '\t', '\r', '\n' };
-		private static Dictionary<Language, Dictionary<zz370z, zz3a2z[]>> languagePatterns = new Dictionary<Language, Dictionary<zz370z, zz3a2z[]>>();
+		private static Dictionary<Language, Dictionary<LexerState, Token[]>> languagePatterns = new Dictionary<Language, Dictionary<LexerState, Token[]>>();
 		private static Dictionary<string, Language> extensionLanguages = new Dictionary<string, Language>();
 		private static bool initialised = false;
 		private int sectionStart;
@@ -18,13 +18,13 @@ namespace PelneLin
 		private bool atLineStart;
 		private Language scriptLanguage = Language.VBScript;
 		private Language pageLanguage = Language.VBScript;
-		private Stack<zz370z> states;
+		private Stack<LexerState> states;
 		private Stack<Colour> colourStack;
 		private Stack<Language> languages;
 		private string elementName = "";
 		private int elementStart;
 		private SlidingArray<string> tokenStream;
-		private Dictionary<zz370z, zz3a2z[]> patterns;
+		private Dictionary<LexerState, Token[]> patterns;
 
 		/// <summary>
 		/// Instantiates a code colouriser for the specified extension using the specified code
@@ -38,7 +38,7 @@ namespace PelneLin
 			{
 				#region C-style languages
 
-				Dictionary<zz370z, zz3a2z[]> c = new Dictionary<zz370z, zz3a2z[]>();
+				Dictionary<LexerState, Token[]> c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.C] = c;
 				languagePatterns[Language.CPlusPlus] = c;
 				languagePatterns[Language.CSharp] = c;
@@ -46,115 +46,115 @@ namespace PelneLin
 				languagePatterns[Language.JScript] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.Character),
-						new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-						new zz3adz(zz558z.zz1af4zz("HGteYGJ oZw.."), zz370z.RegionKeyword, 2),
-						new zz3adz(zz558z.zz1af4zz("HA.."), zz370z.PreprocessorKeyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-						new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
+						new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.Character),
+						new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+						new StringStateRule(zz558z.zz1af4zz("HGteYGJ oZw.."), LexerState.RegionKeyword, 2),
+						new StringStateRule(zz558z.zz1af4zz("HA.."), LexerState.PreprocessorKeyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
 					}
 				);
 
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.Character),
-						new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-						new zz3adz(zz558z.zz1af4zz("HGteYGJoZw.."), zz370z.RegionKeyword, 2),
-						new zz3adz(zz558z.zz1af4zz("HA.."), zz370z.PreprocessorKeyword),
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-						new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.Character),
+						new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+						new StringStateRule(zz558z.zz1af4zz("HGteYGJoZw.."), LexerState.RegionKeyword, 2),
+						new StringStateRule(zz558z.zz1af4zz("HA.."), LexerState.PreprocessorKeyword),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//String
-				c.Add(zz370z.String,
-					new zz3a2z[]
+				c.Add(LexerState.String,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.String),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("VRs."), LexerState.String),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.String),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
 				//RawString
-				c.Add(zz370z.RawString,
-					new zz3a2z[]
+				c.Add(LexerState.RawString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.RawString),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("Gxs."), LexerState.RawString),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
 				//Character
-				c.Add(zz370z.Character,
-					new zz3a2z[]
+				c.Add(LexerState.Character,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.Character),
-						new zz3a2z(zz558z.zz1af4zz("V SA."), zz370z.Character),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
-						new zz3aez(zz558z.zz1af4zz("I A..")),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.Character),
+						new Token(zz558z.zz1af4zz("V SA."), LexerState.Character),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
+						new PopStringRule(zz558z.zz1af4zz("I A..")),
 					}
 				);
 
 				//PreprocessorKeyword
-				c.Add(zz370z.PreprocessorKeyword,
-					new zz3a2z[]
+				c.Add(LexerState.PreprocessorKeyword,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("GQ..")),
-						new zz3aez(zz558z.zz1af4zz("Ag..")),
-						new zz3aez(zz558z.zz1af4zz("A w..")),
+						new PopStringRule(zz558z.zz1af4zz("GQ..")),
+						new PopStringRule(zz558z.zz1af4zz("Ag..")),
+						new PopStringRule(zz558z.zz1af4zz("A w..")),
 					}
 				);
 
 				//RegionKeyword
-				c.Add(zz370z.RegionKeyword,
-					new zz3a2z[]
+				c.Add(LexerState.RegionKeyword,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("G Q.."), zz370z.PlainTextLine),
-						new zz3afz(zz558z.zz1af4zz("Ag.."), zz370z.PlainTextLine),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new SpecialStringStateRule(zz558z.zz1af4zz("G Q.."), LexerState.PlainTextLine),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Ag.."), LexerState.PlainTextLine),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.InlineComment),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new Token(zz558z.zz1af4zz("VQM."), LexerState.InlineComment),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
 				//PlainTextLine
-				c.Add(zz370z.PlainTextLine,
-					new zz3a2z[]
+				c.Add(LexerState.PlainTextLine,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("A w..")),
+						new PopStringRule(zz558z.zz1af4zz("A w..")),
 					}
 				);
 
 				//BlockComment
-				c.Add(zz370z.BlockComment,
-					new zz3a2z[]
+				c.Add(LexerState.BlockComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Iyg.")),
+						new PopStringRule(zz558z.zz1af4zz("Iyg.")),
 					}
 				);
 
@@ -162,51 +162,51 @@ namespace PelneLin
 
 				#region VB and VBScript
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.VB] = c;
 				languagePatterns[Language.VBScript] = c;
 
 				//PlainText 
-				c.Add(zz370z.PlainText, 
-					new zz3a2z[]
+				c.Add(LexerState.PlainText, 
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.InlineComment),
-						new zz3b7z(zz558z.zz1af4zz("a 15m"), zz370z.InlineComment, 1),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPScriptClose),
-						new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.InlineComment),
+						new KeywordMatcher(zz558z.zz1af4zz("a 15m"), LexerState.InlineComment, 1),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPScriptClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
 					}
 				);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.InlineComment),
-						new zz3b7z(zz558z.zz1af4zz("a 15m"), zz370z.InlineComment, 1),
-						new zz3a2z(zz558z.zz1af4zz("G Q.."), zz370z.Keyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3afz(zz558z.zz1af4zz("H jc."), zz370z.HTMLASPScriptClose),
-						new zz3afz(zz558z.zz1af4zz("O Dc."), zz370z.HTMLPHPScriptClose),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.InlineComment),
+						new KeywordMatcher(zz558z.zz1af4zz("a 15m"), LexerState.InlineComment, 1),
+						new Token(zz558z.zz1af4zz("G Q.."), LexerState.Keyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new SpecialStringStateRule(zz558z.zz1af4zz("H jc."), LexerState.HTMLASPScriptClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("O Dc."), LexerState.HTMLPHPScriptClose),
+						new PopStringRule(""),
 					}
 				);
 
 				//String
-				c.Add(zz370z.String,
-					new zz3a2z[]
+				c.Add(LexerState.String,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.String),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("Gxs."), LexerState.String),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
@@ -214,66 +214,66 @@ namespace PelneLin
 
 				#region SQL
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.SQL] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("I A.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("G w.."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("JiY."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
+						new Token(zz558z.zz1af4zz("I A.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("G w.."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("JiY."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
 					}
 				);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("JiY."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("K CM."), zz370z.BlockComment),
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("JiY."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("K CM."), LexerState.BlockComment),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//SingleQuotedString
-				c.Add(zz370z.SingleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.SingleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ICA."), zz370z.SingleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("IA..")),
+						new Token(zz558z.zz1af4zz("ICA."), LexerState.SingleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("IA..")),
 					}
 				);
 
 				//DoubleQuotedString
-				c.Add(zz370z.DoubleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.DoubleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("G xs."), zz370z.DoubleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("G xs."), LexerState.DoubleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("A w..")),
+						new PopStringRule(zz558z.zz1af4zz("A w..")),
 					}
 				);
 
 				//BlockComment
-				c.Add(zz370z.BlockComment,
-					new zz3a2z[]
+				c.Add(LexerState.BlockComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Iyg.")),
+						new PopStringRule(zz558z.zz1af4zz("Iyg.")),
 					}
 				);
 
@@ -281,178 +281,178 @@ namespace PelneLin
 
 				#region HTML and XML
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.HTML] = c;
 				languagePatterns[Language.XML] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("NRk."), zz370z.PlainText),
-						new zz3a2z(zz558z.zz1af4zz("H xk."), zz370z.PlainText),
-						new zz3a2z(zz558z.zz1af4zz("NR omJg.."), zz370z.HTMLComment),
-						new zz3a2z(zz558z.zz1af4zz("Hw.."), zz370z.HTMLEntity),
-						new zz3a2z(zz558z.zz1af4zz("NR45"), zz370z.HTMLASPDirectiveOpen),
-						new zz3a2z(zz558z.zz1af4zz("NR4."), zz370z.HTMLASPScriptOpen),
-						new zz3a2z(zz558z.zz1af4zz("NTg."), zz370z.HTMLPHPScriptOpen),
-						new zz3a2z(zz558z.zz1af4zz("NSg."), zz370z.HTMLTagDelimiterOpen),
-						new zz3a2z(zz558z.zz1af4zz("NQ.."), zz370z.HTMLTagDelimiterOpen),
+						new Token(zz558z.zz1af4zz("NRk."), LexerState.PlainText),
+						new Token(zz558z.zz1af4zz("H xk."), LexerState.PlainText),
+						new Token(zz558z.zz1af4zz("NR omJg.."), LexerState.HTMLComment),
+						new Token(zz558z.zz1af4zz("Hw.."), LexerState.HTMLEntity),
+						new Token(zz558z.zz1af4zz("NR45"), LexerState.HTMLASPDirectiveOpen),
+						new Token(zz558z.zz1af4zz("NR4."), LexerState.HTMLASPScriptOpen),
+						new Token(zz558z.zz1af4zz("NTg."), LexerState.HTMLPHPScriptOpen),
+						new Token(zz558z.zz1af4zz("NSg."), LexerState.HTMLTagDelimiterOpen),
+						new Token(zz558z.zz1af4zz("NQ.."), LexerState.HTMLTagDelimiterOpen),
 					}
 				);
 
 				//HTMLComment
-				c.Add(zz370z.HTMLComment,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("JiY3")),
+						new PopStringRule(zz558z.zz1af4zz("JiY3")),
 					}
 				);
 
 				//HTMLEntity
-				c.Add(zz370z.HTMLEntity,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLEntity,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("NA..")),
-						new zz3aez(zz558z.zz1af4zz("GQ..")),
+						new PopStringRule(zz558z.zz1af4zz("NA..")),
+						new PopStringRule(zz558z.zz1af4zz("GQ..")),
 					}
 				);
 
 				//HTMLASPScriptOpen - the script language is sniffed separately
-				c.Add(zz370z.HTMLASPScriptOpen,
-					new zz3a2z[] 
+				c.Add(LexerState.HTMLASPScriptOpen,
+					new Token[] 
 					{
-						new zz3aez(zz558z.zz1af4zz("Hjc.")),
-						new zz3a2z("", zz370z.PlainText),
+						new PopStringRule(zz558z.zz1af4zz("Hjc.")),
+						new Token("", LexerState.PlainText),
 					}
 				);
 
 				//HTMLASPScriptClose
-				c.Add(zz370z.HTMLASPScriptClose,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLASPScriptClose,
+					new Token[]
 					{
-						new zz3afz("", zz370z.PlainText),
+						new SpecialStringStateRule("", LexerState.PlainText),
 					}
 				);
 
 				//HTMLASPDirectiveOpen
-				c.Add(zz370z.HTMLASPDirectiveOpen,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLASPDirectiveOpen,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Hjc.")),
-						new zz3afz("", zz370z.HTMLAttributeName),
+						new PopStringRule(zz558z.zz1af4zz("Hjc.")),
+						new SpecialStringStateRule("", LexerState.HTMLAttributeName),
 					}
 				);
 
 				//HTMLASPDirectiveClose
-				c.Add(zz370z.HTMLASPDirectiveClose,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLASPDirectiveClose,
+					new Token[]
 					{
-						new zz3aez(""),
+						new PopStringRule(""),
 					}
 				);
 
 				//HTMLPHPScriptOpen
-				c.Add(zz370z.HTMLPHPScriptOpen, 
-					new zz3a2z[] 
+				c.Add(LexerState.HTMLPHPScriptOpen, 
+					new Token[] 
 					{
-						new zz3aez(zz558z.zz1af4zz("O Dc.")),
-						new zz3a2z("", zz370z.PlainText),
+						new PopStringRule(zz558z.zz1af4zz("O Dc.")),
+						new Token("", LexerState.PlainText),
 					}
 				);
 
 				//HTMLPHPScriptClose
-				c.Add(zz370z.HTMLPHPScriptClose,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLPHPScriptClose,
+					new Token[]
 					{
-						new zz3afz("", zz370z.PlainText),
+						new SpecialStringStateRule("", LexerState.PlainText),
 					}
 				);
 
 				//HTMLTagDelimiterOpen
-				c.Add(zz370z.HTMLTagDelimiterOpen,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLTagDelimiterOpen,
+					new Token[]
 					{
-						new zz3afz("", zz370z.HTMLElementName),
+						new SpecialStringStateRule("", LexerState.HTMLElementName),
 					}
 				);
 
 				//HTMLTagDelimiterClose
-				c.Add(zz370z.HTMLTagDelimiterClose,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLTagDelimiterClose,
+					new Token[]
 					{
-						new zz3aez(""),
+						new PopStringRule(""),
 					}
 				);
 
 				//HTMLElementName
-				c.Add(zz370z.HTMLElementName,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLElementName,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("KDc."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("N w.."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("G Q.."), zz370z.HTMLAttributeName),
+						new SpecialStringStateRule(zz558z.zz1af4zz("KDc."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("N w.."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("G Q.."), LexerState.HTMLAttributeName),
 					}
 				);
 
 				//HTMLAttributeName
-				c.Add(zz370z.HTMLAttributeName,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeName,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPDirectiveClose),
-						new zz3afz(zz558z.zz1af4zz("KDc."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Ng.."), zz370z.HTMLAttributeEquals),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPDirectiveClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("KDc."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Ng.."), LexerState.HTMLAttributeEquals),
 					}
 				);
 
 				//HTMLAttributeEquals
-				c.Add(zz370z.HTMLAttributeEquals,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeEquals,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("K Dc."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPDirectiveClose),
-						new zz3afz(zz558z.zz1af4zz("IA.."), zz370z.HTMLAttributeValueSingle),
-						new zz3afz(zz558z.zz1af4zz("Gw.."), zz370z.HTMLAttributeValueDouble),
-						new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.HTMLAttributeEquals),
-						new zz3afz("", zz370z.HTMLAttributeValueNone),
+						new SpecialStringStateRule(zz558z.zz1af4zz("K Dc."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPDirectiveClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("IA.."), LexerState.HTMLAttributeValueSingle),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Gw.."), LexerState.HTMLAttributeValueDouble),
+						new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.HTMLAttributeEquals),
+						new SpecialStringStateRule("", LexerState.HTMLAttributeValueNone),
 					}
 				);
 
 
 				//HTMLAttributeValueSingle
-				c.Add(zz370z.HTMLAttributeValueSingle,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeValueSingle,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("IA.."), zz370z.HTMLAttributeValueCloseQuote),
+						new SpecialStringStateRule(zz558z.zz1af4zz("IA.."), LexerState.HTMLAttributeValueCloseQuote),
 					}
 				);
 
 				//HTMLAttributeValueDouble
-				c.Add(zz370z.HTMLAttributeValueDouble,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeValueDouble,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("Gw.."), zz370z.HTMLAttributeValueCloseQuote),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Gw.."), LexerState.HTMLAttributeValueCloseQuote),
 					}
 				);
 
 				//HTMLAttributeValueCloseQuote
-				c.Add(zz370z.HTMLAttributeValueCloseQuote,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeValueCloseQuote,
+					new Token[]
 					{
-						new zz3afz("", zz370z.HTMLAttributeName),
+						new SpecialStringStateRule("", LexerState.HTMLAttributeName),
 					}
 				);
 
 				//HTMLAttributeValueNone
-				c.Add(zz370z.HTMLAttributeValueNone,
-					new zz3a2z[]
+				c.Add(LexerState.HTMLAttributeValueNone,
+					new Token[]
 					{
-						new zz3afz(zz558z.zz1af4zz("KDc."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Nw.."), zz370z.HTMLTagDelimiterClose),
-						new zz3afz(zz558z.zz1af4zz("Hjc."), zz370z.HTMLASPDirectiveClose),
-						new zz3afz(zz558z.zz1af4zz("GQ.."), zz370z.HTMLAttributeName),
+						new SpecialStringStateRule(zz558z.zz1af4zz("KDc."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Nw.."), LexerState.HTMLTagDelimiterClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("Hjc."), LexerState.HTMLASPDirectiveClose),
+						new SpecialStringStateRule(zz558z.zz1af4zz("GQ.."), LexerState.HTMLAttributeName),
 					}
 				);
 
@@ -460,96 +460,96 @@ namespace PelneLin
 
 				#region CSS
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.CSS] = c;
 
 				//CSSSelector
-				c.Add(zz370z.CSSSelector,
-					new zz3a2z[]
+				c.Add(LexerState.CSSSelector,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-						new zz3a2z(zz558z.zz1af4zz("dA.."), zz370z.CSSRuleBody),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+						new Token(zz558z.zz1af4zz("dA.."), LexerState.CSSRuleBody),
 					}
 				);
 
 
 				//CSSComment
-				c.Add(zz370z.CSSComment,
-					new zz3a2z[]
+				c.Add(LexerState.CSSComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Iyg.")),
+						new PopStringRule(zz558z.zz1af4zz("Iyg.")),
 					}
 				);
 
 				//CSSRuleBody
-				c.Add(zz370z.CSSRuleBody,
-					new zz3a2z[]
+				c.Add(LexerState.CSSRuleBody,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-						new zz3aez(zz558z.zz1af4zz("dg..")),
-						new zz3afz("", zz370z.CSSPropertyName),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+						new PopStringRule(zz558z.zz1af4zz("dg..")),
+						new SpecialStringStateRule("", LexerState.CSSPropertyName),
 					}
 				);
 
 				//CSSPropertyName
-				c.Add(zz370z.CSSPropertyName,
-					new zz3a2z[]
+				c.Add(LexerState.CSSPropertyName,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-						new zz3afz(zz558z.zz1af4zz("M w.."), zz370z.CSSColon),
-						new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+						new SpecialStringStateRule(zz558z.zz1af4zz("M w.."), LexerState.CSSColon),
+						new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace),
 					}
 				);
 
 				//CSSColon
-				c.Add(zz370z.CSSColon,
-					new zz3a2z[]
+				c.Add(LexerState.CSSColon,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-						new zz3afz("", zz370z.CSSPropertyValue),
-						new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+						new SpecialStringStateRule("", LexerState.CSSPropertyValue),
+						new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace),
 					}
 				);
 
 				//CSSPropertyValue
-				c.Add(zz370z.CSSPropertyValue,
-					new zz3a2z[]
+				c.Add(LexerState.CSSPropertyValue,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.CSSComment),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.CSSStringValueSingle),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.CSSStringValueDouble),
-						new zz3afz(zz558z.zz1af4zz("NA.."), zz370z.CSSRuleBody),
-						new zz3afz(zz558z.zz1af4zz("dg.."), zz370z.CSSClosingBrace),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.CSSComment),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.CSSStringValueSingle),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.CSSStringValueDouble),
+						new SpecialStringStateRule(zz558z.zz1af4zz("NA.."), LexerState.CSSRuleBody),
+						new SpecialStringStateRule(zz558z.zz1af4zz("dg.."), LexerState.CSSClosingBrace),
 					}
 				);
 
 				//CSSClosingBrace
-				c.Add(zz370z.CSSClosingBrace,
-					new zz3a2z[]
+				c.Add(LexerState.CSSClosingBrace,
+					new Token[]
 					{
-						new zz3aez(""),
+						new PopStringRule(""),
 					}
 				);
 
 				//CSSStringValueSingle
-				c.Add(zz370z.CSSStringValueSingle,
-					new zz3a2z[]
+				c.Add(LexerState.CSSStringValueSingle,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.CSSStringValueSingle),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.CSSStringValueSingle),
-						new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.CSSStringValueSingle),
-						new zz3aez(zz558z.zz1af4zz("IA..")),
+						new Token(zz558z.zz1af4zz("VQM."), LexerState.CSSStringValueSingle),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.CSSStringValueSingle),
+						new Token(zz558z.zz1af4zz("VSA."), LexerState.CSSStringValueSingle),
+						new PopStringRule(zz558z.zz1af4zz("IA..")),
 					}
 				);
 
 				//CSSStringValueDouble
-				c.Add(zz370z.CSSStringValueDouble,
-					new zz3a2z[]
+				c.Add(LexerState.CSSStringValueDouble,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("V QM."), zz370z.CSSStringValueDouble),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.CSSStringValueDouble),
-						new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.CSSStringValueDouble),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("V QM."), LexerState.CSSStringValueDouble),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.CSSStringValueDouble),
+						new Token(zz558z.zz1af4zz("VRs."), LexerState.CSSStringValueDouble),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
@@ -557,108 +557,108 @@ namespace PelneLin
 
 				#region Naughty
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.Naughty] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("NA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("HHU."), zz370z.BlockComment),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.NaughtySymbol),
-						new zz3a2z(zz558z.zz1af4zz("X V5 f Ym deJmxyZ21acQ.."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bH Jn bVpxJ lxabF4."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bHJnbVpxJmt uZV5s"), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("Z V5t Iw.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("X 2 VuYl0 mZV5t"), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bF5tGg.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("XV5fYmdeJm t eX G h r XSZtcmle"), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("XV5 fYmdeJ l5xaWhrbQ.."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("XV 5fYmdeJlw mX25nXG1iaGc."), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("XV5 f Ym d e JlwmX25nXG1iaGcj"), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("M1plYmBn"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M1tocQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M 2laa15nbQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2 Z u bVpbZV4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2JnZW JnXg.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M11eX1p uZW0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2do ZyZcaGdsbQ.."), zz370z.Keyword, 4),
-						new zz3a2z(zz558z.zz1af4zz("M21y aV4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HG0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF8."), zz370z.Keyword, 2),
-						new zz3b7z(zz558z.zz1af4zz("J w.."), zz370z.Keyword),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("NA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("HHU."), LexerState.BlockComment),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.NaughtySymbol),
+						new Token(zz558z.zz1af4zz("X V5 f Ym deJmxyZ21acQ.."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bH Jn bVpxJ lxabF4."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bHJnbVpxJmt uZV5s"), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("Z V5t Iw.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("X 2 VuYl0 mZV5t"), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bF5tGg.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("XV5fYmdeJm t eX G h r XSZtcmle"), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("XV5 fYmdeJ l5xaWhrbQ.."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("XV 5fYmdeJlw mX25nXG1iaGc."), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("XV5 f Ym d e JlwmX25nXG1iaGcj"), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("M1plYmBn"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M1tocQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M 2laa15nbQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2 Z u bVpbZV4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2JnZW JnXg.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M11eX1p uZW0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2do ZyZcaGdsbQ.."), LexerState.Keyword, 4),
+						new Token(zz558z.zz1af4zz("M21y aV4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HG0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF8."), LexerState.Keyword, 2),
+						new KeywordMatcher(zz558z.zz1af4zz("J w.."), LexerState.Keyword),
 					}
 				);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("NA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("H HU."), zz370z.BlockComment),
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.NaughtySymbol),
-						new zz3a2z(zz558z.zz1af4zz("G Q.."), zz370z.Keyword),
-						new zz3a2z(zz558z.zz1af4zz("XV 5fYmde Jmx y Z21acQ.."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bHJnbVpx JlxabF4."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bHJnb VpxJmtuZV5s"), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("ZV5tIw.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("X2VuYl0mZV5t"), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("bF5t Gg.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("XV5fYmd e JmteXGhrXSZtcmle"), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("XV5fYmdeJl5xa WhrbQ.."), zz370z.Keyword, 3),
-						new zz3a2z(zz558z.zz1af4zz("XV5 fY mde Jlw mX25nXG1iaGc."), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("XV 5fYmdeJl wm X25nXG1iaGcj"), zz370z.Keyword, 5),
-						new zz3a2z(zz558z.zz1af4zz("M1plYmBn"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M 1tocQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2la a1 5nbQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2Zu bVpbZV4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2JnZWJnXg.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M11eX1puZW0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("M2doZyZc aGdsbQ.."), zz370z.Keyword, 4),
-						new zz3a2z(zz558z.zz1af4zz("M21yaV4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HG0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF8."), zz370z.Keyword, 2),
-						new zz3b7z(zz558z.zz1af4zz("J w.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("NA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("H HU."), LexerState.BlockComment),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.NaughtySymbol),
+						new Token(zz558z.zz1af4zz("G Q.."), LexerState.Keyword),
+						new Token(zz558z.zz1af4zz("XV 5fYmde Jmx y Z21acQ.."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bHJnbVpx JlxabF4."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bHJnb VpxJmtuZV5s"), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("ZV5tIw.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("X2VuYl0mZV5t"), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("bF5t Gg.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("XV5fYmd e JmteXGhrXSZtcmle"), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("XV5fYmdeJl5xa WhrbQ.."), LexerState.Keyword, 3),
+						new Token(zz558z.zz1af4zz("XV5 fY mde Jlw mX25nXG1iaGc."), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("XV 5fYmdeJl wm X25nXG1iaGcj"), LexerState.Keyword, 5),
+						new Token(zz558z.zz1af4zz("M1plYmBn"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M 1tocQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2la a1 5nbQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2Zu bVpbZV4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2JnZWJnXg.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M11eX1puZW0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("M2doZyZc aGdsbQ.."), LexerState.Keyword, 4),
+						new Token(zz558z.zz1af4zz("M21yaV4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HG0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF8."), LexerState.Keyword, 2),
+						new KeywordMatcher(zz558z.zz1af4zz("J w.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//NaughtySymbol
-				c.Add(zz370z.NaughtySymbol,
-					new zz3a2z[]
+				c.Add(LexerState.NaughtySymbol,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Jg.."), zz370z.NaughtySymbol),
-						new zz3b6z(zz370z.NaughtySymbol),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("Jg.."), LexerState.NaughtySymbol),
+						new ValidTokenRule(LexerState.NaughtySymbol),
+						new PopStringRule(""),
 					}
 				);
 
 				//String
-				c.Add(zz370z.String,
-					new zz3a2z[]
+				c.Add(LexerState.String,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.String),
-						new zz3aez(zz558z.zz1af4zz("G w..")),
+						new Token(zz558z.zz1af4zz("VRs."), LexerState.String),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.String),
+						new PopStringRule(zz558z.zz1af4zz("G w..")),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
 				//BlockComment
-				c.Add(zz370z.BlockComment,
-					new zz3a2z[]
+				c.Add(LexerState.BlockComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("dRw.")),
+						new PopStringRule(zz558z.zz1af4zz("dRw.")),
 					}
 				);
 
@@ -666,97 +666,97 @@ namespace PelneLin
 
 				#region FSharp
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.FSharp] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("K Cg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("ISM."), zz370z.BlockComment),
-						new zz3a2z(zz558z.zz1af4zz("WVk."), zz370z.BackprimeIdentifier),
-						new zz3a2z(zz558z.zz1af4zz("HGViYGFt"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGJ nXV5nbQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGViZ14."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGdocFp rZw.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGJf"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF 5lbF4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF 5nXWJf"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("H GFeZWk."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("H EI."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGVoW l0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGpuYm0."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("H Gs."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HG1 iZl4."), zz370z.Keyword, 2),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
+						new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("K Cg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("ISM."), LexerState.BlockComment),
+						new Token(zz558z.zz1af4zz("WVk."), LexerState.BackprimeIdentifier),
+						new Token(zz558z.zz1af4zz("HGViYGFt"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGJ nXV5nbQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGViZ14."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGdocFp rZw.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGJf"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF 5lbF4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF 5nXWJf"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("H GFeZWk."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("H EI."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGVoW l0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGpuYm0."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("H Gs."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HG1 iZl4."), LexerState.Keyword, 2),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
 					}
 				);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ORs."), zz370z.RawString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("ISM."), zz370z.BlockComment),
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-						new zz3a2z(zz558z.zz1af4zz("H G ViYGFt"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGJnX V5nbQ.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("H G ViZ14."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGdocFprZw.."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HGJf"), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF5lb F4."), zz370z.Keyword, 2),
-						new zz3a2z(zz558z.zz1af4zz("HF5nXWJf"), zz370z.Keyword, 2),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("ORs."), LexerState.RawString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.String),
+						new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("ISM."), LexerState.BlockComment),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+						new Token(zz558z.zz1af4zz("H G ViYGFt"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGJnX V5nbQ.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("H G ViZ14."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGdocFprZw.."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HGJf"), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF5lb F4."), LexerState.Keyword, 2),
+						new Token(zz558z.zz1af4zz("HF5nXWJf"), LexerState.Keyword, 2),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//RawString
-				c.Add(zz370z.RawString,
-					new zz3a2z[]
+				c.Add(LexerState.RawString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("Gxs."), zz370z.RawString),
-						new zz3aez(zz558z.zz1af4zz("G w..")),
+						new Token(zz558z.zz1af4zz("Gxs."), LexerState.RawString),
+						new PopStringRule(zz558z.zz1af4zz("G w..")),
 					}
 				);
 
 				//String
-				c.Add(zz370z.String,
-					new zz3a2z[]
+				c.Add(LexerState.String,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.String),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.String),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("VRs."), LexerState.String),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.String),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
 				//BackprimeIdentifier
-				c.Add(zz370z.BackprimeIdentifier,
-					new zz3a2z[]
+				c.Add(LexerState.BackprimeIdentifier,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("WVk.")),
+						new PopStringRule(zz558z.zz1af4zz("WVk.")),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("A w..")),
+						new PopStringRule(zz558z.zz1af4zz("A w..")),
 					}
 				);
 
 				//BlockComment
-				c.Add(zz370z.BlockComment,
-					new zz3a2z[]
+				c.Add(LexerState.BlockComment,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ISM."), zz370z.BlockComment),
-						new zz3aez(zz558z.zz1af4zz("IyI.")),
+						new Token(zz558z.zz1af4zz("ISM."), LexerState.BlockComment),
+						new PopStringRule(zz558z.zz1af4zz("IyI.")),
 					}
 				);
 
@@ -764,104 +764,104 @@ namespace PelneLin
 
 				#region Python
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.Python] = c;
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("ICAg"), zz370z.TripleSingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gxsb"), zz370z.TripleDoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("I A.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("XGVabGw."), zz370z.DefinitionKeyword, 1),
-						new zz3a2z(zz558z.zz1af4zz("XV5f"), zz370z.DefinitionKeyword, 1),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
+						new Token(zz558z.zz1af4zz("ICAg"), LexerState.TripleSingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gxsb"), LexerState.TripleDoubleQuotedString),
+						new Token(zz558z.zz1af4zz("I A.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("XGVabGw."), LexerState.DefinitionKeyword, 1),
+						new Token(zz558z.zz1af4zz("XV5f"), LexerState.DefinitionKeyword, 1),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
 					}
 				);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("I CAg"), zz370z.TripleSingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gxsb"), zz370z.TripleDoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("I A.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("G w.."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("XGVabGw."), zz370z.DefinitionKeyword, 1),
-						new zz3a2z(zz558z.zz1af4zz("XV5f"), zz370z.DefinitionKeyword, 1),
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("I CAg"), LexerState.TripleSingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gxsb"), LexerState.TripleDoubleQuotedString),
+						new Token(zz558z.zz1af4zz("I A.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("G w.."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("XGVabGw."), LexerState.DefinitionKeyword, 1),
+						new Token(zz558z.zz1af4zz("XV5f"), LexerState.DefinitionKeyword, 1),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//DefinitionKeyword
-				c.Add(zz370z.DefinitionKeyword,
-					new zz3a2z[]
+				c.Add(LexerState.DefinitionKeyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.DefinitionKeyword),
-						new zz3afz("", zz370z.Definition, 1),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.DefinitionKeyword),
+						new SpecialStringStateRule("", LexerState.Definition, 1),
 					}
 				);
 
 				//Definition
-				c.Add(zz370z.Definition,
-					new zz3a2z[]
+				c.Add(LexerState.Definition,
+					new Token[]
 					{
-						new zz3aez(""),
+						new PopStringRule(""),
 					}
 				);
 
 				//TripleSingleQuotedString
-				c.Add(zz370z.TripleSingleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.TripleSingleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.TripleSingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.TripleSingleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("ICAg")),
+						new Token(zz558z.zz1af4zz("VSA."), LexerState.TripleSingleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.TripleSingleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("ICAg")),
 					}
 				);
 
 				//TripleDoubleQuotedString
-				c.Add(zz370z.TripleDoubleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.TripleDoubleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("V Rs."), zz370z.TripleDoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.TripleDoubleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("Gxsb")),
+						new Token(zz558z.zz1af4zz("V Rs."), LexerState.TripleDoubleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.TripleDoubleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("Gxsb")),
 					}
 				);
 
 				//SingleQuotedString
-				c.Add(zz370z.SingleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.SingleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.SingleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("IA..")),
+						new Token(zz558z.zz1af4zz("VSA."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.SingleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("IA..")),
 					}
 				);
 
 				//DoubleQuotedString
-				c.Add(zz370z.DoubleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.DoubleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("V Rs."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.DoubleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("Gw..")),
+						new Token(zz558z.zz1af4zz("V Rs."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.DoubleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("Gw..")),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.InlineComment),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new Token(zz558z.zz1af4zz("VQM."), LexerState.InlineComment),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
@@ -869,93 +869,93 @@ namespace PelneLin
 
 				#region PHP
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.PHP] = c;
 
 				// Different types of PHP heredocs
-				zz3b2z heredoc = new zz3b2z(zz370z.Heredoc);
-				zz3b3z endOfdoc = new zz3b3z(zz370z.Heredoc);
+				ModuleRule heredoc = new ModuleRule(LexerState.Heredoc);
+				PropertyRule endOfdoc = new PropertyRule(LexerState.Heredoc);
 
 				//PlainText
-				c.Add(zz370z.PlainText,
-					new zz3a2z[]
+				c.Add(LexerState.PlainText,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
 						heredoc,
 						endOfdoc,
-						new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCM."), zz370z.BlockComment),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
+						new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCM."), LexerState.BlockComment),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
 					}
 				);
 
 				// Different types of PHP heredocs
-				zz3b2z endheredoc = new zz3b2z(zz370z.Heredoc);
-				zz3b3z endend = new zz3b3z(zz370z.Heredoc);
+				ModuleRule endheredoc = new ModuleRule(LexerState.Heredoc);
+				PropertyRule endend = new PropertyRule(LexerState.Heredoc);
 
 				//Keyword
-				c.Add(zz370z.Keyword,
-					new zz3a2z[]
+				c.Add(LexerState.Keyword,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("IA.."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("Gw.."), zz370z.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("IA.."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("Gw.."), LexerState.DoubleQuotedString),
 						endheredoc,
 						endend,
-						new zz3a2z(zz558z.zz1af4zz("HA.."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("KCg."), zz370z.InlineComment),
-						new zz3a2z(zz558z.zz1af4zz("K CM."), zz370z.BlockComment),
-						new zz3afz(zz558z.zz1af4zz("ODc."), zz370z.HTMLPHPScriptClose),
-						new zz3a2z(zz558z.zz1af4zz("GQ.."), zz370z.Keyword),
-						new zz3b7z(zz558z.zz1af4zz("Jw.."), zz370z.Keyword),
-						new zz3aez(""),
+						new Token(zz558z.zz1af4zz("HA.."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("KCg."), LexerState.InlineComment),
+						new Token(zz558z.zz1af4zz("K CM."), LexerState.BlockComment),
+						new SpecialStringStateRule(zz558z.zz1af4zz("ODc."), LexerState.HTMLPHPScriptClose),
+						new Token(zz558z.zz1af4zz("GQ.."), LexerState.Keyword),
+						new KeywordMatcher(zz558z.zz1af4zz("Jw.."), LexerState.Keyword),
+						new PopStringRule(""),
 					}
 				);
 
 				//SingleQuotedString
-				c.Add(zz370z.SingleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.SingleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VSA."), zz370z.SingleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.SingleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("IA..")),
+						new Token(zz558z.zz1af4zz("VSA."), LexerState.SingleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.SingleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("IA..")),
 					}
 				);
 
 				//DoubleQuotedString
-				c.Add(zz370z.DoubleQuotedString,
-					new zz3a2z[]
+				c.Add(LexerState.DoubleQuotedString,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VRs."), zz370z.DoubleQuotedString),
-						new zz3a2z(zz558z.zz1af4zz("VVU."), zz370z.DoubleQuotedString),
-						new zz3aez(zz558z.zz1af4zz("G w..")),
+						new Token(zz558z.zz1af4zz("VRs."), LexerState.DoubleQuotedString),
+						new Token(zz558z.zz1af4zz("VVU."), LexerState.DoubleQuotedString),
+						new PopStringRule(zz558z.zz1af4zz("G w..")),
 					}
 				);
 
 				//Heredoc
-				c.Add(zz370z.Heredoc,
-					new zz3a2z[]
+				c.Add(LexerState.Heredoc,
+					new Token[]
 					{
-						new zz3b4z(new zz3b0z[] {heredoc, endheredoc, endOfdoc, endend}),
+						new SingleParamEnd(new IdentifierParserStateRule[] {heredoc, endheredoc, endOfdoc, endend}),
 					}
 				);
 
 				//InlineComment
-				c.Add(zz370z.InlineComment,
-					new zz3a2z[]
+				c.Add(LexerState.InlineComment,
+					new Token[]
 					{
-						new zz3a2z(zz558z.zz1af4zz("VQM."), zz370z.InlineComment),
-						new zz3aez(zz558z.zz1af4zz("Aw..")),
+						new Token(zz558z.zz1af4zz("VQM."), LexerState.InlineComment),
+						new PopStringRule(zz558z.zz1af4zz("Aw..")),
 					}
 				);
 
 				//BlockComment
-				c.Add(zz370z.BlockComment,
-					new zz3a2z[]
+				c.Add(LexerState.BlockComment,
+					new Token[]
 					{
-						new zz3aez(zz558z.zz1af4zz("Iyg.")),
+						new PopStringRule(zz558z.zz1af4zz("Iyg.")),
 					}
 				);
 
@@ -963,11 +963,11 @@ namespace PelneLin
 
 				#region No language
 
-				c = new Dictionary<zz370z, zz3a2z[]>();
+				c = new Dictionary<LexerState, Token[]>();
 				languagePatterns[Language.None] = c;
 
-				c.Add(zz370z.PlainText,
-					new zz3a2z[0]
+				c.Add(LexerState.PlainText,
+					new Token[0]
 				);
 
 				#endregion
@@ -1042,7 +1042,7 @@ namespace PelneLin
 			if (!extensionLanguages.TryGetValue(extension.ToLower(), out lang)) lang = Language.None;
 
 			//Set the current state
-			states = new Stack<zz370z>();
+			states = new Stack<LexerState>();
 			colourStack = new Stack<Colour>();
 			SetLanguage(lang);
 
@@ -1061,8 +1061,8 @@ namespace PelneLin
 				code += zz558z.zz1af4zz("Aw..");
 
 			//Get the raw (non-groomed) tokens
-			zz54dz tokeniser = new zz54dz(true, zz54dz.zz54ez.Tokens);
-			tokenStream = tokeniser.zz552z(new StringReader(code), slidingArraySize);
+			TokenIDAnalyzer tokeniser = new TokenIDAnalyzer(true, TokenIDAnalyzer.TokenStyle.Tokens);
+			tokenStream = tokeniser.getTokenArray(new StringReader(code), slidingArraySize);
 
 			//Reset indices
 			position = 0; //Position in the token stream
@@ -1150,12 +1150,12 @@ namespace PelneLin
 			//Push the starting state
 			if (language == Language.CSS)
 			{
-				states.Push(zz370z.CSSSelector);
+				states.Push(LexerState.CSSSelector);
 				colourStack.Push(Colour.CSSSelector);
 			}
 			else
 			{
-				states.Push(zz370z.PlainText);
+				states.Push(LexerState.PlainText);
 				colourStack.Push(Colour.PlainText);
 			}
 		}
@@ -1192,22 +1192,22 @@ namespace PelneLin
 			{
 				//Check for any language sections that we need to deal with
 				bool processed = false;
-				zz3a2z item = null;
+				Token item = null;
 
-				foreach (zz3a2z pair in patterns[states.Peek()])
-					if (position <= tokenStream.Count - pair.zz3acz())
-						if (!pair.zz3a3z || atLineStart)
+				foreach (Token pair in patterns[states.Peek()])
+					if (position <= tokenStream.Count - pair.getStateChangeTokenCount())
+						if (!pair.isBlockStart || atLineStart)
 							if (pair.Matches(tokenStream, position, languages.Peek()))
 							{
 								item = pair;
 
-								zz370z preState = states.Peek();
+								LexerState preState = states.Peek();
 
 								//Find any new segments
-								if (pair.zz3a7z != states.Peek() || pair.zz3a5z == zz558z.zz1af4zz("I SM."))
+								if (pair.state != states.Peek() || pair.text == zz558z.zz1af4zz("I SM."))
 								{
 									int length = position - sectionStart;
-									if (pair.zz3a7z == zz370z.Pop) length += pair.zz3acz();
+									if (pair.state == LexerState.Pop) length += pair.getStateChangeTokenCount();
 
 									if (position > 0)
 									{
@@ -1220,15 +1220,15 @@ namespace PelneLin
 										}
 									}
 
-									if (pair.zz3a4z)
+									if (pair.isBlockEnd)
 									{
 										//Replace this state with a different state
 										states.Pop();
 										colourStack.Pop();
-										states.Push(pair.zz3a7z);
-										colourStack.Push(pair.zz3a8z);
+										states.Push(pair.state);
+										colourStack.Push(pair.defaultColour);
 									}
-									else if (pair.zz3a7z == zz370z.Pop)
+									else if (pair.state == LexerState.Pop)
 									{
 										//Just pop the state
 										states.Pop();
@@ -1237,30 +1237,30 @@ namespace PelneLin
 									else
 									{
 										//Add a different state
-										states.Push(pair.zz3a7z);
-										colourStack.Push(pair.zz3a8z);
+										states.Push(pair.state);
+										colourStack.Push(pair.defaultColour);
 									}
 
 									sectionStart += length;
 								}
 
 								//Store HTML states
-								if (pair.zz3a7z == zz370z.HTMLElementName && tokenStream[position - 1] != zz558z.zz1af4zz("KA.."))
+								if (pair.state == LexerState.HTMLElementName && tokenStream[position - 1] != zz558z.zz1af4zz("KA.."))
 								{
 									elementName = tokenStream[position].ToLower();
 									elementStart = position;
 								}
 
 								//Skip past the current delimiter
-								position += pair.zz3acz();
+								position += pair.getStateChangeTokenCount();
 								processed = true;
 
 								//Sniff for the language of the script block
 								switch (preState)
 								{
-									case zz370z.HTMLASPScriptOpen:
-									case zz370z.HTMLPHPScriptOpen:
-									case zz370z.HTMLASPDirectiveOpen:
+									case LexerState.HTMLASPScriptOpen:
+									case LexerState.HTMLPHPScriptOpen:
+									case LexerState.HTMLASPDirectiveOpen:
 										StringBuilder sb = new StringBuilder();
 
 										for (int i = position; i < Math.Min(tokenStream.Count - 1, position + 30); i++)
@@ -1288,17 +1288,17 @@ namespace PelneLin
 											else if (langugage.StartsWith(zz558z.zz1af4zz("aWFp"))) scriptLanguage = Language.PHP;
 											else if (langugage.StartsWith(zz558z.zz1af4zz("Y1pvWmxca2 J pbQ..")) ||
 											         langugage.StartsWith(zz558z.zz1af4zz("Y2xca2Jpb Q.."))) scriptLanguage = Language.JScript;
-											if (preState == zz370z.HTMLASPDirectiveOpen) pageLanguage = scriptLanguage;
+											if (preState == LexerState.HTMLASPDirectiveOpen) pageLanguage = scriptLanguage;
 										}
 										else
 										{
 											//Perhaps its the default language for something?
-											if (preState == zz370z.HTMLPHPScriptOpen) scriptLanguage = Language.PHP;
-											else if (preState == zz370z.HTMLASPScriptOpen) scriptLanguage = pageLanguage;
+											if (preState == LexerState.HTMLPHPScriptOpen) scriptLanguage = Language.PHP;
+											else if (preState == LexerState.HTMLASPScriptOpen) scriptLanguage = pageLanguage;
 										}
 
 										//Change language - directives don't change it
-										if (preState != zz370z.HTMLASPDirectiveOpen)
+										if (preState != LexerState.HTMLASPDirectiveOpen)
 										{
 											SetLanguage(scriptLanguage);
 										}
@@ -1307,7 +1307,7 @@ namespace PelneLin
 								}
 
 								//Tag could be their end, or an inline script
-								if (pair.zz3a7z == zz370z.HTMLTagDelimiterClose)
+								if (pair.state == LexerState.HTMLTagDelimiterClose)
 								{
 									Language lang = Language.None;
 
@@ -1355,7 +1355,7 @@ namespace PelneLin
 									{
 										states.Pop();
 										colourStack.Pop();
-										states.Push(zz370z.HTMLClientSideScript);
+										states.Push(LexerState.HTMLClientSideScript);
 										colourStack.Push(Colour.PlainText);
 										SetLanguage(lang);
 									}
@@ -1363,22 +1363,22 @@ namespace PelneLin
 								}
 
 								//If we're the end of a script block, switch back to the previous language
-								if (pair.zz3a5z == zz558z.zz1af4zz("Hjc.") || pair.zz3a5z == zz558z.zz1af4zz("ODc."))
+								if (pair.text == zz558z.zz1af4zz("Hjc.") || pair.text == zz558z.zz1af4zz("ODc."))
 								{
-									if (states.Contains(zz370z.HTMLASPScriptOpen) || states.Contains(zz370z.HTMLPHPScriptOpen))
+									if (states.Contains(LexerState.HTMLASPScriptOpen) || states.Contains(LexerState.HTMLPHPScriptOpen))
 									{
-										zz370z state;
+										LexerState state;
 
 										//Pop these states and ourselves
 										do
 										{
 											colourStack.Pop();
 											state = states.Pop();
-										} while (state != zz370z.HTMLASPScriptOpen && state != zz370z.HTMLPHPScriptOpen);
+										} while (state != LexerState.HTMLASPScriptOpen && state != LexerState.HTMLPHPScriptOpen);
 
 										//Push the closing tag state onto the stack
-										states.Push(pair.zz3a7z);
-										colourStack.Push(pair.zz3a8z);
+										states.Push(pair.state);
+										colourStack.Push(pair.defaultColour);
 
 										//Back to the PREVIOUS language
 										languages.Pop();
@@ -1389,7 +1389,7 @@ namespace PelneLin
 										//Replace this state with plain text
 										states.Pop();
 										colourStack.Pop();
-										states.Push(zz370z.PlainText);
+										states.Push(LexerState.PlainText);
 										colourStack.Push(Colour.PlainText);
 									}
 								}
@@ -1398,7 +1398,7 @@ namespace PelneLin
 							}
 
 				//Time for a new section?
-				if (item == null || item.zz3a6z.Length != 0)
+				if (item == null || item.tokens.Length != 0)
 				{
 					if (!processed) position++;
 
@@ -1407,16 +1407,16 @@ namespace PelneLin
 					    tokenStream[position + 1] == zz558z.zz1af4zz("KA.."))
 						if (languages.Peek() == Language.CSS && tokenStream[position + 2].ToLower() == zz558z.zz1af4zz("bG1yZV4.") ||
 						    languages.Peek() != Language.CSS && tokenStream[position + 2].ToLower() == zz558z.zz1af4zz("bFx rYmlt"))
-							if (tokenStream[position + 3] == zz558z.zz1af4zz("Nw..") && states.Contains(zz370z.HTMLClientSideScript))
+							if (tokenStream[position + 3] == zz558z.zz1af4zz("Nw..") && states.Contains(LexerState.HTMLClientSideScript))
 							{
-								zz370z state;
+								LexerState state;
 
 								//Pop these states off
 								do
 								{
 									colourStack.Pop();
 									state = states.Pop();
-								} while (state != zz370z.HTMLClientSideScript);
+								} while (state != LexerState.HTMLClientSideScript);
 
 								//Back to the PREVIOUS language
 								languages.Pop();
