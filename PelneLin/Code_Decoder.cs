@@ -1,9 +1,7 @@
 global using zz558z = PelneLin.Code_Decoder;
-global using zz556z = PelneLin.Code_Decoder;
 global using zz553z = PelneLin.Code_Decoder;
 global using zz237z = PelneLin.Code_Decoder;
 global using StringDecoder = PelneLin.Code_Decoder;
-global using Crypto = PelneLin.Code_Decoder;
 global using Strings = PelneLin.Code_Decoder;
 global using StringProtection = PelneLin.Code_Decoder;
 global using StringCipher = PelneLin.Code_Decoder;

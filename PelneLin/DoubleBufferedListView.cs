@@ -1,4 +1,3 @@
-global using ListViewEx = PelneLin.DoubleBufferedListView;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;

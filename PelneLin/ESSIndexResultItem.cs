@@ -1,4 +1,3 @@
-global using ChunkCacheEntry = PelneLin.ESSIndexResultItem;
 using System;
 
 namespace PelneLin

@@ -1,6 +1,3 @@
-global using ESSIndex = PelneLin.Index;
-global using CancelSearchException = PelneLin.CancelSearchPlease;
-
 using System;
 using System.Collections.Generic;
 using System.IO;

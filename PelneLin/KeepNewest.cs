@@ -38,7 +38,7 @@ namespace PelneLin
 					String fileName = Path.Combine(_directoryInfo.FullName, cur.SegmentsFileName);
 					FileInfo fileInfo = new FileInfo(fileName);
 					TimeSpan elapsed = DateTime.Now.Subtract(fileInfo.CreationTime);
-					if (elapsed.TotalSeconds > ESSIndex.NO_DELETION_SECONDS)
+					if (elapsed.TotalSeconds > Index.NO_DELETION_SECONDS)
 					{
 						prev.Delete();
 					}

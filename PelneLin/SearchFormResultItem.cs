@@ -1,4 +1,3 @@
-global using SearchResult = PelneLin.SearchFormResultItem;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -13,8 +13,8 @@ namespace PelneLin
 {
     class SearchResults
     {
-        public static SearchResult buildSingleResultText(ESSHitCollector hits, int itemIndex, int subresult, bool allowRecursion, int verbosity,
-            Dictionary<string, ChunkCacheEntry> chunkCache, Dictionary<int, SearchResult> resultsCache)
+        public static SearchFormResultItem buildSingleResultText(ESSHitCollector hits, int itemIndex, int subresult, bool allowRecursion, int verbosity,
+            Dictionary<string, ESSIndexResultItem> chunkCache, Dictionary<int, SearchFormResultItem> resultsCache)
         {
             string fullPath = hits.path(itemIndex);
             string path = ZlpPathHelper.GetDirectoryPathNameFromFilePath(fullPath);
@@ -56,7 +56,7 @@ namespace PelneLin
 
             char lastc = ' ';
             int j = 0;
-            ChunkCacheEntry cacheItem = null;
+            ESSIndexResultItem cacheItem = null;
             if (!ignorePositions)
             {
                 // Periodically clear the cache.
@@ -86,7 +86,7 @@ namespace PelneLin
                             Document doc = reader.Document(tDocs.DocID);
                             if (doc.Get(ESSConstants.FIELD_ID) == cacheKey)
                             {
-                                cacheItem = ChunkCacheEntry.FromString(doc.Get(ESSConstants.FIELD_TEXT));
+                                cacheItem = ESSIndexResultItem.FromString(doc.Get(ESSConstants.FIELD_TEXT));
                                 chunkCache.Add(cacheKey, cacheItem);
                             }
                         }
@@ -280,14 +280,14 @@ namespace PelneLin
             else if (isFirstForFile || ignorePositions || itemIndex == 0) hasTitle = true;
             else if (allowRecursion)
             {
-                SearchResult previousResult = null;
+                SearchFormResultItem previousResult = null;
                 if (!resultsCache.TryGetValue(itemIndex - 1, out previousResult))
                     previousResult = buildSingleResultText(hits, itemIndex - 1, 0, false, verbosity, chunkCache, resultsCache);
                 hasTitle = !previousResult.hasHits() || lineNumber != previousResult.lineNumber;
             }
             else hasTitle = false;
 
-            return new SearchResult(new ListViewItem(new string[] { path, filename, lineNumber.ToString(), text }) { UseItemStyleForSubItems = false },
+            return new SearchFormResultItem(new ListViewItem(new string[] { path, filename, lineNumber.ToString(), text }) { UseItemStyleForSubItems = false },
                 lineNumber, tokens, colours, hitStart, hitEnd, queryNumber,
                 hitStart + hitOffset, hitEnd + hitOffset, isFirstForFile, isFirstForFolder, hasTitle, extension, queryMarkers);
         }
@@ -299,7 +299,7 @@ namespace PelneLin
         }
 
         public static void writeTextResults(ESSHitCollector hits, TextWriter outputFile, string lineFormat, bool highlightMatches, int verbosity,
-            int start, int count, Dictionary<string, ChunkCacheEntry> chunkCache, Dictionary<int, SearchResult> resultsCache)
+            int start, int count, Dictionary<string, ESSIndexResultItem> chunkCache, Dictionary<int, SearchFormResultItem> resultsCache)
         {
             IntPtr std_out_handle = IntPtr.Zero;
             ushort startAttributes = 0;
@@ -319,7 +319,7 @@ namespace PelneLin
             hits.maxPathLength();
             for (int i = start; i < Math.Min(hits.length(), start + count); i++)
             {
-                SearchResult result = null;
+                SearchFormResultItem result = null;
                 if (!resultsCache.TryGetValue(i, out result))
                     result = buildSingleResultText(hits, i, 0, false, verbosity, chunkCache, resultsCache);
 
@@ -385,8 +385,8 @@ namespace PelneLin
             int resultCount;
             string output = "";
 
-            Dictionary<string, ChunkCacheEntry> chunkCache = new Dictionary<string, ChunkCacheEntry>();
-            Dictionary<int, SearchResult> resultsCache = new Dictionary<int, SearchResult>();
+            Dictionary<string, ESSIndexResultItem> chunkCache = new Dictionary<string, ESSIndexResultItem>();
+            Dictionary<int, SearchFormResultItem> resultsCache = new Dictionary<int, SearchFormResultItem>();
             ESSQueryParser analyser = new ESSQueryParser(isPhrase, isCaseSensitive, isLoose, isFuzzy);
             ESSHitCollector hits = index.compositeSearch(0, queryText, currentPath, false, SortOrder.FolderAscending, analyser, ref output, out resultCount);
             if (hits == null)

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace PelneLin
 {
     // A derived list view class that tracks mouse activity on its header and filters special case key combinations
-    class SearchTextBox : ListViewEx
+    class SearchTextBox : DoubleBufferedListView
     {
         private const int WM_CREATE = 0x0001;
         private const int WM_DESTROY = 0x0002;
